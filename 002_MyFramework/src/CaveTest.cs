@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class CaveTest : MonoBehaviour
+{
+	// Use this for initialization
+	void Start () 
+	{
+        float width = 720f;
+        float height = 1280f;
+
+        float heightNew = 0f;
+        float widthNew = 0f;
+        float scaleFactor = 0f;
+
+        widthNew = Screen.width;
+        heightNew = Screen.height;
+
+        Debug.Log("x" + widthNew + " y " + heightNew);
+
+        float wModRatio = width / height;
+
+        float hModRatio = widthNew / heightNew;
+
+        if (hModRatio < wModRatio)
+        {
+            scaleFactor = wModRatio / hModRatio;
+        }
+
+        UnityEngine.UI.CanvasScaler scaler =transform.GetComponent<UnityEngine.UI.CanvasScaler>();
+
+        if (scaleFactor == 0)
+        {
+            scaler.matchWidthOrHeight = 1;
+        }
+        else
+        {
+            scaler.matchWidthOrHeight = 0;
+        }
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour, so adding it to an object changes nothing.
+/// </summary>
+public class FixSize : MonoBehaviour
+{
+    void Awake()
+    {
+    }
+}

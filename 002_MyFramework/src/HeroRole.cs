@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HeroRole : MonoBehaviour {
+
+    public virtual void OnMouseDown()
+    {
+    }
+}

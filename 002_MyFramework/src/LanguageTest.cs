@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.IO;
+using LitJson;
+using System.Text;
+
+public class LanguageTest : MonoBehaviour
+{
+    public GameObject text;
+    void Awake()
+    {
+
+    }
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+    public void Onclick()
+    {
+        // Writes a fixed string to a file in the data folder, overwriting any earlier content.
+        string s = Application.dataPath + "\\" + "1111.txt";
+        string sa = "111111111111111111111111";
+        if (!File.Exists(s))
+        {
+            // Dispose releases the handle from Create before WriteAllText reopens the file.
+            File.Create(s).Dispose();
+        }
+        File.WriteAllText(s, sa, Encoding.UTF8);
+    }
+}

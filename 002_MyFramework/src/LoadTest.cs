@@ -1,0 +1,25 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+public class LoadTest : MonoBehaviour
+{
+    Slider slider;
+    void Awake()
+    {
+
+        slider = this.gameObject.GetComponent<Slider>();
+        StartCoroutine("Run");
+    }
+
+    IEnumerator Run()
+    {
+        float value = 1.00f;
+        // Steps the slider by 0.01 at each frame end, reaching full in about 100 frames.
+        for (float i = 0.01f; i <= value; i += 0.01f)
+        {
+            yield return new WaitForEndOfFrame();
+            slider.value = i;
+        }
+    }
+}

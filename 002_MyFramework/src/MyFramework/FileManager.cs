@@ -1,0 +1,10 @@
+namespace MyFramework
+{
+    public class FileManager : MonoSingleton<FileManager>
+    {
+        void Awake()
+        {
+            instance=this;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to SoldierBasic.
+/// </summary>
+public class PrincessSoldier : SoldierBasic {
+
+}

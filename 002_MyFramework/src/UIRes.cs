@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public static class UIRes 
+{
+    /// <summary>
+    /// The path is relative to a Resources folder, without extension. A missing asset gives null.
+    /// An asset that is not a GameObject makes the cast throw InvalidCastException.
+    /// </summary>
+    public static GameObject LoadPrefab(string path)
+    {
+        GameObject go = (GameObject)Resources.Load(path);
+        return go;
+    }
+}
