@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 public class AccountInfoCtl : SystemControllerBase<AccountInfoCtl>
 {
     private MainPanelFixed mainPanelFixed;
-    public AccountInfoCtl()
+    private AccountInfoCtl()
     {
         MsgDispatcher.RegisterLogicMsg(this, "Btn_AddGold", AddGoldButtonClick);
         MsgDispatcher.RegisterLogicMsg(this, "Btn_AddJewwl", AddJewelButtonClick);

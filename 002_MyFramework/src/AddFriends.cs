@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using mqant;
+using static mqant;
 using uPLibrary.Networking.M2Mqtt.Messages;
 using LitJson;
 using System.Text;

@@ -13,3 +13,49 @@ public class AppEnums : MonoBehaviour
 		
 	}
 }
+
+/// <summary>
+/// Start-up and play states in the order the game passes them; code compares them with < and >.
+/// </summary>
+public enum GameState
+{
+	PushConfig, PushConfigFinish, MqttConnect, MqttConnectFinish, InitMonoSingletonFinish, Login, LoginFinish, MainUI, Matching, InBattle, OutBattle
+}
+
+public enum AppState
+{
+	MyMqtt, Fight
+}
+
+public enum AppMode
+{
+	Normal
+}
+
+/// <summary>
+/// Foster board state: None while idle, FuMo while a harvest runs.
+/// </summary>
+public enum YangChengState
+{
+	None, FuMo, FuMoFinish
+}
+
+public enum FightState
+{
+	StayStill, CountDown, PickUp
+}
+
+public enum WeaponCommand
+{
+	Create, Cancel, Save
+}
+
+public enum ActionPhase
+{
+	Idle, Run, Attack, SpecialAttack, PickedUp, CrashExplore, DieWatchBattle
+}
+
+public enum SortType
+{
+	Next
+}

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using mqant;
+using static mqant;
 using uPLibrary.Networking.M2Mqtt.Messages;
 using LitJson;
 using System;

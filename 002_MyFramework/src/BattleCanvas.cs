@@ -110,7 +110,7 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
         // The array is indexed [x, y]. Cells with no node stay null, which JugeOver treats as the
         // end of a chain.
         curNodeArr = new GameObject[battleData.stage.Max_X, battleData.stage.Max_Y];
-        catsGrid.localPosition = new Vector3(0, _grade.stage.TopMargin, 0);
+        catsGrid.localPosition = new Vector3(0, (float)_grade.stage.TopMargin, 0);
         for (int i = 0; i < battleData.stage.Max_Y; i++)
         {
             for (int j = 0; j < battleData.stage.Max_X; j++)
@@ -130,10 +130,10 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
                 // do not overlap. For Size 2 the radius is 0.9.
                 go.transform.GetComponent<CircleCollider2D>().radius = (float)battleData.stage.Size / 2 - 0.1f;
                 // For Size 2 the tile scale is 0.6 and the Num child scale is about 1.33.
-                go.transform.localScale = new Vector3(battleData.stage.Size * 0.3f, battleData.stage.Size * 0.3f, 1);
+                go.transform.localScale = new Vector3((float)battleData.stage.Size * 0.3f, (float)battleData.stage.Size * 0.3f, 1);
 
                 Transform num = go.transform.Find("Num").GetComponent<Transform>();
-                num.transform.localScale = new Vector3(battleData.stage.Size / 1.5f, battleData.stage.Size / 1.5f, battleData.stage.Size / 1.5f);
+                num.transform.localScale = new Vector3((float)battleData.stage.Size / 1.5f, (float)battleData.stage.Size / 1.5f, (float)battleData.stage.Size / 1.5f);
                 //加载图片
                 //批量生成猫
                 switch (node.Type)
@@ -246,7 +246,7 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
         battleData = _grade;
         curMatrix = catHelper.CreateNxN(battleData);
         curNodeArr = new GameObject[battleData.stage.Max_X, battleData.stage.Max_Y];
-        catsGrid.localPosition = new Vector3(0, _grade.stage.TopMargin, 0);
+        catsGrid.localPosition = new Vector3(0, (float)_grade.stage.TopMargin, 0);
         for (int i = 0; i < battleData.stage.Max_Y; i++)
         {
             for (int j = 0; j < battleData.stage.Max_X; j++)
@@ -266,7 +266,7 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
                 go.transform.Rotate(catHelper.getrote(new Vector2(node.Direction_X, node.Direction_Y)));
                 go.transform.GetComponent<CircleCollider2D>().radius = (float)battleData.stage.Size / 2 - 0.1f;
                 SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
-                sr.size = new Vector2(battleData.stage.Size, battleData.stage.Size);
+                sr.size = new Vector2((float)battleData.stage.Size, (float)battleData.stage.Size);
                 sr.sprite = catHelper.getImg(node.Type);
                 SpriteRenderer sc = go.transform.Find("smallCat").GetComponent<SpriteRenderer>();
                 sc.size = sr.size * 0.85f;
@@ -276,7 +276,7 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
                 sd.size = sr.size * 1.35f;
 
                 Transform num = go.transform.Find("Num").GetComponent<Transform>();
-                num.transform.localScale = new Vector3(battleData.stage.Size / 2f, battleData.stage.Size / 2f, battleData.stage.Size / 2f); ;
+                num.transform.localScale = new Vector3((float)battleData.stage.Size / 2f, (float)battleData.stage.Size / 2f, (float)battleData.stage.Size / 2f); ;
 
                 CatNodeA catA = AddScript(go, node);
                 catA.OnmouseDown += OnCorgiClick;

@@ -1,4 +1,4 @@
-using mqant;
+using static mqant;
 using MyFramework;
 using System.Collections;
 using System.Text;

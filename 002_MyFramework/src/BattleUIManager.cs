@@ -1,6 +1,5 @@
 using DG.Tweening;
 using MyFramework;
-using pb;
 using System;
 using UnityEngine;
 

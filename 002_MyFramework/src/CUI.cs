@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using mqant;
+using static mqant;
 using uPLibrary.Networking.M2Mqtt.Messages;
 using System.Text;
 using LitJson;

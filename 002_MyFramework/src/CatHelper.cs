@@ -30,8 +30,8 @@ public class catHelper
     public static Vector2[,] CreateNxN(BattleData.StageInfo grade)
     {
         Vector2[,] vector2Array = new Vector2[grade.stage.Max_X, grade.stage.Max_Y];
-        float Size = grade.stage.Size;
-        float Offer = grade.stage.Offer;
+        float Size = (float)grade.stage.Size;
+        float Offer = (float)grade.stage.Offer;
         // The leftmost x and the top y are half of one step times (count - 1), which keeps the
         // grid symmetric about zero.
         float num3 =  -(Size / 2f - Offer) * (grade.stage.Max_X - 1);
@@ -54,8 +54,8 @@ public class catHelper
     public static Vector2[,] CreateNxN(AppData.FosterCatList grade)
     {
         Vector2[,] vector2Array = new Vector2[grade.Max_X, grade.Max_Y];
-        float Size = grade.Size;
-        float Offer = grade.Offer;
+        float Size = (float)grade.Size;
+        float Offer = (float)grade.Offer;
         float num3 = -(Size / 2f - Offer) * (grade.Max_X - 1);
         float num4 = (Size / 2f - Offer) * (grade.Max_Y - 1);
         for (int i = 0; i < grade.Max_Y; i++)

@@ -1,7 +1,5 @@
 using UnityEngine;
 using MyFramework;
-using PureMVC.Core;
-using PureMVC.Patterns;
 
 /// <summary>
 /// Vehicle built from server text fields; it decides whether it is the player's own or the rival's

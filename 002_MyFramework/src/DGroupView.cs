@@ -4,12 +4,12 @@ using uPLibrary.Networking.M2Mqtt.Messages;
 using UnityEngine.UI;
 using System.Collections;
 using System;
-using mqant;
+using static mqant;
 using System.Collections.Generic;
 using MyFramework;
 using Spine.Unity;
 using Spine;
-using AppData;
+using static AppData;
 using DG.Tweening;
 
 /// <summary>
@@ -94,14 +94,13 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
         StartCoroutine("RequestCats");
     }
     /// <summary>
-    /// Sends the cat-list request only once the app state is past GmBase. Sending earlier goes out
-    /// before the app has left its base state.
+    /// Sends the cat-list request only once the client has connected (past MqttConnect).
     /// </summary>
     IEnumerator RequestCats()
     {
         countDown.gameObject.SetActive(false);
         yield return new WaitUntil(()=> {
-            return MonoSingleton<App>.Instance().gmState > GmState.GmBase;
+            return MonoSingleton<App>.Instance().gmState > GameState.MqttConnect;
         });
 
 
@@ -372,10 +371,10 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
                         go.name = "exNode";
                         go.transform.localPosition = curMatrix[x, y];
                         go.transform.Find("RotaForm").Rotate(catHelper.getrote(new Vector2(goNode.Direction_X, goNode.Direction_Y)));
-                        go.transform.GetComponent<CircleCollider2D>().radius = battleData.Size;
+                        go.transform.GetComponent<CircleCollider2D>().radius = (float)battleData.Size;
                         // Scale follows Size. For example, Size 2 gives a scale of 0.6, while the
                         // collider radius is set to Size itself.
-                        go.transform.localScale = new Vector3(battleData.Size*0.3f, battleData.Size * 0.3f, 1);
+                        go.transform.localScale = new Vector3((float)battleData.Size*0.3f, (float)battleData.Size * 0.3f, 1);
 
                         countDown.position = go.transform.position + new Vector3(0,0.1f,0);
                         countDown.GetComponent<Text>().text = catHelper.TurnTimeFormat(battleData.next_time).ToString("hh:ss");
@@ -389,8 +388,8 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
                         go.name = x + "," + y;
                         go.transform.localPosition = curMatrix[x, y];
                         go.transform.Find("RotaForm").Rotate(catHelper.getrote(new Vector2(goNode.Direction_X, goNode.Direction_Y)));
-                        go.transform.GetComponent<CircleCollider2D>().radius = battleData.Size;
-                        go.transform.localScale = new Vector3(battleData.Size*0.3f, battleData.Size * 0.3f, 1);
+                        go.transform.GetComponent<CircleCollider2D>().radius = (float)battleData.Size;
+                        go.transform.localScale = new Vector3((float)battleData.Size*0.3f, (float)battleData.Size * 0.3f, 1);
                         // Only types 0 to 2 pick a skeleton here. Type 3 keeps the prefab's asset
                         // but still gets CatNodeD in AddScript.
                         switch (goNode.Type)

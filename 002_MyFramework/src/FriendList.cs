@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using LitJson;
-using mqant;
+using static mqant;
 using MyFramework;
 using uPLibrary.Networking.M2Mqtt.Messages;
 using UnityEngine;

@@ -1,9 +1,6 @@
-using ICE.createsdk;
 using UnityEngine;
-using ICE.createsdk.entity;
 using LitJson;
 using System.Collections.Generic;
-using ICE.createsdk.constant;
 
 /// <summary>
 /// Test screen that drives each SDK feature from its own public method and shows every callback's

@@ -6,7 +6,7 @@ using MyFramework;
 public class MainPanelCtl : SystemControllerBase<MainPanelCtl>
 {
     private MainPanel mainPanel;
-    public MainPanelCtl()
+    private MainPanelCtl()
     {
         
     }

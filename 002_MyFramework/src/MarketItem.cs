@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using mqant;
+using static mqant;
 using uPLibrary.Networking.M2Mqtt.Messages;
 using LitJson;
 using System.Text;

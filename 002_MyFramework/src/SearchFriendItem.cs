@@ -1,6 +1,6 @@
 using System.Text;
 using LitJson;
-using mqant;
+using static mqant;
 using MyFramework;
 using uPLibrary.Networking.M2Mqtt.Messages;
 using UnityEngine;

@@ -1,7 +1,5 @@
-using ICE.createsdk;
 using UnityEngine;
 using UnityEngine.UI;
-using ICE.createsdk.entity;
 
 /// <summary>
 /// A single on-screen message panel. Each new message replaces the previous one, and the panel

@@ -4,7 +4,7 @@ using Spine.Unity;
 using Spine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using mqant;
+using static mqant;
 using uPLibrary.Networking.M2Mqtt.Messages;
 using LitJson;
 using System;

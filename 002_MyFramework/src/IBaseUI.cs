@@ -1,0 +1,11 @@
+using System;
+
+public interface IBaseUI
+{
+    void BringTop();
+    void Destroy();
+    void Hide();
+    Action OnClose();
+    Action OnFinishShow();
+    void Show();
+}

@@ -1,0 +1,4 @@
+public interface ILongRangeSoldier
+{
+    void ThrowWeapons(int type);
+}
