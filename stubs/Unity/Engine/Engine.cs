@@ -123,6 +123,7 @@ namespace UnityEngine
             Component c = (Component)Create(type);
             c.go = g;
             g.comps.Add(c);
+            Defaults(c, 0);
             if (g.isAsset) { if (g.isBlank) Fill(c); }
             else if (deferDepth > 0) pending.Add(c);
             else Init(c);
@@ -278,6 +279,26 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
             => (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized;
+
+        // As Unity's serializer leaves them: null serialized strings, arrays, lists and [Serializable] objects are made empty.
+        static void Defaults(object target, int depth)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in Serialized(target.GetType()))
+            {
+                Type ft = f.FieldType;
+                if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(ft)) continue;
+                if (ft == typeof(string)) f.SetValue(target, "");
+                else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                else if (ft.IsClass && !ft.IsAbstract && !ft.ContainsGenericParameters && ft.IsSerializable && !ft.FullName.StartsWith("System."))
+                {
+                    object v = Create(ft);
+                    f.SetValue(target, v);
+                    Defaults(v, depth + 1);
+                }
+            }
+        }
 
         static bool Fillable(Type t)
             => t != null && typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters

@@ -51,6 +51,7 @@ namespace UnityEngine
             if (isBlank && Engine.IsAddable(type)) return AddComponent(type);
             return null;
         }
+        public T[] GetComponents<T>() => comps.FindAll(c => !c.destroyed && c is T).ConvertAll(c => (T)(object)c).ToArray();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {

@@ -37,7 +37,6 @@ namespace UnityEngine
             double now = Time.clock.Elapsed.TotalSeconds;
             float dt = lastFrame < 0 ? 1f / Math.Max(1, Application.targetFrameRate) : (float)(now - lastFrame);
             lastFrame = now;
-            dt = Math.Min(dt, Time.maximumDeltaTime);
             Time.frameCount++;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;

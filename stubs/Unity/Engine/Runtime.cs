@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static readonly Stopwatch clock = Stopwatch.StartNew();
-        internal const float maximumDeltaTime = 1f / 3f;
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
