@@ -75,7 +75,8 @@ public static class Player
     }
 
     /// <summary>
-    /// Prints each active object's path, with the text of its Text or InputField and its Slider value.
+    /// Prints each active object's path, with the text of its Text or InputField and its Slider or
+    /// Scrollbar value.
     /// </summary>
     public static void Show(TextWriter output)
     {
@@ -92,6 +93,7 @@ public static class Player
         foreach (Text text in t.gameObject.GetComponents<Text>()) line += " \"" + text.text + "\"";
         foreach (InputField input in t.gameObject.GetComponents<InputField>()) line += " [" + input.text + "]";
         foreach (Slider slider in t.gameObject.GetComponents<Slider>()) line += " = " + slider.value;
+        foreach (Scrollbar bar in t.gameObject.GetComponents<Scrollbar>()) line += " = " + bar.value;
         output.WriteLine(line);
         for (int i = 0; i < t.childCount; i++)
         {

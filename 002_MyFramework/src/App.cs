@@ -417,7 +417,8 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 	{
 		UnityEngine.Debug.Log("delay waitForLoad..");
 
-		yield return new WaitUntil(()=>gmState >= GameState.InitMonoSingletonFinish);
+		// The order query sends the SDK's user id, so it also waits for the SDK login.
+		yield return new WaitUntil(()=>gmState >= GameState.InitMonoSingletonFinish && sdkUID != null);
 		UnityEngine.Debug.Log("waitForLoad..");
 
 		IceSDKmain.Instance().LostOrderSDK();

@@ -59,7 +59,7 @@ public class IceSDKmain : Singleton<IceSDKmain>,IMsgSender
                 result += "\n";
                 result += item;
             }
-
+            MsgDispatcher.SendLogicMsg(this, SysDefine.Events.LostOrder, list);
         }), new Action<string, string>((code, result) =>
         {
         }));

@@ -41,6 +41,12 @@ public class PushLogin : MonoBehaviour
         canClick = true;
     }
 
+    void OnEnable()
+    {
+        // Hiding the entry stops a running delayClick, so the lock is lifted when it shows again.
+        canClick = true;
+    }
+
     void GetNickName(GameObject btn)
     {
         // A blocked click starts one more timer, so rapid taps can unlock early when an earlier

@@ -283,7 +283,9 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
         }
         if (bl == false)
         {
-            // Connection attempts retry every 2 seconds until one succeeds.
+            // Connection attempts retry every 2 seconds until one succeeds; the retry waits for
+            // PushConfigFinish, so the state goes back to it.
+            App.Instance().gmState = GameState.PushConfigFinish;
             yield return new WaitForSeconds(2);
             StartCoroutine("DelayConnect");
         }
@@ -330,11 +332,14 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
         // A fresh client has no handlers, so both are attached again once connected, and then the
         // player is logged in again.
         client = new MqttClient(IPAddress.Parse(mip), mport, false, null);
-        client.Connect("123");
+        // Connect throws while the server is unreachable; that counts as a failed attempt.
+        try { client.Connect("123"); } catch (Exception) { }
         if (client.IsConnected)
         {
             client.MqttMsgPublishReceived += client_MqttMsgPublishReceived;
             client.MqttMsgDisconnected += client_MqttMsgDisconnected;
+            // The new connection has no subscriptions, so the topics subscribed so far are renewed.
+            client.Subscribe(subedTopics.ToArray(), subedTopics.ConvertAll(t => MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE).ToArray());
             App.Instance().ReLogin();
         }
         else

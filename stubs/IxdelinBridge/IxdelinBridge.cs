@@ -30,11 +30,14 @@ namespace ixdelin.unitysdk
             return instance ?? (instance = new IxdelinBridge());
         }
 
-        // For tests only: marks an order of that user as paid but not delivered (a lost order).
-        public static void AddLostOrder(string userId, string orderId)
+        // For tests only: marks an order of this device's account as paid but not delivered (a lost
+        // order); returns the account's user id.
+        public static string AddLostOrder(string orderId)
         {
+            string userId = DeviceAccount().UserId;
             if (!lostOrders.TryGetValue(userId, out List<string> list)) lostOrders[userId] = list = new List<string>();
             list.Add(orderId);
+            return userId;
         }
 
         // For tests only.

@@ -1,0 +1,412 @@
+// Stand-in for the game's server: its state (seeded from seed.json) and the request handlers; see README.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace GameServerStub
+{
+    /// <summary>A player as the server keeps it; Pets maps Pet_Id to its level.</summary>
+    public class User
+    {
+        public string UserId, Password, FightPetId, Name = string.Empty;
+        public int Lv = 1, Coin, Exp;
+        public Dictionary<string, int> Pets = new Dictionary<string, int>();
+        public List<string> Friends = new List<string>(), Orders = new List<string>();
+        public Foster Foster;
+    }
+
+    /// <summary>A user's foster board and its counters.</summary>
+    public class Foster
+    {
+        public int Collect, Left;
+        public List<Node> Nodes = new List<Node>();
+        public Node NodeNext;
+    }
+
+    public class Node
+    {
+        public int Pos_X, Pos_Y, Type, Direction_X, Direction_Y;
+    }
+
+    public class FriendRequest
+    {
+        public string Guid, From, To;
+    }
+
+    internal class Seed
+    {
+        public int StartCoin, ExpPerLv;
+        public List<PetDef> Pets;
+        public Dictionary<string, List<GoodDef>> Malls;
+        public List<User> Users;
+        public NewUserDef NewUser;
+        public BoardDef Board;
+    }
+
+    internal class PetDef
+    {
+        public string Pet_Id, Name;
+        public int Hp, Damage, HpUp, DamageUp, Hp_Max, Damage_Max, UpCoin;
+    }
+
+    internal class GoodDef
+    {
+        public string id, pet, name, desc, icon;
+        public double price;
+        public int discount, coin;
+    }
+
+    internal class NewUserDef
+    {
+        public string FightPetId, RequestFrom;
+        public List<string> Friends;
+    }
+
+    internal class BoardDef
+    {
+        public int Max_X, Max_Y, CoinMax, Left, Seed;
+        public double Size, Offer, TopMargin, Empty;
+    }
+
+    public partial class GameServer
+    {
+        public const string MallGold = "10000";
+        public const string MallPets = "10001";
+        private static readonly int[,] directions = { { 1, 0 }, { -1, 0 }, { 0, 1 }, { 0, -1 } };
+
+        /// <summary>Every user by User_Id (seed users first).</summary>
+        public readonly Dictionary<string, User> Users = new Dictionary<string, User>();
+        /// <summary>Friend requests not yet answered.</summary>
+        public readonly List<FriendRequest> Requests = new List<FriendRequest>();
+        private readonly HashSet<string> orders = new HashSet<string>();
+        private readonly Seed seed;
+        private readonly Dictionary<string, Func<Ctx, string>> handlers;
+
+        /// <summary>One request being handled: its pushes are sent after its reply.</summary>
+        private class Ctx
+        {
+            public Conn Conn;
+            public JsonElement Body;
+            public readonly List<Tuple<Conn, string, object>> Pushes = new List<Tuple<Conn, string, object>>();
+            public User User { get { return Conn.User; } }
+        }
+
+        public GameServer()
+        {
+            string dir = Path.GetDirectoryName(typeof(GameServer).Assembly.Location);
+            seed = JsonSerializer.Deserialize<Seed>(File.ReadAllText(Path.Combine(dir, "seed.json")), json);
+            foreach (User u in seed.Users)
+            {
+                Users[u.UserId] = u;
+            }
+            // Requests are keyed by "Module/HD_Name"; a handler returns the reply's error text ("" for success).
+            handlers = new Dictionary<string, Func<Ctx, string>>
+            {
+                ["Login/HD_Login_Ice"] = LoginIce,
+                ["Login/HD_Login"] = LoginName,
+                ["Catdomino/HD_Profile"] = Profile,
+                ["Catdomino/HD_FriendList"] = FriendList,
+                ["Catdomino/HD_RankList"] = RankList,
+                ["Catdomino/HD_FosterCatList"] = FosterCatList,
+                ["Catdomino/HD_Buy"] = Buy,
+            };
+        }
+
+        /// <summary>
+        /// "Module/HD_Name/uuid" is a request answered on the same topic; "Module/HD_Name" a
+        /// notification with no reply.
+        /// </summary>
+        private void Handle(Conn c, string topic, string body)
+        {
+            Log?.Invoke("<- " + topic + " " + body);
+            string[] parts = topic.Split('/');
+            string key = parts.Length > 1 ? parts[0] + "/" + parts[1] : topic;
+            lock (Sync)
+            {
+                Ctx x = new Ctx { Conn = c };
+                string error;
+                Func<Ctx, string> handler;
+                try
+                {
+                    x.Body = JsonDocument.Parse(body).RootElement.Clone();
+                    if (!handlers.TryGetValue(key, out handler))
+                    {
+                        error = "未知请求: " + key;
+                    }
+                    else if (c.User == null && parts[0] != "Login")
+                    {
+                        if (parts.Length == 2 && !c.Deferred.Any(d => d.Item1 == topic))
+                        {
+                            c.Deferred.Add(Tuple.Create(topic, body));
+                        }
+                        error = "请先登录";
+                    }
+                    else
+                    {
+                        error = handler(x) ?? string.Empty;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    error = "服务器错误: " + ex.Message;
+                    x.Pushes.Clear();
+                }
+                if (parts.Length > 2)
+                {
+                    Enqueue(c, topic, new { Error = error }, true);
+                }
+                foreach (Tuple<Conn, string, object> p in x.Pushes)
+                {
+                    Enqueue(p.Item1, p.Item2, p.Item3, false);
+                }
+                if (c.User != null && c.Deferred.Count > 0)
+                {
+                    List<Tuple<string, string>> deferred = new List<Tuple<string, string>>(c.Deferred);
+                    c.Deferred.Clear();
+                    foreach (Tuple<string, string> d in deferred)
+                    {
+                        Handle(c, d.Item1, d.Item2);
+                    }
+                }
+            }
+        }
+
+        private static void Push(Ctx x, string topic, object body) => x.Pushes.Add(Tuple.Create(x.Conn, "Catdomino/" + topic, body));
+
+        private static string Str(JsonElement e, string name)
+        {
+            JsonElement v;
+            if (e.ValueKind != JsonValueKind.Object || !e.TryGetProperty(name, out v) || v.ValueKind == JsonValueKind.Null)
+            {
+                return string.Empty;
+            }
+            return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
+        }
+
+        private bool Online(User u) => conns.Any(c => !c.Closed && c.User == u);
+
+        /// <summary>The ranking score: all the experience a user has gained.</summary>
+        private int Score(User u) => (u.Lv - 1) * seed.ExpPerLv + u.Exp;
+
+        private List<User> Ranked() => Users.Values.OrderByDescending(Score).ThenBy(u => u.UserId, StringComparer.Ordinal).ToList();
+
+        private PetDef Pet(string id) => seed.Pets.FirstOrDefault(p => p.Pet_Id == id) ?? seed.Pets[0];
+
+        private static int PetLv(User u, string id) => id != null && u.Pets.TryGetValue(id, out int lv) ? lv : 1;
+
+        // ---- login ----
+
+        private string LoginIce(Ctx x)
+        {
+            string id = Str(x.Body, "User_Id").Trim();
+            return id.Length == 0 ? "User_Id 不能为空" : Login(x, id, null);
+        }
+
+        /// <summary>The userName is the User_Id; the first login sets the password of a user that has none.</summary>
+        private string LoginName(Ctx x)
+        {
+            string name = Str(x.Body, "userName").Trim();
+            string password = Str(x.Body, "passWord");
+            if (name.Length == 0)
+            {
+                return "用户名不能为空";
+            }
+            User u;
+            if (Users.TryGetValue(name, out u) && u.Password != null && u.Password != password)
+            {
+                return "密码错误";
+            }
+            return Login(x, name, password);
+        }
+
+        private string Login(Ctx x, string id, string password)
+        {
+            User u;
+            bool isNew = !Users.TryGetValue(id, out u);
+            if (isNew)
+            {
+                u = NewUser(id);
+            }
+            u.Password ??= password;
+            x.Conn.User = u;
+            Push(x, "OnLogin", LoginBody(u, isNew ? 1 : 0));
+            Push(x, "OnMallGoods", MallBody(u, MallGold));
+            Push(x, "OnMallGoods", MallBody(u, MallPets));
+            Push(x, "OnGetMyPets", PetsBody(u));
+            Push(x, "OnFriendApplyList", ApplyListBody(u));
+            return string.Empty;
+        }
+
+        /// <summary>A new user: no name yet, the seed's coins, its first pet, its friends and one request to answer.</summary>
+        private User NewUser(string id)
+        {
+            NewUserDef d = seed.NewUser;
+            User u = new User { UserId = id, Coin = seed.StartCoin, FightPetId = d.FightPetId };
+            u.Pets[d.FightPetId] = 1;
+            Users[id] = u;
+            foreach (string f in d.Friends.Where(Users.ContainsKey))
+            {
+                u.Friends.Add(f);
+                Users[f].Friends.Add(id);
+            }
+            if (d.RequestFrom != null && Users.ContainsKey(d.RequestFrom))
+            {
+                Requests.Add(new FriendRequest { Guid = Guid.NewGuid().ToString(), From = d.RequestFrom, To = id });
+            }
+            return u;
+        }
+
+        private object LoginBody(User u, int first)
+        {
+            int rank = Ranked().IndexOf(u) + 1;
+            return new
+            {
+                is_first = first,
+                profile = new { User_Id = u.UserId, u.Name, Rank = rank, u.Lv, u.Coin, u.Exp, AfterExp = seed.ExpPerLv },
+            };
+        }
+
+        private string Profile(Ctx x)
+        {
+            string name = Str(x.Body, "nickname").Trim();
+            if (name.Length == 0)
+            {
+                return "昵称不能为空";
+            }
+            x.User.Name = name;
+            Push(x, "OnLogin", LoginBody(x.User, 0));
+            return string.Empty;
+        }
+
+        // ---- mall and pets ----
+
+        private object MallBody(User u, string mallId)
+        {
+            object[] goods = seed.Malls[mallId].Select(g => (object)new
+            {
+                g.id, g.desc, g.name, g.icon, g.price, g.discount,
+                ispay = g.pet != null && u.Pets.ContainsKey(g.pet) ? 1 : 0,
+            }).ToArray();
+            return new { code = "200", obj = new { mall_id = mallId, goods } };
+        }
+
+        private object PetsBody(User u)
+        {
+            object[] pets = u.Pets.OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => PetInfo(p.Key, p.Value)).ToArray();
+            return new { MyPets = pets, u.FightPetId };
+        }
+
+        /// <summary>A pet's values at a level: the base plus one step a level, up to the maximum.</summary>
+        private object PetInfo(string id, int lv)
+        {
+            PetDef d = Pet(id);
+            return new
+            {
+                d.Name, d.Damage_Max, d.Hp_Max,
+                Damage = Math.Min(d.Damage + (lv - 1) * d.DamageUp, d.Damage_Max),
+                Hp = Math.Min(d.Hp + (lv - 1) * d.HpUp, d.Hp_Max),
+                Lv = lv, Pet_Id = id, UpCoin = d.UpCoin * lv,
+            };
+        }
+
+        /// <summary>An order id (outtradeno) counts once for all users; a second use is an error.</summary>
+        private string Buy(Ctx x)
+        {
+            string order = Str(x.Body, "outtradeno");
+            if (order.Length > 0)
+            {
+                if (!orders.Add(order))
+                {
+                    return "订单已处理: " + order;
+                }
+                x.User.Orders.Add(order);
+                return string.Empty;
+            }
+            return "暂不支持购买该商品";
+        }
+
+        // ---- friends and ranking ----
+
+        private object ApplyListBody(User u)
+        {
+            object[] result = Requests.Where(r => r.To == u.UserId && Users.ContainsKey(r.From)).Select(r =>
+            {
+                User f = Users[r.From];
+                return (object)new { r.Guid, Username = f.UserId, AvatorUrl = string.Empty, Nickname = f.Name, f.Lv };
+            }).ToArray();
+            return new { code = "200", obj = new { result } };
+        }
+
+        private string FriendList(Ctx x)
+        {
+            object[] result = x.User.Friends.Where(Users.ContainsKey).Select(id => Users[id]).Select(f => (object)new
+            {
+                FriendHeadPortraitUrl = string.Empty, FriendId = f.UserId, FriendName = f.Name,
+                UserId = f.UserId, f.Lv, f.Exp, Nickname = f.Name, IsOnline = Online(f) ? 1 : -1,
+                PetId = f.FightPetId, PetName = Pet(f.FightPetId).Name, PetLv = PetLv(f, f.FightPetId),
+            }).ToArray();
+            Push(x, "OnFriendList", new { code = "200", obj = new { result } });
+            return string.Empty;
+        }
+
+        private string RankList(Ctx x)
+        {
+            object[] ranklist = Ranked().Select((u, i) => (object)new
+            {
+                rank_index = i + 1, user_id = u.UserId, score = Score(u).ToString(), nick_name = u.Name,
+                headportrait_url = string.Empty, u.Lv, Nickname = u.Name,
+            }).ToArray();
+            Push(x, "OnRankList", new { code = "200", msg = string.Empty, obj = new { ranklist } });
+            return string.Empty;
+        }
+
+        // ---- foster board ----
+
+        private string FosterCatList(Ctx x)
+        {
+            User u = x.User;
+            if (u.Foster == null)
+            {
+                u.Foster = NewBoard(u.UserId);
+            }
+            BoardDef b = seed.Board;
+            Push(x, "OnFosterCatList", new
+            {
+                collect = u.Foster.Collect, next_time = -1, left = u.Foster.Left, b.Max_X, b.Max_Y, b.Size, b.Offer,
+                b.CoinMax, b.TopMargin, nodes = u.Foster.Nodes, nodeNext = u.Foster.NodeNext,
+            });
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// A board from the seed's settings, the same for the same user every time: each cell holds a cat
+        /// of type 0..3 facing one way, or stays empty; one empty cell is kept as nodeNext (type -1).
+        /// </summary>
+        private Foster NewBoard(string userId)
+        {
+            BoardDef b = seed.Board;
+            uint hash = 2166136261;
+            foreach (char ch in userId)
+            {
+                hash = (hash ^ ch) * 16777619;
+            }
+            Random r = new Random(b.Seed ^ (int)hash);
+            Foster f = new Foster { Left = b.Left };
+            List<Node> empty = new List<Node>();
+            for (int y = 0; y < b.Max_Y; y++)
+            {
+                for (int xx = 0; xx < b.Max_X; xx++)
+                {
+                    int d = r.Next(4);
+                    Node n = new Node { Pos_X = xx, Pos_Y = y, Type = r.Next(4), Direction_X = directions[d, 0], Direction_Y = directions[d, 1] };
+                    (r.NextDouble() < b.Empty ? empty : f.Nodes).Add(n);
+                }
+            }
+            f.NodeNext = empty.Count > 0 ? empty[r.Next(empty.Count)] : new Node { Direction_Y = 1 };
+            f.NodeNext.Type = -1;
+            return f;
+        }
+    }
+}
