@@ -11,7 +11,8 @@ public static class Player
 {
     public static void Main(string[] args)
     {
-        Scenes.RegisterGame();
+        if (args.Length > 0 && args[0] == "sdk") Scenes.RegisterSdk();
+        else Scenes.RegisterGame();
         Host.LoadScene(0);
         BlockingCollection<string> lines = new BlockingCollection<string>();
         Thread reader = new Thread(() =>

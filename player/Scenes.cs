@@ -4,11 +4,13 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void RegisterGame()
     {
         Host.RegisterScene(SysDefine.Scenes.MainUI, MainUI);
+        Host.RegisterScene(SysDefine.Scenes.LoadingScene, LoadingScene);
+        Host.RegisterScene(SysDefine.Scenes.BattleHold, BattleHold);
     }
 
     static T Add<T>(string name, Transform parent = null) where T : Component

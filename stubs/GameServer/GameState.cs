@@ -112,6 +112,7 @@ namespace GameServerStub
                 ["Catdomino/HD_FosterCatList"] = FosterCatList,
                 ["Catdomino/HD_Buy"] = Buy,
             };
+            AddBattleHandlers();
         }
 
         /// <summary>
