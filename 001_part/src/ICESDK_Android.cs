@@ -620,9 +620,9 @@ public class ICESDK_Android : ICESDK_Base
     public override void RequestVerifyCode(string countryCode, string number, System.Action<string> succeedCallback, System.Action<string, string> failedCallback)
     {
         base.RequestVerifyCode(countryCode, number, succeedCallback, failedCallback);
-        // The native method called is "OrdinalRegister_failed", with the country code and number
-        // in that order.
-        javaObject.Call ("OrdinalRegister_failed", countryCode, number);
+        // The native method called is "RequestVerifyCode", with the country code and number in
+        // that order.
+        javaObject.Call ("RequestVerifyCode", countryCode, number);
     }
 
     /// <summary>
@@ -881,6 +881,12 @@ public class ICESDK_Android : ICESDK_Base
 	{
 		base.GetUserRanke (gtid, SucceedCallback, FailedCallback);
         javaObject.Call ("getUserRanke", iceSdkParameter.UserId, gtid);
+	}
+
+	public override void GetUserRangeRank (string gtid, int preRank, int nextRank, System.Action<List<RankListInfo>> SucceedCallback, System.Action<string, string> FailedCallback)
+	{
+		base.GetUserRangeRank (gtid, preRank, nextRank, SucceedCallback, FailedCallback);
+		javaObject.Call ("GetUserRangeRank", iceSdkParameter.UserId, gtid, preRank, nextRank);
 	}
 
 	/// <summary>
@@ -1447,10 +1453,8 @@ public class ICESDK_Android : ICESDK_Base
 				string code = (jsonData ["code"]).ToString ();
 				string result = (jsonData ["result"]).ToString ();
 
-				// The failure for goods props is delivered through GetGoodsFailedCallback. It is
-				// the handler stored under that name that receives it.
-				if (GetGoodsFailedCallback != null) {
-					GetGoodsFailedCallback (code, result);
+				if (GetGoodsPropsFailedCallback != null) {
+					GetGoodsPropsFailedCallback (code, result);
 				}
 				break;
 			}

@@ -384,6 +384,7 @@ public abstract class ICESDK_Base {
     /// <param name="AlipayFailedCallback"></param>
     public virtual void PayByAlipay(string propId, Action<string> OrderCreatedCallback, Action<string> SucceedCallback, Action<string, string> AlipayFailedCallback) {
         this.PayByAlipayOrderCreatedCallback = OrderCreatedCallback;
+        this.OrderOnCreateCallback = OrderCreatedCallback;
         this.PayByAlipaySucceedCallback = SucceedCallback;
         this.PayByAlipayFailedCallback = AlipayFailedCallback;
     }
@@ -396,6 +397,7 @@ public abstract class ICESDK_Base {
     /// <param name="AlipayFailedCallback"></param>
     public virtual void PayByWechat(string propId, Action<string> OrderCreatedCallback, Action<string> SucceedCallback, Action<string, string> AlipayFailedCallback) {
         this.PayByWechatOrderCreatedCallback = OrderCreatedCallback;
+        this.OrderOnCreateCallback = OrderCreatedCallback;
         this.PayByWechatSucceedCallback = SucceedCallback;
         this.PayByWechatFailedCallback = AlipayFailedCallback;
     }
