@@ -30,7 +30,7 @@ public static partial class Scenes
         Add<Camera>("Camera");
         Transform push = Add<Image>("PushPanel").transform;
         // The overlays start hidden; PushPanel shows them.
-        foreach (string name in new[] { "noticUI", "login", "site", "XinShou", "BackgroundImg" })
+        foreach (string name in new[] { "loading", "noticUI", "login", "site", "XinShou", "BackgroundImg" })
         {
             Host.CreateBlank(name, push).SetActive(false);
         }
@@ -51,7 +51,8 @@ public static partial class Scenes
         Add<AGroupView>("AGroupView", canvas);
         Add<BGroupView>("BGroupView", canvas);
         Add<CGroupView>("CGroupView", canvas);
-        Add<CUI>("CUI", canvas);
+        // The match button's cancel image shows only while matching.
+        Host.CreateBlank("CancelImg", Add<CUI>("CUI", canvas).transform).SetActive(false);
         Add<DGroupView>("DGroupView", canvas);
         Add<EGroupView>("EGroupView", canvas);
         Add<BackIgnore>("BackIgnore", canvas).gameObject.AddComponent<Image>();

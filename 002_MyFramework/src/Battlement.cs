@@ -183,11 +183,11 @@ public class Battlement : MonoBehaviour,IMsgSender
     }
 
     /// <summary>
-    /// Counts up one per frame and stops at value - 1; 0 or less leaves the label unchanged.
+    /// Counts up one per frame to value; a negative value leaves the label unchanged.
     /// </summary>
     IEnumerator SmoothChange(int value)
     {
-        for (int i = 0; i < value; i ++)
+        for (int i = 0; i <= value; i ++)
         {
             this.lab_coin.text = i.ToString();
 

@@ -181,12 +181,12 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
         }
     }
     /// <summary>
-    /// The button toggles the session. In state None it sends a stop request, and in any other
+    /// The button toggles the session. While it runs (FuMo) it sends a stop request, and in any other
     /// state it sends a start request and registers OnFosterTouch for the touch updates.
     /// </summary>
     private void OnPick(GameObject btn)
     {
-        if (MonoSingleton<App>.Instance().yanChengState == YangChengState.None)
+        if (MonoSingleton<App>.Instance().yanChengState == YangChengState.FuMo)
         {
             Singleton<mqantData>.Instance().Send_HD_FosterStop(ExFosterStopCallback);
         }
@@ -419,7 +419,7 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
         }
     }
     /// <summary>
-    /// Taps count only in session state None. The request key returned by the send is mapped to the
+    /// Taps count only while a session runs (FuMo). The request key returned by the send is mapped to the
     /// tapped object, and a repeat with the same key replaces the entry.
     /// </summary>
     private void OnCatClick(GameObject go)
@@ -431,7 +431,7 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
 
         NodeBase nodeBase = go.GetComponent<NodeBase>();
 
-        if (MonoSingleton<App>.Instance().yanChengState == YangChengState.None)
+        if (MonoSingleton<App>.Instance().yanChengState == YangChengState.FuMo)
         {
             string key = Singleton<mqantData>.Instance().Send_HD_FosterTouch(ExFireCallback, nodeBase.curNode.Pos_X, nodeBase.curNode.Pos_Y);
 

@@ -64,10 +64,10 @@ public class EGroupView : MainPanelGroupViewBase, IMsgReceiver
         MsgDispatcher.RegisterLogicMsg(this, "LVChange", LVChangeCallBack);
 
         // Lists already loaded before this view woke are drawn at once, since their refresh events
-        // were sent earlier and would otherwise be missed.
-        if(AppData.Instance().frientList != null)
+        // were sent earlier and would otherwise be missed; the view starts as rank, so the rank list.
+        if(AppData.Instance().onRanList != null)
         {
-            friendListGroup.ResetPanel(0);
+            friendListGroup.ResetPanel(1);
         }
 
         if (AppData.Instance().friendApplyList != null)

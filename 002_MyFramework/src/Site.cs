@@ -84,34 +84,32 @@ public class Site : MonoBehaviour, IMsgSender
                         }
                         break;
                     case "sound":
-                        // Saving 1 here shows img2, while Start shows img1 for 1, so the icon
-                        // differs from the one Start shows for the same stored value.
+                        // The icon shown for the new value is the one Start shows for it.
                         if (PlayerPrefs.GetInt("Sound") == 0)
                         {
                             PlayerPrefs.SetInt("Sound", 1);
-                            Sound.sprite = img2;
+                            Sound.sprite = img1;
 
                         }
                         else
                         {
                             PlayerPrefs.SetInt("Sound", 0);
-                            Sound.sprite = img1;
+                            Sound.sprite = img2;
                         }
                         break;
-                    // The case label has a leading space, so only an object named exactly " music"
-                    // matches.
-                    case " music":
+                    case "music":
+                        // As in Start: Music 1 is off (Bgm 0), Music 0 on (Bgm 1).
                         if (PlayerPrefs.GetInt("Music") == 0)
                         {
                             PlayerPrefs.SetInt("Music", 1);
-                            Music.sprite = img2;
-                            MsgDispatcher.SendLogicMsg(this, SysDefine.Events.Bgm, 1);
+                            Music.sprite = img1;
+                            MsgDispatcher.SendLogicMsg(this, SysDefine.Events.Bgm, 0);
                         }
                         else
                         {
                             PlayerPrefs.SetInt("Music", 0);
-                            Music.sprite = img1;
-                            MsgDispatcher.SendLogicMsg(this, SysDefine.Events.Bgm, 0);
+                            Music.sprite = img2;
+                            MsgDispatcher.SendLogicMsg(this, SysDefine.Events.Bgm, 1);
                         }
                         break;
                 }

@@ -146,12 +146,18 @@ namespace GameServerStub
             }
         }
 
+        /// <summary>Drops a connection; its user's friends hear that it went offline when it has no other.</summary>
         private Conn Close(Conn c)
         {
             lock (Sync)
             {
+                bool closed = c.Closed;
                 c.Closed = true;
                 conns.Remove(c);
+                if (!closed && c.User != null && !Online(c.User))
+                {
+                    Tell(c.User, "OnOtherOffline");
+                }
             }
             c.Signal.Release();
             return c;

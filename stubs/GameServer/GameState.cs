@@ -20,7 +20,10 @@ namespace GameServerStub
     /// <summary>A user's foster board and its counters.</summary>
     public class Foster
     {
-        public int Collect, Left;
+        public int Collect, Left, Turn, Total;
+        /// <summary>Unix seconds when the touches are refilled, -1 while some are left.</summary>
+        public long NextTime = -1;
+        public bool Running;
         public List<Node> Nodes = new List<Node>();
         public Node NodeNext;
     }
@@ -35,9 +38,16 @@ namespace GameServerStub
         public string Guid, From, To;
     }
 
+    /// <summary>A friendly-match invite, open until its time is up.</summary>
+    public class MatchInvite
+    {
+        public string From, To;
+        public DateTime Until;
+    }
+
     internal class Seed
     {
-        public int StartCoin, ExpPerLv;
+        public int StartCoin, ExpPerLv, InviteTimeout;
         public List<PetDef> Pets;
         public Dictionary<string, List<GoodDef>> Malls;
         public List<User> Users;
@@ -66,7 +76,7 @@ namespace GameServerStub
 
     internal class BoardDef
     {
-        public int Max_X, Max_Y, CoinMax, Left, Seed;
+        public int Max_X, Max_Y, CoinMax, Left, Seed, CoinPerCat, Refill;
         public double Size, Offer, TopMargin, Empty;
     }
 
@@ -80,6 +90,8 @@ namespace GameServerStub
         public readonly Dictionary<string, User> Users = new Dictionary<string, User>();
         /// <summary>Friend requests not yet answered.</summary>
         public readonly List<FriendRequest> Requests = new List<FriendRequest>();
+        /// <summary>Friendly-match invites not yet agreed.</summary>
+        public readonly List<MatchInvite> Invites = new List<MatchInvite>();
         private readonly HashSet<string> orders = new HashSet<string>();
         private readonly Seed seed;
         private readonly Dictionary<string, Func<Ctx, string>> handlers;
@@ -111,6 +123,16 @@ namespace GameServerStub
                 ["Catdomino/HD_RankList"] = RankList,
                 ["Catdomino/HD_FosterCatList"] = FosterCatList,
                 ["Catdomino/HD_Buy"] = Buy,
+                ["Catdomino/HD_PetLvUp"] = PetLvUp,
+                ["Catdomino/HD_PetSetFight"] = PetSetFight,
+                ["Catdomino/HD_FosterStart"] = FosterStart,
+                ["Catdomino/HD_FosterTouch"] = FosterTouch,
+                ["Catdomino/HD_FosterStop"] = FosterStop,
+                ["Catdomino/HD_UserSearch"] = UserSearch,
+                ["Catdomino/HD_FriendAdd"] = FriendAdd,
+                ["Catdomino/HD_FriendAgree"] = FriendAgree,
+                ["Catdomino/HD_MatchFriend"] = MatchFriend,
+                ["Catdomino/HD_AgreeMatchFriend"] = AgreeMatchFriend,
             };
             AddBattleHandlers();
         }
@@ -176,6 +198,26 @@ namespace GameServerStub
 
         private static void Push(Ctx x, string topic, object body) => x.Pushes.Add(Tuple.Create(x.Conn, "Catdomino/" + topic, body));
 
+        /// <summary>A push to every connection where that user is logged in.</summary>
+        private void PushTo(Ctx x, User u, string topic, object body)
+        {
+            foreach (Conn c in conns.Where(c => !c.Closed && c.User == u))
+            {
+                x.Pushes.Add(Tuple.Create(c, "Catdomino/" + topic, body));
+            }
+        }
+
+        /// <summary>Tells the online friends of u that u came online or went offline.</summary>
+        private void Tell(User u, string topic)
+        {
+            foreach (Conn c in conns.Where(c => !c.Closed && c.User != null && u.Friends.Contains(c.User.UserId)))
+            {
+                Enqueue(c, "Catdomino/" + topic, new { User_Id = u.UserId }, false);
+            }
+        }
+
+        private static int Int(JsonElement e, string name) => int.TryParse(Str(e, name), out int v) ? v : -1;
+
         private static string Str(JsonElement e, string name)
         {
             JsonElement v;
@@ -231,12 +273,20 @@ namespace GameServerStub
                 u = NewUser(id);
             }
             u.Password ??= password;
+            bool wasOnline = Online(u);
             x.Conn.User = u;
+            if (!wasOnline)
+            {
+                Tell(u, "OnOtherOnline");
+            }
             Push(x, "OnLogin", LoginBody(u, isNew ? 1 : 0));
             Push(x, "OnMallGoods", MallBody(u, MallGold));
             Push(x, "OnMallGoods", MallBody(u, MallPets));
             Push(x, "OnGetMyPets", PetsBody(u));
             Push(x, "OnFriendApplyList", ApplyListBody(u));
+            // The friend and rank tabs have their lists at once, not only after the game's first poll.
+            Push(x, "OnFriendList", FriendListBody(u));
+            Push(x, "OnRankList", RankBody());
             return string.Empty;
         }
 
@@ -278,6 +328,7 @@ namespace GameServerStub
             }
             x.User.Name = name;
             Push(x, "OnLogin", LoginBody(x.User, 0));
+            Push(x, "OnRankList", RankBody());
             return string.Empty;
         }
 
@@ -308,11 +359,59 @@ namespace GameServerStub
                 d.Name, d.Damage_Max, d.Hp_Max,
                 Damage = Math.Min(d.Damage + (lv - 1) * d.DamageUp, d.Damage_Max),
                 Hp = Math.Min(d.Hp + (lv - 1) * d.HpUp, d.Hp_Max),
-                Lv = lv, Pet_Id = id, UpCoin = d.UpCoin * lv,
+                Lv = lv, Pet_Id = id, UpCoin = UpCoin(d, lv),
             };
         }
 
-        /// <summary>An order id (outtradeno) counts once for all users; a second use is an error.</summary>
+        /// <summary>The next level's cost; 0 once Hp and Damage are both at their maximum (the game shows "max level").</summary>
+        private static int UpCoin(PetDef d, int lv)
+        {
+            bool max = d.Hp + (lv - 1) * d.HpUp >= d.Hp_Max && d.Damage + (lv - 1) * d.DamageUp >= d.Damage_Max;
+            return max ? 0 : d.UpCoin * lv;
+        }
+
+        private void Coins(Ctx x) => Push(x, "OnLogin", LoginBody(x.User, 0));
+
+        private string PetLvUp(Ctx x)
+        {
+            User u = x.User;
+            string id = Str(x.Body, "pet_id");
+            if (!u.Pets.TryGetValue(id, out int lv))
+            {
+                return "没有这只宠物";
+            }
+            int cost = UpCoin(Pet(id), lv);
+            if (cost == 0)
+            {
+                return "宠物已满级";
+            }
+            if (u.Coin < cost)
+            {
+                return "金币不足";
+            }
+            u.Coin -= cost;
+            u.Pets[id] = lv + 1;
+            Push(x, "OnGetMyPets", PetsBody(u));
+            Coins(x);
+            return string.Empty;
+        }
+
+        private string PetSetFight(Ctx x)
+        {
+            string id = Str(x.Body, "pet_id");
+            if (!x.User.Pets.ContainsKey(id))
+            {
+                return "没有这只宠物";
+            }
+            x.User.FightPetId = id;
+            Push(x, "OnGetMyPets", PetsBody(x.User));
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// An order id (outtradeno) counts once for all users; a second use is an error. A pet of the
+        /// pet mall is bought with coins, once.
+        /// </summary>
         private string Buy(Ctx x)
         {
             string order = Str(x.Body, "outtradeno");
@@ -325,7 +424,27 @@ namespace GameServerStub
                 x.User.Orders.Add(order);
                 return string.Empty;
             }
-            return "暂不支持购买该商品";
+            User u = x.User;
+            string product = Str(x.Body, "product_id");
+            GoodDef g = Str(x.Body, "mall_id") == MallPets ? seed.Malls[MallPets].FirstOrDefault(d => d.id == product) : null;
+            if (g == null)
+            {
+                return "暂不支持购买该商品";
+            }
+            if (u.Pets.ContainsKey(g.pet))
+            {
+                return "已经拥有该宠物";
+            }
+            if (u.Coin < g.price)
+            {
+                return "金币不足";
+            }
+            u.Coin -= (int)g.price;
+            u.Pets[g.pet] = 1;
+            Push(x, "OnMallGoods", MallBody(u, MallPets));
+            Push(x, "OnGetMyPets", PetsBody(u));
+            Coins(x);
+            return string.Empty;
         }
 
         // ---- friends and ranking ----
@@ -340,45 +459,247 @@ namespace GameServerStub
             return new { code = "200", obj = new { result } };
         }
 
-        private string FriendList(Ctx x)
+        private object FriendListBody(User u)
         {
-            object[] result = x.User.Friends.Where(Users.ContainsKey).Select(id => Users[id]).Select(f => (object)new
+            object[] result = u.Friends.Where(Users.ContainsKey).Select(id => Users[id]).Select(f => (object)new
             {
                 FriendHeadPortraitUrl = string.Empty, FriendId = f.UserId, FriendName = f.Name,
                 UserId = f.UserId, f.Lv, f.Exp, Nickname = f.Name, IsOnline = Online(f) ? 1 : -1,
                 PetId = f.FightPetId, PetName = Pet(f.FightPetId).Name, PetLv = PetLv(f, f.FightPetId),
             }).ToArray();
-            Push(x, "OnFriendList", new { code = "200", obj = new { result } });
+            return new { code = "200", obj = new { result } };
+        }
+
+        private string FriendList(Ctx x)
+        {
+            Push(x, "OnFriendList", FriendListBody(x.User));
             return string.Empty;
         }
 
-        private string RankList(Ctx x)
+        private object RankBody()
         {
             object[] ranklist = Ranked().Select((u, i) => (object)new
             {
                 rank_index = i + 1, user_id = u.UserId, score = Score(u).ToString(), nick_name = u.Name,
                 headportrait_url = string.Empty, u.Lv, Nickname = u.Name,
             }).ToArray();
-            Push(x, "OnRankList", new { code = "200", msg = string.Empty, obj = new { ranklist } });
+            return new { code = "200", msg = string.Empty, obj = new { ranklist } };
+        }
+
+        private string RankList(Ctx x)
+        {
+            Push(x, "OnRankList", RankBody());
+            return string.Empty;
+        }
+
+        /// <summary>The user's card for a search by User_Id (the IceId a friend request names).</summary>
+        private string UserSearch(Ctx x)
+        {
+            if (!Users.TryGetValue(Str(x.Body, "user_id").Trim(), out User f))
+            {
+                return "没有找到该用户";
+            }
+            Push(x, "OnUserInfo", new
+            {
+                IceId = f.UserId, f.UserId, f.Lv, f.Exp, Nickname = f.Name, IsOnline = Online(f) ? 1 : -1,
+                PetId = f.FightPetId, PetName = Pet(f.FightPetId).Name, PetLv = PetLv(f, f.FightPetId),
+            });
+            return string.Empty;
+        }
+
+        private string FriendAdd(Ctx x)
+        {
+            User u = x.User;
+            string id = Str(x.Body, "object_id");
+            if (!Users.TryGetValue(id, out User f))
+            {
+                return "没有找到该用户";
+            }
+            if (f == u)
+            {
+                return "不能添加自己为好友";
+            }
+            if (u.Friends.Contains(id))
+            {
+                return "你们已经是好友了";
+            }
+            if (Requests.Any(r => r.From == u.UserId && r.To == id))
+            {
+                return "已经发送过好友请求";
+            }
+            Requests.Add(new FriendRequest { Guid = Guid.NewGuid().ToString(), From = u.UserId, To = id });
+            PushTo(x, f, "OnFriendApplyList", ApplyListBody(f));
+            return string.Empty;
+        }
+
+        /// <summary>Accept makes both friends (and drops any request between them); refuse drops the request.</summary>
+        private string FriendAgree(Ctx x)
+        {
+            User u = x.User;
+            string answer = Str(x.Body, "respond_result");
+            FriendRequest r = Requests.FirstOrDefault(q => q.Guid == Str(x.Body, "request_id") && q.To == u.UserId);
+            if (r == null)
+            {
+                return "好友请求不存在";
+            }
+            if (answer != "accept" && answer != "refuse")
+            {
+                return "无效的回复: " + answer;
+            }
+            Requests.Remove(r);
+            if (answer == "accept" && Users.TryGetValue(r.From, out User f) && !u.Friends.Contains(f.UserId))
+            {
+                u.Friends.Add(f.UserId);
+                f.Friends.Add(u.UserId);
+                Requests.RemoveAll(q => q.From == u.UserId && q.To == f.UserId);
+                PushTo(x, f, "OnFriendList", FriendListBody(f));
+            }
+            Push(x, "OnFriendApplyList", ApplyListBody(u));
+            Push(x, "OnFriendList", FriendListBody(u));
+            return string.Empty;
+        }
+
+        // ---- friendly match, as far as the invite ----
+
+        private string MatchFriend(Ctx x)
+        {
+            User u = x.User;
+            Invites.RemoveAll(i => i.Until < DateTime.UtcNow || i.From == u.UserId);
+            if (!Users.TryGetValue(Str(x.Body, "User_Id"), out User f) || !u.Friends.Contains(f.UserId))
+            {
+                return "对方不是你的好友";
+            }
+            if (!Online(f))
+            {
+                return "好友不在线";
+            }
+            Invites.Add(new MatchInvite { From = u.UserId, To = f.UserId, Until = DateTime.UtcNow.AddSeconds(seed.InviteTimeout) });
+            PushTo(x, f, "OnMatchFriend", new { User_Id = u.UserId, u.Name, agreeTimeOut = seed.InviteTimeout });
+            return string.Empty;
+        }
+
+        private string AgreeMatchFriend(Ctx x)
+        {
+            string from = Str(x.Body, "User_Id");
+            Invites.RemoveAll(i => i.Until < DateTime.UtcNow);
+            MatchInvite invite = Invites.FirstOrDefault(i => i.From == from && i.To == x.User.UserId);
+            Conn inviter = conns.FirstOrDefault(c => !c.Closed && c.User != null && c.User.UserId == from);
+            if (invite == null)
+            {
+                return "邀请已失效";
+            }
+            Invites.Remove(invite);
+            if (inviter == null)
+            {
+                return "对方已离线";
+            }
+            // The battle part (Battle.cs): the inviter fires first.
+            StartBattle(x, inviter, x.Conn);
             return string.Empty;
         }
 
         // ---- foster board ----
 
+        /// <summary>The user's board, made on first use; its touches come back once NextTime has passed.</summary>
+        private Foster Board(User u)
+        {
+            u.Foster ??= NewBoard(u.UserId);
+            if (u.Foster.NextTime != -1 && DateTimeOffset.UtcNow.ToUnixTimeSeconds() >= u.Foster.NextTime)
+            {
+                u.Foster.Left = seed.Board.Left;
+                u.Foster.NextTime = -1;
+            }
+            return u.Foster;
+        }
+
         private string FosterCatList(Ctx x)
         {
-            User u = x.User;
-            if (u.Foster == null)
-            {
-                u.Foster = NewBoard(u.UserId);
-            }
+            Foster f = Board(x.User);
             BoardDef b = seed.Board;
             Push(x, "OnFosterCatList", new
             {
-                collect = u.Foster.Collect, next_time = -1, left = u.Foster.Left, b.Max_X, b.Max_Y, b.Size, b.Offer,
-                b.CoinMax, b.TopMargin, nodes = u.Foster.Nodes, nodeNext = u.Foster.NodeNext,
+                collect = f.Collect, next_time = f.NextTime, left = f.Left, b.Max_X, b.Max_Y, b.Size, b.Offer,
+                b.CoinMax, b.TopMargin, nodes = f.Nodes, nodeNext = f.NodeNext,
             });
             return string.Empty;
+        }
+
+        private string FosterStart(Ctx x)
+        {
+            Foster f = Board(x.User);
+            if (f.Left <= 0)
+            {
+                return "收获次数已用完, 请稍后再来";
+            }
+            f.Running = true;
+            f.Turn = f.Total = 0;
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// A touch lights the chain from that cat (Chain) and pays CoinPerCat for each cat lit; the
+        /// session ends when no touch is left.
+        /// </summary>
+        private string FosterTouch(Ctx x)
+        {
+            Foster f = Board(x.User);
+            BoardDef b = seed.Board;
+            if (!f.Running)
+            {
+                return "请先开始收获";
+            }
+            int px = Int(x.Body, "Pos_X"), py = Int(x.Body, "Pos_Y");
+            Node n = f.Nodes.FirstOrDefault(m => m.Pos_X == px && m.Pos_Y == py);
+            if (n == null)
+            {
+                return "这里没有猫";
+            }
+            int coins = Chain(f, n) * b.CoinPerCat;
+            f.Turn++;
+            f.Left--;
+            f.Total += coins;
+            f.Collect = Math.Min(b.CoinMax, f.Collect + coins);
+            x.User.Coin += coins;
+            if (f.Left == 0)
+            {
+                f.Running = false;
+                f.NextTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + b.Refill;
+            }
+            Push(x, "OnFosterTouch", new { turn = f.Turn, total = f.Total, left = f.Left, is_end = f.Running ? 0 : 1 });
+            Coins(x);
+            return string.Empty;
+        }
+
+        private string FosterStop(Ctx x)
+        {
+            Foster f = Board(x.User);
+            if (!f.Running)
+            {
+                return "没有正在进行的收获";
+            }
+            f.Running = false;
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// The chain as the game shows it: each cat reached turns (type 0 clockwise, 1 the other way,
+        /// 2 and 3 about), then the chain steps one cell its new way (type 3 two cells; a Direction_Y
+        /// of 1 is the row above) until no cat is there. Returns the number of cats lit; a chain that
+        /// has run through every state of the board is cut off.
+        /// </summary>
+        private static int Chain(Foster f, Node n)
+        {
+            int count = 0;
+            while (n != null && count <= 4 * f.Nodes.Count)
+            {
+                int dx = n.Direction_X, dy = n.Direction_Y;
+                n.Direction_X = n.Type == 0 ? dy : n.Type == 1 ? -dy : -dx;
+                n.Direction_Y = n.Type == 0 ? -dx : n.Type == 1 ? dx : -dy;
+                count++;
+                int step = n.Type == 3 ? 2 : 1, nx = n.Pos_X + n.Direction_X * step, ny = n.Pos_Y - n.Direction_Y * step;
+                n = f.Nodes.FirstOrDefault(m => m.Pos_X == nx && m.Pos_Y == ny);
+            }
+            return count;
         }
 
         /// <summary>

@@ -84,6 +84,11 @@ namespace uPLibrary.Networking.M2Mqtt
 
         public ushort Publish(string topic, byte[] message, byte qosLevel, bool retain)
         {
+            // M2Mqtt queues a publish (or a subscription) and returns; with no connection it is never sent, and nothing is thrown.
+            if (!client.IsConnected)
+            {
+                return NextId();
+            }
             MqttApplicationMessage m = new MqttApplicationMessageBuilder()
                 .WithTopic(topic)
                 .WithPayload(message)
@@ -96,6 +101,10 @@ namespace uPLibrary.Networking.M2Mqtt
 
         public ushort Subscribe(string[] topics, byte[] qosLevels)
         {
+            if (!client.IsConnected)
+            {
+                return NextId();
+            }
             MqttClientSubscribeOptionsBuilder b = new MqttClientSubscribeOptionsBuilder();
             for (int i = 0; i < topics.Length; i++)
             {
@@ -108,6 +117,10 @@ namespace uPLibrary.Networking.M2Mqtt
 
         public ushort Unsubscribe(string[] topics)
         {
+            if (!client.IsConnected)
+            {
+                return NextId();
+            }
             MqttClientUnsubscribeOptionsBuilder b = new MqttClientUnsubscribeOptionsBuilder();
             foreach (string t in topics)
             {
