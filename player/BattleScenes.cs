@@ -47,19 +47,6 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// PushPanel, the notices' host, as in MainUI: its overlays start hidden.
-    /// </summary>
-    static void Overlays()
-    {
-        Transform push = Add<Image>("PushPanel").transform;
-        foreach (string name in new[] { "loading", "noticUI", "login", "site", "XinShou", "BackgroundImg" })
-        {
-            Host.CreateBlank(name, push).SetActive(false);
-        }
-        push.gameObject.AddComponent<PushPanel>();
-    }
-
-    /// <summary>
     /// Puts the objects of a component's fields under parent (an array field gets two), as a prefab
     /// nests them.
     /// </summary>

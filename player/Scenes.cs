@@ -28,13 +28,7 @@ public static partial class Scenes
         Add<AppEnter>("AppEnter");
         Add<ICESDKCenter>("ICESDKCenter");
         Add<Camera>("Camera");
-        Transform push = Add<Image>("PushPanel").transform;
-        // The overlays start hidden; PushPanel shows them.
-        foreach (string name in new[] { "loading", "noticUI", "login", "site", "XinShou", "BackgroundImg" })
-        {
-            Host.CreateBlank(name, push).SetActive(false);
-        }
-        push.gameObject.AddComponent<PushPanel>();
+        Overlays();
         Transform canvas = Add<Canvas>("Canvas").transform;
         // The tab bar counts its children as its five buttons, so its other parts sit beside it.
         UIBtmButtonGroup group = Add<UIBtmButtonGroup>("UIBtmButtonGroup", canvas);
@@ -57,5 +51,18 @@ public static partial class Scenes
         Add<EGroupView>("EGroupView", canvas);
         Add<BackIgnore>("BackIgnore", canvas).gameObject.AddComponent<Image>();
         Add<UI_Loading>("UI_Loading", canvas);
+    }
+
+    /// <summary>
+    /// PushPanel, the notices' host: its overlays start hidden; PushPanel shows them.
+    /// </summary>
+    static void Overlays()
+    {
+        Transform push = Add<Image>("PushPanel").transform;
+        foreach (string name in new[] { "loading", "noticUI", "login", "site", "XinShou", "BackgroundImg" })
+        {
+            Host.CreateBlank(name, push).SetActive(false);
+        }
+        push.gameObject.AddComponent<PushPanel>();
     }
 }

@@ -299,7 +299,7 @@ namespace GameServerStub
             }
             adCoins.Remove(x.User);
             x.User.Coin += coin;
-            Push(x, "OnLogin", LoginBody(x.User, 0));
+            Coins(x);
             return string.Empty;
         }
 
@@ -329,10 +329,7 @@ namespace GameServerStub
                         Log?.Invoke("battle timer failed: " + ex);
                         x.Pushes.Clear();
                     }
-                    foreach (Tuple<Conn, string, object> p in x.Pushes)
-                    {
-                        Enqueue(p.Item1, p.Item2, p.Item3, false);
-                    }
+                    Flush(x);
                 }
             });
         }

@@ -180,10 +180,7 @@ namespace GameServerStub
                 {
                     Enqueue(c, topic, new { Error = error }, true);
                 }
-                foreach (Tuple<Conn, string, object> p in x.Pushes)
-                {
-                    Enqueue(p.Item1, p.Item2, p.Item3, false);
-                }
+                Flush(x);
                 if (c.User != null && c.Deferred.Count > 0)
                 {
                     List<Tuple<string, string>> deferred = new List<Tuple<string, string>>(c.Deferred);
@@ -193,6 +190,15 @@ namespace GameServerStub
                         Handle(c, d.Item1, d.Item2);
                     }
                 }
+            }
+        }
+
+        /// <summary>Sends the pushes a handler made, in order.</summary>
+        private void Flush(Ctx x)
+        {
+            foreach (Tuple<Conn, string, object> p in x.Pushes)
+            {
+                Enqueue(p.Item1, p.Item2, p.Item3, false);
             }
         }
 
@@ -327,7 +333,7 @@ namespace GameServerStub
                 return "昵称不能为空";
             }
             x.User.Name = name;
-            Push(x, "OnLogin", LoginBody(x.User, 0));
+            Coins(x);
             Push(x, "OnRankList", RankBody());
             return string.Empty;
         }
