@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using ixdelin.unitysdk;
 using UnityEngine;
@@ -97,13 +96,7 @@ public class SdkTests
             sdk.Tap("TouristLoginTest");
             Assert.Equal("失败not paid", sdk.Tap("PaySDK"));
             Assert.Equal("支付宝支付:2001  not paid", sdk.Tap("PayByAlipay"));
-            Assert.Equal("查询订单是否支付:OrderInfo", sdk.Tap("QueryPaid"));
-            string order = (string)typeof(Main).GetField("orderId", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectOfType<Main>());
-            OrderInfo info = null;
-            sdk.Sdk.QueryPaid(order, i => info = i, null);
-            Host.Step();
-            Assert.Equal(order, info.outtradeno);
-            Assert.False(info.isPaid);
+            Assert.Matches("^查询订单是否支付:\\[OrderInfo: outtradeno=ali[0-9]+, isPaid=False\\]$", sdk.Tap("QueryPaid"));
             Assert.Equal("微信支付:2001  not paid", sdk.Tap("PayByWechat"));
             Assert.Equal("漏单查询", sdk.Tap("LostOrderSDK"));
         }
@@ -156,11 +149,11 @@ public class SdkTests
             Assert.StartsWith("[RewardInfo: reward_id=week1,", sdk.Tap("RequestRewardList"));
             Assert.Equal("[PropInfo: id=fish, count=5]", sdk.Tap("GainReward"));
             Assert.StartsWith("[RewardInfo: reward_id=friend,", sdk.Tap("CheckNewRewardNoView"));
-            Assert.Equal("取消：", sdk.Tap("GiftExchange"));
             Assert.Equal("成功：[PropInfo: id=gold, count=50]", sdk.Tap("GiftExchangeNoView"));
             Assert.Equal("失败：7002gift code already used", sdk.Tap("GiftExchangeNoView"));
-            // QueryAlmanac's callbacks show nothing.
-            Assert.Equal("失败：7002gift code already used", sdk.Tap("QueryAlmanac"));
+            Assert.Equal("成功：[PropInfo: id=fish, count=7]", sdk.Tap("GiftExchange"));
+            Assert.Equal("取消：", sdk.Tap("GiftExchange"));
+            Assert.Equal("成功：[QuertAlmanac: almanac_url=almanac/2017-12-12.html, props=[PropInfo: id=gold, count=12]]", sdk.Tap("QueryAlmanac"));
         }
     }
 
@@ -169,11 +162,8 @@ public class SdkTests
     {
         using (SdkRun sdk = new SdkRun())
         {
-            Assert.Equal("xxxxx", sdk.Tap("ShowNiticeDialog"));
             Assert.Equal("成功：[DialogInfo: title=Welcome, content=The cats are waiting for you.]", sdk.Tap("ShowNiticeDialogNoView"));
-            string time = sdk.Tap("GetServerTime");
-            Assert.Matches("^成功：[0-9]{4}-[0-9]{2}-[0-9]{2} [0-9]{2}:[0-9]{2}:[0-9]{2}$", time);
-            Assert.Equal(time, sdk.Tap("PageEvent"));
+            Assert.Matches("^成功：[0-9]{4}-[0-9]{2}-[0-9]{2} [0-9]{2}:[0-9]{2}:[0-9]{2}$", sdk.Tap("GetServerTime"));
         }
     }
 

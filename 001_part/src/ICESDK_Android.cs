@@ -115,6 +115,11 @@ public class OrderInfo
 		get;
 		set;
 	}
+
+	public override string ToString ()
+	{
+		return string.Format ("[OrderInfo: outtradeno={0}, isPaid={1}]", outtradeno, isPaid);
+	}
 }
 
 /// <summary>
@@ -255,9 +260,7 @@ public class QuertAlmanacInfo
 
 	public override string ToString ()
 	{
-		// props is formatted with the default List ToString, so it shows the type name rather than
-		// the items.
-		return string.Format ("[QuertAlmanac: almanac_url={0}, props={1}]", almanac_url, props);
+		return string.Format ("[QuertAlmanac: almanac_url={0}, props={1}]", almanac_url, string.Join (", ", props));
 	}
 
 }
@@ -532,8 +535,8 @@ public class ICESDK_Android : ICESDK_Base
 	/// <param name="eventName">Event name.</param>
 	public override void PageEvent (string eventId, string eventName)
 	{
-		// Only the base handles page events. Nothing is sent to the native side.
 		base.PageEvent (eventId, eventName); 
+		javaObject.Call ("PageEvent", eventId, eventName);
 	}
 
 	/// <summary>
@@ -883,6 +886,14 @@ public class ICESDK_Android : ICESDK_Base
         javaObject.Call ("getUserRanke", iceSdkParameter.UserId, gtid);
 	}
 
+	/// <summary>
+	/// Gets the user range rank.
+	/// </summary>
+	/// <param name="gtid">Gtid.</param>
+	/// <param name="preRank">Pre rank.</param>
+	/// <param name="nextRank">Next rank.</param>
+	/// <param name="SucceedCallback">Succeed callback.</param>
+	/// <param name="FailedCallback">Failed callback.</param>
 	public override void GetUserRangeRank (string gtid, int preRank, int nextRank, System.Action<List<RankListInfo>> SucceedCallback, System.Action<string, string> FailedCallback)
 	{
 		base.GetUserRangeRank (gtid, preRank, nextRank, SucceedCallback, FailedCallback);

@@ -531,11 +531,10 @@ public class Main : MonoBehaviour
     }
     public void QueryAlmanac()
     {
-        // Both callbacks are left empty, so this call shows nothing on screen whether it succeeds
-        // or fails.
         iceSdk.QueryAlmanac("2017-12-12", (obj) => {
+            UnityTip.instance.ShowUnityTip("成功：" + obj.ToString());
         }, (arg1,arg2)=> {
-          
+            UnityTip.instance.ShowUnityTip("失败：" + arg1 + arg2);
         });
     }
 

@@ -11,7 +11,7 @@ using UnityEngine;
 namespace ixdelin.unitysdk
 {
     // Reached through AndroidJavaClass/AndroidJavaObject by reflection; answers only through
-    // UnityPlayer.UnitySendMessage (next frame), never inside the call (sdk-bridge.md). Accounts,
+    // UnityPlayer.UnitySendMessage (next frame), never inside the call (README). Accounts,
     // saves, scores and orders live in memory; malls, goods, props, rewards, gifts and notices come
     // from sdkdata.json beside the program. Billing answers unpaid.
     public class IxdelinBridge
@@ -94,6 +94,11 @@ namespace ixdelin.unitysdk
         public void BLog(string msg)
         {
             Debug.Log("[sdk] " + msg);
+        }
+
+        public void PageEvent(string eventId, string eventName)
+        {
+            Debug.Log("[page event] " + eventId + " " + eventName);
         }
 
         // Signs in with this device's account (created on first use); there is no UI to show or cancel.
@@ -454,11 +459,17 @@ namespace ixdelin.unitysdk
             Send("GetServerTime_succeed", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
         }
 
-        // The view needs a code typed in it; headless, it closes without one.
+        // The window exchanges the first gift code the signed-in account has not used, as if typed; it closes when none is left.
         public void GiftExchange()
         {
+            string code = current == null ? null : Data["gifts"].Keys.FirstOrDefault(c => !current.Gifts.Contains(c));
             if (current == null) Fail("GiftExchange", "1007", "not signed in");
-            else Send("GiftExchange_cancel", "no code typed");
+            else if (code == null) Send("GiftExchange_cancel", "no gift code left");
+            else
+            {
+                current.Gifts.Add(code);
+                Send("GiftExchange_succeed", Data["gifts"][code].ToJson());
+            }
         }
 
         // Each code once per account.
