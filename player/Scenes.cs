@@ -1,5 +1,5 @@
 // The start's scenes: there are no scene files here, so each scene's root objects are built from
-// blank objects (design.md), with only the plain values the code needs set.
+// blank objects, with only the plain values the code needs set.
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;

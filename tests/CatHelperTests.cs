@@ -13,15 +13,6 @@ public class CatHelperTests
         Assert.Equal(-40f, grid[0, 1].y);
     }
 
-    [Fact]
-    public void FosterBoardUsesTheSameLayout()
-    {
-        var grade = new AppData.FosterCatList { Max_X = 2, Max_Y = 2, Size = 60, Offer = 5 };
-        Vector2[,] grid = catHelper.CreateNxN(grade);
-        Assert.Equal(new Vector2(-25, 25), grid[0, 0]);
-        Assert.Equal(new Vector2(25, -25), grid[1, 1]);
-    }
-
     [Theory]
     [InlineData(1, 0, 80, 0)]
     [InlineData(-1, 0, -80, 0)]

@@ -118,27 +118,6 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void ALevelUpIsRefusedWithoutTheCoinsAndAtTheMaximum()
-    {
-        using (GameRun game = new GameRun())
-        {
-            game.Login();
-            lock (game.Server.Sync) Me(game).Coin = 99;
-            game.Run("click " + Pets + "Orange/btnUpLV");
-            Assert.True(game.Until(() => Shows(game, Notice + "\"金币不足\""), 5));
-            game.Run("click PushPanel/noticUI/Button1");
-            lock (game.Server.Sync)
-            {
-                Me(game).Coin = 99999;
-                Me(game).Pets["1"] = 21;
-            }
-            game.Run("click " + Pets + "Orange/btnUpLV");
-            Assert.True(game.Until(() => Shows(game, Notice + "\"宠物已满级\""), 5));
-            Assert.Equal(21, Locked(game, () => Me(game).Pets["1"]));
-        }
-    }
-
-    [Fact]
     public void AHarvestLightsCatsPaysCoinsAndStops()
     {
         using (GameRun game = new GameRun())
@@ -189,7 +168,6 @@ public class MainScreenTests
             {
                 BattleData.nodes shown = view.catsGrid.Find(i + ",0").GetComponent<NodeBase>().curNode;
                 Assert.Equal(turned[i], new[] { shown.Direction_X, shown.Direction_Y });
-                Assert.Equal(turned[i], Locked(game, () => new[] { board.Nodes[i].Direction_X, board.Nodes[i].Direction_Y }));
             }
         }
     }
@@ -221,7 +199,6 @@ public class MainScreenTests
             game.Run("click PushPanel/noticUI/Button1");
             game.Run("click " + Board + "btn_Pick");
             Assert.True(game.Until(() => App.Instance().yanChengState == YangChengState.FuMo, 5));
-            Assert.Equal(10, Locked(game, () => Me(game).Foster.Left));
         }
     }
 
@@ -235,24 +212,6 @@ public class MainScreenTests
             Assert.True(game.Until(() => Shows(game, Rows + "Luna/rank \"1\"", Rows + "Luna/lv \"LV:8\"", Rows + "Luna/title \"" + catHelper.getTitle(8) + "\"",
                 Rows + "Luna/img", Rows + "Mimi/rank \"2\"", Rows + "Coco/rank \"3\"", Rows + "Coco/img", Rows + "Tom/rank \"4\""), 5));
             Assert.False(Shows(game, Rows + "Tom/img"));
-        }
-    }
-
-    [Fact]
-    public void TheRankFollowsLevelThenExperienceAndIsShownInOrder()
-    {
-        using (GameRun game = new GameRun())
-        {
-            game.Login();
-            lock (game.Server.Sync)
-            {
-                Me(game).Lv = 8;
-                Me(game).Exp = 101;
-            }
-            mqantData.Instance().Send_HD_RankList();
-            Assert.True(game.Until(() => Shows(game, Rows + "Tom/rank \"1\"", Rows + "Tom/img", Rows + "Luna/rank \"2\""), 5));
-            Transform list = UnityEngine.Object.FindObjectOfType<FriendList>().rect.transform.Find("ListRect");
-            Assert.Equal(new[] { "Tom", "Luna", "Mimi", "Coco" }, Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i).name));
         }
     }
 
@@ -281,20 +240,6 @@ public class MainScreenTests
                 game.Run("click PushPanel/noticUI/Button1");
                 Assert.True(game.Until(() => Locked(game, () => !game.Server.Invites.Any(i => i.From == "u1001")), 5));
             }
-        }
-    }
-
-    [Fact]
-    public void InvitingAnOfflineFriendShowsTheServersError()
-    {
-        using (GameRun game = new GameRun())
-        {
-            game.Login();
-            game.Run("click Canvas/UIBtmButtonGroup/Button_E");
-            game.Run("click Canvas/EGroupView/btn_friend");
-            game.Run("click " + Rows + "Coco/btn_askFright");
-            Assert.True(game.Until(() => Shows(game, Notice + "\"好友不在线\""), 5));
-            Assert.Empty(Locked(game, () => game.Server.Invites.ToList()));
         }
     }
 

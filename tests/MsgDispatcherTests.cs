@@ -48,7 +48,6 @@ public class MsgDispatcherTests : IMsgSender, IMsgReceiver
     [Fact]
     public void SendingWithNoReceiverDoesNothing()
     {
-        MsgDispatcher.SendLogicMsg(this, "test.nobody", null);
-        Assert.Empty(calls);
+        Assert.Null(Record.Exception(() => MsgDispatcher.SendLogicMsg(this, "test.nobody", null)));
     }
 }

@@ -24,7 +24,7 @@ public enum GameState
 
 public enum AppState
 {
-	MyMqtt, Fight
+	Fight
 }
 
 public enum AppMode
@@ -33,11 +33,11 @@ public enum AppMode
 }
 
 /// <summary>
-/// Foster board state: None while idle, FuMo while a harvest runs.
+/// Foster board state: FuMo while a harvest runs, FuMoFinish while idle.
 /// </summary>
 public enum YangChengState
 {
-	None, FuMo, FuMoFinish
+	FuMo, FuMoFinish
 }
 
 public enum FightState

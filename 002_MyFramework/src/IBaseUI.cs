@@ -1,11 +1,3 @@
-using System;
-
 public interface IBaseUI
 {
-    void BringTop();
-    void Destroy();
-    void Hide();
-    Action OnClose();
-    Action OnFinishShow();
-    void Show();
 }

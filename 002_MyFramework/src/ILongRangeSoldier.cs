@@ -1,4 +1,3 @@
 public interface ILongRangeSoldier
 {
-    void ThrowWeapons(int type);
 }

@@ -1,8 +1,3 @@
-using UnityEngine;
-
 public interface IWresterSoldier
 {
-    void Wrest(Transform target);
-    void ThrowOut(Vector3 target);
-    void CaughtUp(Transform target);
 }

@@ -39,7 +39,7 @@ namespace UnityEngine
     public partial class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
@@ -49,11 +49,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine '{methodName}' couldn't be started!");
                 return null;
             }
-            return Engine.StartCoroutine(this, e, methodName);
+            return Engine.StartCoroutine(this, e);
         }
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.root == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
     }
 }

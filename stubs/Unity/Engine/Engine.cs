@@ -178,7 +178,7 @@ namespace UnityEngine
                     else if (mb.awoken)
                     {
                         if (mb.enabledF) Call(mb, "OnDisable");
-                        StopCoroutines(mb, co => true);
+                        StopCoroutines(mb);
                     }
                 }
         }
@@ -230,7 +230,7 @@ namespace UnityEngine
             {
                 if (m.GetParameters().Length != 0) continue;
                 object r = Run(m, target, null);
-                if (r is IEnumerator e && target is MonoBehaviour mb && name == "Start") StartCoroutine(mb, e, null);
+                if (r is IEnumerator e && target is MonoBehaviour mb && name == "Start") StartCoroutine(mb, e);
                 return r;
             }
             return null;
@@ -508,7 +508,7 @@ namespace UnityEngine
         }
 
         // ---------- coroutines ----------
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator e, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator e)
         {
             if (e == null) { Debug.LogError("Coroutine couldn't be started: routine is null"); return null; }
             if (mb.go == null || !mb.go.activeInHierarchy)
@@ -516,7 +516,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{mb.name}' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = mb, root = e, methodName = name };
+            Coroutine co = new Coroutine { owner = mb };
             co.stack.Push(e);
             coroutines.Add(co);
             Advance(co);
@@ -565,9 +565,9 @@ namespace UnityEngine
             return !co.done;
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> which)
+        internal static void StopCoroutines(MonoBehaviour mb)
         {
-            foreach (Coroutine co in coroutines) if (co.owner == mb && which(co)) co.done = true;
+            foreach (Coroutine co in coroutines) if (co.owner == mb) co.done = true;
         }
 
         // ---------- the frame ----------

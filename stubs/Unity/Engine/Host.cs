@@ -20,7 +20,7 @@ namespace UnityEngine
         public static void RegisterScene(int index, Action build) => SceneManager.builders[index] = build;
         public static void LoadScene(int index) => SceneManager.LoadScene(index);
 
-        // A blank object (design.md "Blank objects") for scene builders.
+        // A blank object for scene builders.
         public static GameObject CreateBlank(string name, Transform parent = null)
         {
             GameObject g = new GameObject(name) { isBlank = true };
@@ -77,7 +77,7 @@ namespace UnityEngine
             }
         }
 
-        // Presses the pointer on this object in one frame and releases it in the next (design.md "click").
+        // Presses the pointer on this object in one frame and releases it in the next.
         public static void Click(GameObject go)
         {
             if (go == null || !go.activeInHierarchy)
