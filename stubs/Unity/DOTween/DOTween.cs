@@ -109,11 +109,7 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Play(new Tweener(), null, duration, () =>
-            {
-                float s = getter();
-                return t => setter(s + (endValue - s) * t);
-            });
+            return ShortcutExtensions.Float(null, duration, () => getter(), v => setter(v), endValue);
         }
 
         /// <summary>An empty sequence: nothing is ever appended to one, so it just completes.</summary>

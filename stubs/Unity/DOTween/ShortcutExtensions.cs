@@ -20,16 +20,12 @@ namespace DG.Tweening
         /// <summary>Moves only y; x and z stay free for others to change meanwhile.</summary>
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.Play(new Tweener(), target, duration, () =>
+            return Float(target, duration, () => target.localPosition.y, y =>
             {
-                float s = target.localPosition.y;
-                return t =>
-                {
-                    Vector3 p = target.localPosition;
-                    p.y = s + (endValue - s) * t;
-                    target.localPosition = p;
-                };
-            });
+                Vector3 p = target.localPosition;
+                p.y = y;
+                target.localPosition = p;
+            }, endValue);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -97,11 +93,7 @@ namespace DG.Tweening
 
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
-            return DOTween.Play(new Tweener(), target, duration, () =>
-            {
-                Vector2 s = target.sizeDelta;
-                return t => target.sizeDelta = s + (endValue - s) * t;
-            });
+            return Vec(target, duration, () => target.sizeDelta, v => target.sizeDelta = v, endValue);
         }
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
@@ -116,11 +108,7 @@ namespace DG.Tweening
 
         public static Tweener DOHorizontalNormalizedPos(this ScrollRect target, float endValue, float duration)
         {
-            return DOTween.Play(new Tweener(), target, duration, () =>
-            {
-                float s = target.horizontalNormalizedPosition;
-                return t => target.horizontalNormalizedPosition = s + (endValue - s) * t;
-            });
+            return Float(target, duration, () => target.horizontalNormalizedPosition, v => target.horizontalNormalizedPosition = v, endValue);
         }
 
         private static Tweener Vec(UnityEngine.Object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 end)
@@ -132,18 +120,23 @@ namespace DG.Tweening
             });
         }
 
-        private static Tweener Fade(UnityEngine.Object target, float duration, Func<Color> get, Action<Color> set, float end)
+        internal static Tweener Float(UnityEngine.Object target, float duration, Func<float> get, Action<float> set, float end)
         {
             return DOTween.Play(new Tweener(), target, duration, () =>
             {
-                float s = get().a;
-                return t =>
-                {
-                    Color c = get();
-                    c.a = s + (end - s) * t;
-                    set(c);
-                };
+                float s = get();
+                return t => set(s + (end - s) * t);
             });
+        }
+
+        private static Tweener Fade(UnityEngine.Object target, float duration, Func<Color> get, Action<Color> set, float end)
+        {
+            return Float(target, duration, () => get().a, a =>
+            {
+                Color c = get();
+                c.a = a;
+                set(c);
+            }, end);
         }
 
         private static float Angle(float from, float to, float t)

@@ -195,24 +195,25 @@ namespace UnityEngine
         }
 
         // ---------- reflection calls ----------
+        // The type and its base types, up to but not including the engine's own (MonoBehaviour, Component, Object...).
+        static IEnumerable<Type> OwnTypes(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component)
+                 && t != typeof(ScriptableObject) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                yield return t;
+        }
+
         static MethodInfo[] Methods(Type type, string name)
         {
             lock (methods)
             {
                 if (methods.TryGetValue((type, name), out MethodInfo[] found)) return found;
                 List<MethodInfo> list = new List<MethodInfo>();
-                for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component)
-                     && t != typeof(ScriptableObject) && t != typeof(Object); t = t.BaseType)
+                foreach (Type t in OwnTypes(type))
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (m.Name == name && !m.ContainsGenericParameters && m.GetParameters().Length <= 1) list.Add(m);
                 return methods[(type, name)] = list.ToArray();
             }
-        }
-
-        internal static bool Has(Object target, string name)
-        {
-            foreach (MethodInfo m in Methods(target.GetType(), name)) if (m.GetParameters().Length == 0) return true;
-            return false;
         }
 
         static object Run(MethodInfo m, object target, object[] args)
@@ -223,16 +224,11 @@ namespace UnityEngine
             return null;
         }
 
-        // Calls a parameterless message such as Awake/Update; an IEnumerator Start runs as a coroutine.
+        // Calls a parameterless message such as Awake/Update (if there is one) and returns its result.
         internal static object Call(Object target, string name)
         {
             foreach (MethodInfo m in Methods(target.GetType(), name))
-            {
-                if (m.GetParameters().Length != 0) continue;
-                object r = Run(m, target, null);
-                if (r is IEnumerator e && target is MonoBehaviour mb && name == "Start") StartCoroutine(mb, e);
-                return r;
-            }
+                if (m.GetParameters().Length == 0) return Run(m, target, null);
             return null;
         }
 
@@ -254,12 +250,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static bool CallWithArg(MonoBehaviour mb, string name, object value)
-        {
-            InvokeNamed(mb, name, value, out bool found);
-            return found;
-        }
-
         // ---------- blank objects ----------
         static FieldInfo[] Serialized(Type type)
         {
@@ -267,8 +257,7 @@ namespace UnityEngine
             {
                 if (serialized.TryGetValue(type, out FieldInfo[] fs)) return fs;
                 List<FieldInfo> list = new List<FieldInfo>();
-                for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component)
-                     && t != typeof(ScriptableObject) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (Type t in OwnTypes(type))
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (IsSerialized(f) && !f.IsInitOnly
                             && !typeof(Delegate).IsAssignableFrom(f.FieldType))
@@ -418,7 +407,7 @@ namespace UnityEngine
         static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
             bool standIn = from.GetType().Assembly == typeof(Object).Assembly;
-            for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            foreach (Type t in OwnTypes(from.GetType()))
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool ser = IsSerialized(f);
@@ -449,13 +438,11 @@ namespace UnityEngine
             }
             if (!t.IsSerializable || t.FullName.StartsWith("System.") || t.Namespace == "UnityEngine.Events") return skip;
             object copy = Create(t);
-            for (Type b = t; b != null && b != typeof(object); b = b.BaseType)
-                foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsInitOnly || !IsSerialized(f)) continue;
-                    object fv = CopyValue(f.GetValue(v), map, depth + 1);
-                    if (fv != skip) f.SetValue(copy, fv);
-                }
+            foreach (FieldInfo f in Serialized(t))
+            {
+                object fv = CopyValue(f.GetValue(v), map, depth + 1);
+                if (fv != skip) f.SetValue(copy, fv);
+            }
             return copy;
         }
 
@@ -587,7 +574,7 @@ namespace UnityEngine
                     {
                         mb.started = true;
                         any = true;
-                        Call(mb, "Start");
+                        if (Call(mb, "Start") is IEnumerator e) StartCoroutine(mb, e);
                     }
                 if (!any) break;
             }
@@ -607,7 +594,7 @@ namespace UnityEngine
         internal static void RunEndOfFrame()
         {
             foreach (Coroutine co in coroutines.ToArray())
-                if (co.wait is WaitForEndOfFrame && Alive(co) && !(co.waitFrame > Time.frameCount)) Advance(co);
+                if (co.wait is WaitForEndOfFrame && Alive(co)) Advance(co);
             coroutines.RemoveAll(c => c.done);
             foreach (KeyValuePair<Object, float> d in delayed.ToArray())
                 if (Time.time >= d.Value) { delayed.Remove(d); Destroy(d.Key, 0f); }

@@ -70,7 +70,11 @@ namespace UnityEngine
         {
             bool any = false;
             foreach (Component c in comps.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed && Engine.CallWithArg(mb, methodName, value)) any = true;
+                if (c is MonoBehaviour mb && !mb.destroyed)
+                {
+                    Engine.InvokeNamed(mb, methodName, value, out bool found);
+                    any |= found;
+                }
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {methodName} has no receiver!");
         }

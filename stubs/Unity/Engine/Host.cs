@@ -131,7 +131,7 @@ namespace UnityEngine
         static void MouseMessage(GameObject go, string message)
         {
             foreach (Component c in go.comps.ToArray())
-                if (c is MonoBehaviour mb && mb.isActiveAndEnabled && Engine.Has(mb, message)) Engine.Call(mb, message);
+                if (c is MonoBehaviour mb && mb.isActiveAndEnabled) Engine.Call(mb, message);
         }
 
         // Destroys every object and clears scenes, registrations, PlayerPrefs and queues.

@@ -68,22 +68,10 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] private float m_MinValue;
+        [SerializeField] private float m_MinValue = 0f;
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; this.value = m_Value; }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; this.value = m_Value; }
-        }
 
         public SliderEvent onValueChanged
         {
@@ -91,7 +79,7 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
-        /// <summary>Clamped to [minValue, maxValue]; a change invokes onValueChanged.</summary>
+        /// <summary>Clamped to [m_MinValue, m_MaxValue]; a change invokes onValueChanged.</summary>
         public virtual float value
         {
             get { return m_Value; }
