@@ -1,9 +1,7 @@
 // Stand-in for the game's server: matchmaking, the cat-domino battle (against a bot of its own or a friend) and its settlement; see README.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace GameServerStub
@@ -51,11 +49,7 @@ namespace GameServerStub
 
         private void AddBattleHandlers()
         {
-            string file = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), "seed.json");
-            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
-            {
-                Rules = doc.RootElement.GetProperty("Battle").Deserialize<BattleRules>(json);
-            }
+            Rules = seed.Battle;
             handlers["Catdomino/HD_Match"] = Match;
             handlers["Catdomino/HD_CancelMatch"] = x => matching.Remove(x.User) ? string.Empty : "没有正在进行的匹配";
             handlers["Catdomino/HD_Fire"] = Fire;
@@ -89,17 +83,7 @@ namespace GameServerStub
         {
             BattleRules r = Rules;
             Battle bt = new Battle { Friend = invited != null, Rng = new Random(r.Seed + ++battleCount) };
-            for (int y = 0; y < r.Max_Y; y++)
-            {
-                for (int i = 0; i < r.Max_X; i++)
-                {
-                    int d = bt.Rng.Next(4), type = bt.Rng.Next(4);
-                    if (bt.Rng.NextDouble() >= r.Empty)
-                    {
-                        bt.Board.Nodes.Add(new Node { Pos_X = i, Pos_Y = y, Type = type, Direction_X = directions[d, 0], Direction_Y = directions[d, 1] });
-                    }
-                }
-            }
+            AddCats(bt.Rng, r.Max_X, r.Max_Y, r.Empty, bt.Board.Nodes, null);
             Side bot = new Side { Id = "bot-" + battleCount, Name = r.BotName, Lv = inviter.User.Lv };
             bt.Sides = new[] { NewSide(inviter, null), NewSide(invited, invited != null ? null : bot) };
             foreach (Side s in bt.Sides.Where(s => s.User != null))
@@ -135,10 +119,9 @@ namespace GameServerStub
             Side s = bot ?? new Side { User = c.User, Conn = c, Id = c.User.UserId, Name = c.User.Name, Lv = c.User.Lv };
             s.PetId = bot != null ? Rules.BotPetId : s.User.FightPetId;
             s.PetLv = bot != null ? bot.Lv : PetLv(s.User, s.PetId);
-            JsonElement pet = JsonSerializer.SerializeToElement(PetInfo(s.PetId, s.PetLv), json);
-            s.PetName = pet.GetProperty("Name").GetString();
-            s.Hp = pet.GetProperty("Hp").GetInt32();
-            s.Damage = pet.GetProperty("Damage").GetInt32();
+            PetDef d = Pet(s.PetId);
+            s.PetName = d.Name;
+            (s.Hp, s.Damage) = Stats(d, s.PetLv);
             return s;
         }
 
@@ -153,7 +136,7 @@ namespace GameServerStub
                 return "不在战斗中";
             }
             int px = Int(x.Body, "Pos_X"), py = Int(x.Body, "Pos_Y");
-            Node n = b.Board.Nodes.FirstOrDefault(m => m.Pos_X == px && m.Pos_Y == py);
+            Node n = NodeAt(b.Board, px, py);
             if (b.Sides[b.Turn].User != x.User)
             {
                 return "还没轮到你";

@@ -44,7 +44,8 @@ namespace GameServerStub
             public string ClientId;
             public User User;
             public bool Closed;
-            public readonly HashSet<string> Subs = new HashSet<string>();
+            /// <summary>Each subscribed topic filter with its Regex (FilterRegex).</summary>
+            public readonly Dictionary<string, Regex> Subs = new Dictionary<string, Regex>();
             public readonly Queue<Out> Queue = new Queue<Out>();
             public readonly SemaphoreSlim Signal = new SemaphoreSlim(0);
             /// <summary>Notifications that came before the login (the game asks for its foster board first).</summary>
@@ -169,7 +170,7 @@ namespace GameServerStub
             {
                 if (on)
                 {
-                    c.Subs.Add(topic);
+                    c.Subs.TryAdd(topic, FilterRegex(topic));
                 }
                 else
                 {
@@ -256,13 +257,19 @@ namespace GameServerStub
             }
         }
 
-        /// <summary>MQTT topic filter match ('+' one level, '#' the rest).</summary>
+        /// <summary>An MQTT topic filter as a Regex ('+' one level, '#' the rest).</summary>
+        private static Regex FilterRegex(string filter)
+        {
+            string pattern = Regex.Escape(filter).Replace("\\+", "[^/]*").Replace("/\\#", "(/.*)?").Replace("\\#", ".*");
+            return new Regex("^" + pattern + "$");
+        }
+
+        /// <summary>Whether one of the connection's filters matches the topic.</summary>
         private static bool IsSubscribed(Conn c, string topic)
         {
-            foreach (string filter in c.Subs)
+            foreach (Regex filter in c.Subs.Values)
             {
-                string pattern = Regex.Escape(filter).Replace("\\+", "[^/]*").Replace("/\\#", "(/.*)?").Replace("\\#", ".*");
-                if (Regex.IsMatch(topic, "^" + pattern + "$"))
+                if (filter.IsMatch(topic))
                 {
                     return true;
                 }

@@ -53,6 +53,7 @@ namespace GameServerStub
         public List<User> Users;
         public NewUserDef NewUser;
         public BoardDef Board;
+        public BattleRules Battle;
     }
 
     internal class PetDef
@@ -207,7 +208,7 @@ namespace GameServerStub
         /// <summary>A push to every connection where that user is logged in.</summary>
         private void PushTo(Ctx x, User u, string topic, object body)
         {
-            foreach (Conn c in conns.Where(c => !c.Closed && c.User == u))
+            foreach (Conn c in conns.Where(c => c.User == u))
             {
                 x.Pushes.Add(Tuple.Create(c, "Catdomino/" + topic, body));
             }
@@ -216,7 +217,7 @@ namespace GameServerStub
         /// <summary>Tells the online friends of u that u came online or went offline.</summary>
         private void Tell(User u, string topic)
         {
-            foreach (Conn c in conns.Where(c => !c.Closed && c.User != null && u.Friends.Contains(c.User.UserId)))
+            foreach (Conn c in conns.Where(c => c.User != null && u.Friends.Contains(c.User.UserId)))
             {
                 Enqueue(c, "Catdomino/" + topic, new { User_Id = u.UserId }, false);
             }
@@ -234,7 +235,7 @@ namespace GameServerStub
             return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
         }
 
-        private bool Online(User u) => conns.Any(c => !c.Closed && c.User == u);
+        private bool Online(User u) => conns.Any(c => c.User == u);
 
         /// <summary>The ranking score: all the experience a user has gained.</summary>
         private int Score(User u) => (u.Lv - 1) * seed.ExpPerLv + u.Exp;
@@ -360,20 +361,25 @@ namespace GameServerStub
         private object PetInfo(string id, int lv)
         {
             PetDef d = Pet(id);
+            (int hp, int damage) = Stats(d, lv);
             return new
             {
-                d.Name, d.Damage_Max, d.Hp_Max,
-                Damage = Math.Min(d.Damage + (lv - 1) * d.DamageUp, d.Damage_Max),
-                Hp = Math.Min(d.Hp + (lv - 1) * d.HpUp, d.Hp_Max),
+                d.Name, d.Damage_Max, d.Hp_Max, Damage = damage, Hp = hp,
                 Lv = lv, Pet_Id = id, UpCoin = UpCoin(d, lv),
             };
+        }
+
+        /// <summary>A pet's Hp and Damage at a level: the base plus one step a level, up to the maximum.</summary>
+        private static (int Hp, int Damage) Stats(PetDef d, int lv)
+        {
+            return (Math.Min(d.Hp + (lv - 1) * d.HpUp, d.Hp_Max), Math.Min(d.Damage + (lv - 1) * d.DamageUp, d.Damage_Max));
         }
 
         /// <summary>The next level's cost; 0 once Hp and Damage are both at their maximum (the game shows "max level").</summary>
         private static int UpCoin(PetDef d, int lv)
         {
-            bool max = d.Hp + (lv - 1) * d.HpUp >= d.Hp_Max && d.Damage + (lv - 1) * d.DamageUp >= d.Damage_Max;
-            return max ? 0 : d.UpCoin * lv;
+            (int hp, int damage) = Stats(d, lv);
+            return hp >= d.Hp_Max && damage >= d.Damage_Max ? 0 : d.UpCoin * lv;
         }
 
         private void Coins(Ctx x) => Push(x, "OnLogin", LoginBody(x.User, 0));
@@ -589,11 +595,11 @@ namespace GameServerStub
             string from = Str(x.Body, "User_Id");
             Invites.RemoveAll(i => i.Until < DateTime.UtcNow);
             MatchInvite invite = Invites.FirstOrDefault(i => i.From == from && i.To == x.User.UserId);
-            Conn inviter = conns.FirstOrDefault(c => !c.Closed && c.User != null && c.User.UserId == from);
             if (invite == null)
             {
                 return "邀请已失效";
             }
+            Conn inviter = conns.FirstOrDefault(c => c.User != null && c.User.UserId == from);
             Invites.Remove(invite);
             if (inviter == null)
             {
@@ -655,7 +661,7 @@ namespace GameServerStub
                 return "请先开始收获";
             }
             int px = Int(x.Body, "Pos_X"), py = Int(x.Body, "Pos_Y");
-            Node n = f.Nodes.FirstOrDefault(m => m.Pos_X == px && m.Pos_Y == py);
+            Node n = NodeAt(f, px, py);
             if (n == null)
             {
                 return "这里没有猫";
@@ -703,10 +709,12 @@ namespace GameServerStub
                 n.Direction_Y = n.Type == 0 ? -dx : n.Type == 1 ? dx : -dy;
                 count++;
                 int step = n.Type == 3 ? 2 : 1, nx = n.Pos_X + n.Direction_X * step, ny = n.Pos_Y - n.Direction_Y * step;
-                n = f.Nodes.FirstOrDefault(m => m.Pos_X == nx && m.Pos_Y == ny);
+                n = NodeAt(f, nx, ny);
             }
             return count;
         }
+
+        private static Node NodeAt(Foster f, int x, int y) => f.Nodes.FirstOrDefault(m => m.Pos_X == x && m.Pos_Y == y);
 
         /// <summary>
         /// A board from the seed's settings, the same for the same user every time: each cell holds a cat
@@ -723,18 +731,34 @@ namespace GameServerStub
             Random r = new Random(b.Seed ^ (int)hash);
             Foster f = new Foster { Left = b.Left };
             List<Node> empty = new List<Node>();
-            for (int y = 0; y < b.Max_Y; y++)
-            {
-                for (int xx = 0; xx < b.Max_X; xx++)
-                {
-                    int d = r.Next(4);
-                    Node n = new Node { Pos_X = xx, Pos_Y = y, Type = r.Next(4), Direction_X = directions[d, 0], Direction_Y = directions[d, 1] };
-                    (r.NextDouble() < b.Empty ? empty : f.Nodes).Add(n);
-                }
-            }
+            AddCats(r, b.Max_X, b.Max_Y, b.Empty, f.Nodes, empty);
             f.NodeNext = empty.Count > 0 ? empty[r.Next(empty.Count)] : new Node { Direction_Y = 1 };
             f.NodeNext.Type = -1;
             return f;
+        }
+
+        /// <summary>
+        /// Fills a board row by row, three draws of r a cell: a cat of type 0..3 facing one way goes to
+        /// nodes, or (a share empty of the cells) to empties when that is not null.
+        /// </summary>
+        private static void AddCats(Random r, int maxX, int maxY, double empty, List<Node> nodes, List<Node> empties)
+        {
+            for (int y = 0; y < maxY; y++)
+            {
+                for (int xx = 0; xx < maxX; xx++)
+                {
+                    int d = r.Next(4);
+                    Node n = new Node { Pos_X = xx, Pos_Y = y, Type = r.Next(4), Direction_X = directions[d, 0], Direction_Y = directions[d, 1] };
+                    if (r.NextDouble() < empty)
+                    {
+                        empties?.Add(n);
+                    }
+                    else
+                    {
+                        nodes.Add(n);
+                    }
+                }
+            }
         }
     }
 }
