@@ -10,7 +10,9 @@ using Xunit;
 
 public class BattleTests
 {
-    const string Tips = "BattleUIManager/battleTip", Panel = "BattleUIManager/battlement/battlementPannel/";
+    const string Tips = "BattleUIManager/battleTip", Settlement = "BattleUIManager/battlement/battlementPannel", Panel = Settlement + "/";
+
+    static bool BoardShown() => UnityEngine.Object.FindObjectOfType<BattleCanvas>() is BattleCanvas c && c.catsGrid.childCount > 0;
 
     [Fact]
     public void MatchShowsTheGuideThenTheTimerCancelsAndAMatchGoesThroughLoadingToTheBattle()
@@ -30,7 +32,7 @@ public class BattleTests
             game.Run("click Canvas/CUI/btn_Match");
             Guide(game, 1);
             Assert.True(game.Until(() => GameObject.Find("LoadingUI") != null));
-            Assert.True(game.Until(() => UnityEngine.Object.FindObjectOfType<BattleCanvas>() is BattleCanvas c && c.catsGrid.childCount > 0));
+            Assert.True(game.Until(BoardShown));
             string screen = game.Show();
             Assert.Contains(Tips + "Self/roleName \"Tom\"", screen);
             Assert.Contains(Tips + "Enmy/roleName \"" + game.Server.Rules.BotName + "\"", screen);
@@ -118,9 +120,9 @@ public class BattleTests
             Assert.True(game.Until(() => banners.childCount == 1, 3));
             Assert.True(banners.GetChild(0).Find("lab2").gameObject.activeSelf);
             game.Run("wait 0.5");
-            Assert.Null(GameObject.Find(Panel.TrimEnd('/')));
+            Assert.Null(GameObject.Find(Settlement));
             manager.OnSettleCallBack(new BattleData.OnSettle { Winner_User_Id = MqttData.Instance().battleCreateData.playerB.User_Id, BeforeExpMax = 1000, AfterExpMax = 1000 });
-            Assert.True(game.Until(() => GameObject.Find(Panel.TrimEnd('/')) != null, 5));
+            Assert.True(game.Until(() => GameObject.Find(Settlement) != null, 5));
             Battlement end = UnityEngine.Object.FindObjectOfType<Battlement>();
             Assert.Same(end.defeatBack, end.battlementPannel.GetComponent<Image>().sprite);
             Assert.False(end.victory_001.activeSelf);
@@ -197,7 +199,7 @@ public class BattleTests
         User user;
         lock (game.Server.Sync)
         {
-            user = game.Server.Users[AppData.Instance().IEC_SDK_ID];
+            user = game.Me;
             setup?.Invoke(user);
             game.Server.Rules.MatchSeconds = 0.5;
             game.Server.Rules.BotSeconds = 0.5;
@@ -205,7 +207,7 @@ public class BattleTests
         }
         game.Run("click Canvas/CUI/btn_Match");
         Guide(game, 3);
-        Assert.True(game.Until(() => UnityEngine.Object.FindObjectOfType<BattleCanvas>() is BattleCanvas c && c.catsGrid.childCount > 0));
+        Assert.True(game.Until(BoardShown));
         return user;
     }
 
@@ -215,12 +217,12 @@ public class BattleTests
     static void PlayOut(GameRun game)
     {
         Transform tiles = GameObject.Find("BattleCanvas/catsGrid").transform;
-        for (int i = 0; i < 80 && GameObject.Find(Panel.TrimEnd('/')) == null; i++)
+        for (int i = 0; i < 80 && GameObject.Find(Settlement) == null; i++)
         {
             game.Run("click BattleCanvas/catsGrid/" + tiles.GetChild(i % tiles.childCount).name);
             game.Run("wait 0.5");
         }
-        Assert.NotNull(GameObject.Find(Panel.TrimEnd('/')));
+        Assert.NotNull(GameObject.Find(Settlement));
     }
 
     static Dictionary<int, BattleData.OnRound> Rounds()

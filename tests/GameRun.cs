@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using GameServerStub;
+using ixdelin.unitysdk;
 using MyFramework;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,7 @@ public sealed class GameRun : IDisposable
     public GameRun(bool startServer = true)
     {
         Host.Reset();
+        IxdelinBridge.Reset();
         ((System.Collections.IDictionary)typeof(MsgDispatcher).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         foreach (Type t in typeof(App).Assembly.GetTypes())
         {
@@ -41,6 +43,11 @@ public sealed class GameRun : IDisposable
     }
 
     public void StartServer() => Server.Start(port);
+
+    /// <summary>
+    /// The server's record of the player signed in.
+    /// </summary>
+    public User Me => Server.Users[AppData.Instance().IEC_SDK_ID];
 
     public bool Until(Func<bool> done, float seconds = 30) => Host.RunUntil(done, seconds);
 

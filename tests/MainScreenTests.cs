@@ -44,7 +44,6 @@ public class MainScreenTests
         public void Dispose() => client.Disconnect();
     }
 
-    static User Me(GameRun game) => game.Server.Users[AppData.Instance().IEC_SDK_ID];
 
     static T Locked<T>(GameRun game, Func<T> read)
     {
@@ -72,7 +71,7 @@ public class MainScreenTests
             game.Run("click " + Shop + "Shadow/BuyBtn");
             game.Run("click PushPanel/noticUI/Button1");
             Assert.True(game.Until(() => Shows(game, Notice + "\"金币不足\""), 5));
-            Assert.Equal(500, Locked(game, () => Me(game).Coin));
+            Assert.Equal(500, Locked(game, () => game.Me.Coin));
             game.Run("click PushPanel/noticUI/Button1");
             game.Run("click Canvas/AGroupView/Cost6Button");
             Assert.True(game.Until(() => Shows(game, Notice + "\"该版本尚未开放支付功能\""), 3));
@@ -113,7 +112,7 @@ public class MainScreenTests
             game.Run("click " + Pets + "Snow/btnFight");
             Assert.True(game.Until(() => Shows(game, Pets + "Snow/btnFight/Text \"已出战\""), 5));
             Assert.False(Shows(game, Pets + "Orange/btnFight/Text \"已出战\""));
-            Assert.Equal("2", Locked(game, () => Me(game).FightPetId));
+            Assert.Equal("2", Locked(game, () => game.Me.FightPetId));
         }
     }
 
@@ -128,17 +127,17 @@ public class MainScreenTests
             Assert.True(game.Until(() => view.catsGrid.childCount > 0, 5));
             game.Run("click " + Board + "btn_Pick");
             Assert.True(game.Until(() => Shows(game, Board + "btn_Pick/Text \"结束收获\"", Board + "go_shengYu/ShenYuCishu \"10\""), 5));
-            Node cat = Locked(game, () => Me(game).Foster.Nodes[0]);
+            Node cat = Locked(game, () => game.Me.Foster.Nodes[0]);
             game.Run("click " + Board + "catsGrid/" + cat.Pos_X + "," + cat.Pos_Y);
-            Assert.True(game.Until(() => Locked(game, () => Me(game).Foster.Turn) == 1, 5));
-            int total = Locked(game, () => Me(game).Foster.Total);
+            Assert.True(game.Until(() => Locked(game, () => game.Me.Foster.Turn) == 1, 5));
+            int total = Locked(game, () => game.Me.Foster.Total);
             Assert.True(total > 0);
             Assert.True(game.Until(() => Shows(game, Board + "go_shengYu/ShenYuCishu \"9\"", Board + "go_baoChou/BaoChou \"" + total + "\"",
                 Gold + "\"" + (1500 + total) + "\"", Board + "catsGrid/fabCoin(Clone)"), 5));
             Assert.True(game.Until(() => view.lastNode != null && view.catState == DGroupView.CatsState.moveend, 30));
             game.Run("click " + Board + "btn_Pick");
             Assert.True(game.Until(() => Shows(game, Board + "btn_Pick/Text \"点击收获\"") && App.Instance().yanChengState == YangChengState.FuMoFinish, 5));
-            Assert.False(Locked(game, () => Me(game).Foster.Running));
+            Assert.False(Locked(game, () => game.Me.Foster.Running));
         }
     }
 
@@ -153,7 +152,7 @@ public class MainScreenTests
             // (0,0) turns to the right onto (1,0), which turns about and jumps two cells over (2,0)
             // to (3,0), which turns upwards off the board: three cats, (2,0) untouched.
             Foster board = new Foster { Left = 5, Nodes = { Cat(0, 0, 1, 0, -1), Cat(1, 0, 3, -1, 0), Cat(2, 0, 0, 1, 0), Cat(3, 0, 2, 0, -1) }, NodeNext = Cat(5, 6, -1, 0, 1) };
-            lock (game.Server.Sync) Me(game).Foster = board;
+            lock (game.Server.Sync) game.Me.Foster = board;
             mqantData.Instance().Send_HD_FosterCatList();
             DGroupView view = UnityEngine.Object.FindObjectOfType<DGroupView>();
             Assert.True(game.Until(() => view.catsGrid.childCount == 4, 5));
@@ -183,8 +182,8 @@ public class MainScreenTests
             Node cat;
             lock (game.Server.Sync)
             {
-                Me(game).Foster.Left = 1;
-                cat = Me(game).Foster.Nodes[0];
+                game.Me.Foster.Left = 1;
+                cat = game.Me.Foster.Nodes[0];
             }
             game.Run("click " + Board + "btn_Pick");
             Assert.True(game.Until(() => App.Instance().yanChengState == YangChengState.FuMo, 5));
@@ -195,7 +194,7 @@ public class MainScreenTests
             // The board shows the next cat with its countdown; once its time has passed the touches are back.
             mqantData.Instance().Send_HD_FosterCatList();
             Assert.True(game.Until(() => Shows(game, Board + "catsGrid/exNode"), 5));
-            lock (game.Server.Sync) Me(game).Foster.NextTime = 1;
+            lock (game.Server.Sync) game.Me.Foster.NextTime = 1;
             game.Run("click PushPanel/noticUI/Button1");
             game.Run("click " + Board + "btn_Pick");
             Assert.True(game.Until(() => App.Instance().yanChengState == YangChengState.FuMo, 5));
@@ -266,7 +265,7 @@ public class MainScreenTests
             Assert.True(Shows(game, Requests + "u1003/pname \"Luna\""));
             game.Run("click " + Requests + "u1003/btn_Cancle");
             Assert.True(game.Until(() => !game.Show().Contains(Requests + "u1003"), 5));
-            Assert.DoesNotContain("u1003", Locked(game, () => Me(game).Friends.ToList()));
+            Assert.DoesNotContain("u1003", Locked(game, () => game.Me.Friends.ToList()));
             using (Peer neko = new Peer("neko", "Neko"))
             {
                 neko.Send("Catdomino/HD_FriendAdd", "{\"object_id\":\"" + me + "\"}");

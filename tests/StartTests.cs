@@ -16,7 +16,7 @@ public class StartTests
             game.Run("wait 1");
             Assert.Equal(GameState.InitMonoSingletonFinish, App.Instance().gmState);
             game.Login();
-            User user = game.Server.Users[AppData.Instance().IEC_SDK_ID];
+            User user = game.Me;
             Assert.Equal("Tom", user.Name);
             Assert.True(game.Until(() => GameObject.Find("PushPanel/loading") == null));
             string screen = game.Show();
@@ -62,18 +62,11 @@ public class StartTests
     [Fact]
     public void ALostOrderIsSentAgainAfterLogin()
     {
-        string device = IxdelinBridge.AddLostOrder("order-7");
-        try
+        using (GameRun game = new GameRun())
         {
-            using (GameRun game = new GameRun())
-            {
-                game.Login();
-                Assert.True(game.Until(() => { lock (game.Server.Sync) return game.Server.Users[device].Orders.Contains("order-7"); }, 5));
-            }
-        }
-        finally
-        {
-            IxdelinBridge.ClearLostOrders();
+            string device = IxdelinBridge.AddLostOrder("order-7");
+            game.Login();
+            Assert.True(game.Until(() => { lock (game.Server.Sync) return game.Server.Users[device].Orders.Contains("order-7"); }, 5));
         }
     }
 

@@ -55,12 +55,6 @@ namespace ixdelin.unitysdk
             return userId;
         }
 
-        // For tests only.
-        public static void ClearLostOrders()
-        {
-            orders.Clear();
-        }
-
         // For tests only: forgets every account, save, score and order.
         public static void Reset()
         {
@@ -388,12 +382,13 @@ namespace ixdelin.unitysdk
         // The window shows the props of every pending reward, and closes when there is none.
         public void CheckNewReward()
         {
+            List<JsonData> pending = current == null ? null : Pending(current);
             if (current == null) Fail("CheckNewReward", "1007", "not signed in");
-            else if (Pending(current).Count == 0) Send("CheckNewReward_cancel", "no new reward");
+            else if (pending.Count == 0) Send("CheckNewReward_cancel", "no new reward");
             else
             {
                 JsonData props = Arr();
-                foreach (JsonData r in Pending(current)) foreach (JsonData p in r["props"]) props.Add(p);
+                foreach (JsonData r in pending) foreach (JsonData p in r["props"]) props.Add(p);
                 Send("CheckNewReward_succeed", props.ToJson());
             }
         }
