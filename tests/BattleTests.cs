@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -8,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class BattleTests
+public class BattleTests : IMsgSender
 {
     const string Tips = "BattleUIManager/battleTip", Settlement = "BattleUIManager/battlement/battlementPannel", Panel = Settlement + "/";
 
@@ -227,4 +228,196 @@ public class BattleTests
 
     static Dictionary<int, BattleData.OnRound> Rounds()
         => (Dictionary<int, BattleData.OnRound>)typeof(BattleManager).GetField("onRoundDatas", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(BattleManager.Instance());
+
+    static void Set(object target, string field, object value)
+        => target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+
+    /// <summary>
+    /// How many dispatcher entries for these messages belong to this receiver.
+    /// </summary>
+    static int Listeners(object receiver, params string[] msgs)
+    {
+        IDictionary all = (IDictionary)typeof(MsgDispatcher).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        return msgs.Where(all.Contains).SelectMany(m => ((IEnumerable)all[m]).Cast<object>()).Count(l => l.GetType().GetField("receiver").GetValue(l) == receiver);
+    }
+
+    /// <summary>
+    /// CameraControl, G: easing home after a zoom brings the view size back up to ViewSize, never past it.
+    /// </summary>
+    [Fact]
+    public void TheCameraEasingHomeAfterAZoomNeverGrowsPastItsViewSize()
+    {
+        using (GameRun game = new GameRun(false))
+        {
+            Host.Step();
+            GameObject go = new GameObject("FightCamera");
+            Camera camera = go.AddComponent<Camera>();
+            CameraControl control = go.AddComponent<CameraControl>();
+            control.TargetOne = new GameObject("TargetOne").transform;
+            control.TargetTwo = new GameObject("TargetTwo").transform;
+            control.TargetTwo.position = new Vector3(10, 0, 0);
+            control.MoveSpeed = 0.3f;
+            control.ZoomInRate = 1;
+            Host.Step();
+            // As F leaves it: moved 10 away from home and zoomed in to half the view; then G is pressed.
+            go.transform.position = new Vector3(0, 0, -10);
+            camera.orthographicSize = 9.75f;
+            Set(control, "SmallViewSize", 9.75f);
+            Set(control, "zoomOutOriginalDistance", 10f);
+            Set(control, "back", true);
+            float largest = 0;
+            Assert.True(game.Until(() => { largest = Math.Max(largest, camera.orthographicSize); return go.transform.position == Vector3.zero; }, 5));
+            Assert.InRange(largest, 9.75f, control.ViewSize);
+        }
+    }
+
+    /// <summary>
+    /// SoldierCard: a card in a row away from the world origin reaches its target in the row and stops there.
+    /// </summary>
+    [Fact]
+    public void ACardInARowAwayFromTheOriginSettlesOnItsTarget()
+    {
+        using (GameRun game = new GameRun(false))
+        {
+            Host.Step();
+            GameObject row = new GameObject("Row");
+            row.transform.position = new Vector3(300, 200, 0);
+            GameObject go = new GameObject("soldierCard1_1");
+            go.transform.SetParent(row.transform, false);
+            go.transform.localPosition = new Vector3(0, -150, 0);
+            SoldierCard card = go.AddComponent<SoldierCard>();
+            card.CardRoot = (RectTransform)row.transform;
+            card.Index = 0;
+            card.TargetPos = new Vector3(40, 0, 0);
+            Assert.True(game.Until(() => go.transform.localPosition.Equals(new Vector3(40, 0, 0)), 5));
+            Assert.Equal(Vector3.one, go.transform.localScale);
+        }
+    }
+
+    /// <summary>
+    /// SoldierShadow: a shadow that starts on the ground under a raised soldier stays on the ground.
+    /// </summary>
+    [Fact]
+    public void AShadowStaysOnTheGroundUnderASoldierAwayFromTheOrigin()
+    {
+        using (GameRun game = new GameRun(false))
+        {
+            Host.Step();
+            GameObject soldier = new GameObject("Soldier");
+            soldier.transform.position = new Vector3(5, 2, 5);
+            GameObject shadow = new GameObject("Shadow");
+            shadow.transform.SetParent(soldier.transform, false);
+            shadow.transform.localPosition = new Vector3(0, -2, 0);
+            shadow.AddComponent<SoldierShadow>();
+            Host.Step();
+            soldier.transform.position = new Vector3(6, 3, 5);
+            Host.Step();
+            Assert.Equal(0f, shadow.transform.position.y, 3);
+            Assert.Equal(6f, shadow.transform.position.x, 3);
+        }
+    }
+
+    /// <summary>
+    /// test (drag lines): a drag after the first line draws a line of its own that follows the pointer.
+    /// </summary>
+    [Fact]
+    public void EachDragDrawsALineOfItsOwnBesideTheFirstOne()
+    {
+        using (GameRun game = new GameRun(false))
+        {
+            Host.Step();
+            test drawer = Host.CreateBlank("DrawLine").AddComponent<test>();
+            drawer.OnPointerDragBegin(Vector3.zero);
+            drawer.OnPointerDragging(new Vector3(2, 2, 0));
+            LineRenderer drawn = drawer.lines[drawer.lines.Count - 1];
+            Assert.NotNull(drawn);
+            Assert.Equal(2, drawn.positionCount);
+            Assert.Equal(2, drawer.line.GetComponentsInChildren<LineRenderer>().Length);
+        }
+    }
+
+    /// <summary>
+    /// Aim: once its object is destroyed the dispatcher no longer holds or calls its aim handlers.
+    /// </summary>
+    [Fact]
+    public void ADestroyedAimNoLongerReceivesAimMessages()
+    {
+        using (GameRun game = new GameRun(false))
+        {
+            Host.Step();
+            GameObject go = Host.CreateBlank("aimPoint");
+            Aim aim = go.AddComponent<Aim>();
+            Host.Step();
+            Assert.Equal(2, Listeners(aim, SysDefine.Events.StartAimming, SysDefine.Events.StopAimming));
+            UnityEngine.Object.Destroy(go);
+            Host.Step();
+            Assert.Equal(0, Listeners(aim, SysDefine.Events.StartAimming, SysDefine.Events.StopAimming));
+        }
+    }
+
+    /// <summary>
+    /// Aim: a line that bounces more often than its fifteen points hold is drawn up to the last point, without an error.
+    /// </summary>
+    [Fact]
+    public void AnAimLineWithMoreBouncesThanItsPointsHoldEndsAtTheLastPoint()
+    {
+        using (GameRun game = new GameRun(false))
+        {
+            Host.Step();
+            GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+            cam.AddComponent<Camera>();
+            GameObject go = Host.CreateBlank("aimPoint");
+            Aim aim = go.AddComponent<Aim>();
+            aim.isMatch = true;
+            aim.Length = 100;
+            Host.Step();
+            MsgDispatcher.SendLogicMsg(this, SysDefine.Events.StartAimming);
+            new GameObject("Wall").transform.position = new Vector3(0, 0, 5);
+            // A touch on the wall while aiming: every ray of the line hits it again.
+            game.Run("click Wall");
+            Assert.Equal(15, go.GetComponent<LineRenderer>().positionCount);
+        }
+    }
+
+    /// <summary>
+    /// Fight.ManageWeaponPool: Create with a pooled weapon of that type sets the type on the reused weapon, not on the prefab.
+    /// </summary>
+    [Fact]
+    public void AWeaponTakenFromThePoolGetsTheTypeAndThePrefabKeepsItsOwn()
+    {
+        using (GameRun game = new GameRun(false))
+        {
+            Host.Step();
+            Fight fight = new GameObject("Fight").AddComponent<Fight>();
+            GameObject pooled = Host.CreateBlank("Bread");
+            pooled.AddComponent<Weapon>();
+            GameObject prefab = Host.CreateBlank("BreadPrefab");
+            prefab.AddComponent<Weapon>();
+            fight.ManageWeaponPool(WeaponCommand.Cancel, 3, null, pooled);
+            fight.ManageWeaponPool(WeaponCommand.Create, 3, new GameObject("Hand").transform, prefab);
+            Assert.True(pooled.activeSelf);
+            Assert.Equal(3, pooled.GetComponent<Weapon>().Type);
+            Assert.Equal(0, prefab.GetComponent<Weapon>().Type);
+        }
+    }
+
+    /// <summary>
+    /// Soldier.CatchUpChariot: a soldier close to the chariot in the TopOfJump state starts its landing.
+    /// </summary>
+    [Fact]
+    public void ASoldierCatchingUpInTheTopOfJumpStateStartsItsLanding()
+    {
+        using (GameRun game = new GameRun(false))
+        {
+            Host.Step();
+            GameObject go = Host.CreateBlank("Knight");
+            Soldier soldier = go.AddComponent<Soldier>();
+            Host.Step();
+            Animator ani = go.GetComponent<Animator>();
+            ani.SetTrigger("TopOfJump");
+            soldier.CatchUpChariot(new Vector3(0, 0, 0.5f));
+            Dictionary<string, bool> bools = (Dictionary<string, bool>)typeof(Animator).GetField("bools", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ani);
+            Assert.True(bools.TryGetValue("JumpToGround", out bool landing) && landing);
+        }
+    }
 }

@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using GameServerStub;
+using MyFramework;
+using Spine.Unity;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using uPLibrary.Networking.M2Mqtt;
@@ -156,6 +161,11 @@ public class MainScreenTests
             mqantData.Instance().Send_HD_FosterCatList();
             DGroupView view = UnityEngine.Object.FindObjectOfType<DGroupView>();
             Assert.True(game.Until(() => view.catsGrid.childCount == 4, 5));
+            // Each cat of type 0, 1 or 2 wears the skeleton of its type.
+            foreach (Node cat in board.Nodes.Where(n => n.Type < 3))
+            {
+                Assert.Same(view.skeletonDataAsset[cat.Type], view.catsGrid.Find(cat.Pos_X + ",0/RotaForm/CatAnimtion/SKAnimtion").GetComponent<SkeletonAnimation>().skeletonDataAsset);
+            }
             game.Run("click " + Board + "btn_Pick");
             Assert.True(game.Until(() => App.Instance().yanChengState == YangChengState.FuMo, 5));
             game.Run("click " + Board + "catsGrid/0,0");
@@ -194,6 +204,9 @@ public class MainScreenTests
             // The board shows the next cat with its countdown; once its time has passed the touches are back.
             mqantData.Instance().Send_HD_FosterCatList();
             Assert.True(game.Until(() => Shows(game, Board + "catsGrid/exNode"), 5));
+            long next;
+            lock (game.Server.Sync) next = game.Me.Foster.NextTime;
+            Assert.Equal(DateTimeOffset.FromUnixTimeSeconds(next).ToOffset(TimeSpan.FromHours(8)).ToString("HH:mm:ss"), view.countDown.GetComponent<Text>().text);
             lock (game.Server.Sync) game.Me.Foster.NextTime = 1;
             game.Run("click PushPanel/noticUI/Button1");
             game.Run("click " + Board + "btn_Pick");
@@ -224,6 +237,11 @@ public class MainScreenTests
             game.Run("click Canvas/UIBtmButtonGroup/Button_E");
             game.Run("click Canvas/EGroupView/btn_friend");
             Assert.True(Shows(game, Rows + "Mimi/lv \"LV:5\"", Rows + "Mimi/exp \"300\"", offline, Rows + "Coco/btn_askFright/Text \"离线\""));
+            ConcurrentQueue<string> requests = new ConcurrentQueue<string>();
+            game.Server.Log = requests.Enqueue;
+            game.Run("click " + Rows + "Mimi/btn_askFright");
+            game.Run("wait 1");
+            Assert.DoesNotContain(requests, r => r.Contains("HD_MatchFriend"));
             using (Peer mimi = new Peer("u1001"))
             {
                 Assert.True(game.Until(() => Shows(game, Rows + "Mimi/lv \"LV:5\"") && !Shows(game, offline), 5));
@@ -322,6 +340,195 @@ public class MainScreenTests
 
             game.Run("click PushPanel/site/Close");
             Assert.False(site.gameObject.activeSelf);
+        }
+    }
+
+    /// <summary>
+    /// SaveUserXml writes the player's name and first flag to the saved user file: the first save,
+    /// with no file there yet, starts from the streaming copy; the next one rewrites it.
+    /// </summary>
+    [Fact]
+    public void SavingTheUserCreatesThenRewritesTheSavedUserFile()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Login();
+            string saved = Application.persistentDataPath + "/User.xml";
+            File.Delete(saved);
+            AppData.Instance().Username = "Kate";
+            ConfigData.Instance().SaveUserXml();
+            Assert.True(game.Until(() => File.Exists(saved) && File.ReadAllText(saved).Contains("name=\"Kate\""), 3));
+            AppData.Instance().Username = "Lily";
+            AppData.Instance().bFirst = 0;
+            ConfigData.Instance().SaveUserXml();
+            Assert.True(game.Until(() => File.ReadAllText(saved).Contains("name=\"Lily\""), 3));
+            Assert.Contains("first=\"0\"", File.ReadAllText(saved));
+            File.Delete(saved);
+        }
+    }
+
+    /// <summary>A language chosen with SetLanguage is the one the next start reads its tables in.</summary>
+    [Fact]
+    public void TheChosenLanguageIsUsedOnTheNextStart()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Login();
+            string tables = Application.dataPath + "/Resources/Files/Jsons/Languages/ChineseSimplified_";
+            try
+            {
+                File.WriteAllText(tables + "Text.json", "{\"hello\":\"你好\"}");
+                File.WriteAllText(tables + "Image.json", "{}");
+                LanguageService.Instance().SetLanguage("ChineseSimplified");
+                LanguageService.Instance().Init();
+                Assert.Equal("ChineseSimplified", LanguageService.Instance().CurrentLanguage);
+                Assert.Equal("你好", LanguageService.Instance().GetTextContent("hello", "hello"));
+            }
+            finally
+            {
+                File.Delete(tables + "Text.json");
+                File.Delete(tables + "Image.json");
+            }
+        }
+    }
+
+    /// <summary>SetText and SetImage with no key, or an empty one, clear the label and the image for good.</summary>
+    [Fact]
+    public void SetTextOrImageWithNoKeyClearsIt()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Login();
+            LanguageText text = new GameObject("label").AddComponent<LanguageText>();
+            Text label = text.GetComponent<Text>();
+            label.text = "old";
+            text.SetText();
+            Assert.Equal(string.Empty, label.text);
+            LanguageImage picture = new GameObject("picture").AddComponent<LanguageImage>();
+            Image image = picture.GetComponent<Image>();
+            image.sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), new Vector2(0.5f, 0.5f));
+            picture.SetImage("");
+            game.Run("wait 0.2");
+            Assert.Null(image.sprite);
+            image.sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), new Vector2(0.5f, 0.5f));
+            picture.SetImage();
+            game.Run("wait 0.2");
+            Assert.Null(image.sprite);
+        }
+    }
+
+    static object OpenArg(object panel, System.Type type)
+    {
+        return type.GetField("m_openArg", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+    }
+
+    /// <summary>
+    /// The UI manager opens a normal panel with the caller's argument, once while it is shown, and
+    /// the UI root finds it by name; closed and opened again from the cache, it closes again.
+    /// </summary>
+    [Fact]
+    public void ANormalPanelOpensWithItsArgumentOnceAndClosesAgainAfterReopening()
+    {
+        using (GameRun game = new GameRun())
+        {
+            Assert.True(game.Until(() => GameObject.Find("Canvas") != null));
+            UIManager ui = UIManager.Instance();
+            UINormalPanel panel = ui.OpenNormalPanel("Bag", "sword");
+            Assert.Equal("sword", OpenArg(panel, typeof(UINormalPanel)));
+            Assert.Same(panel, UIRoot.FindUiPanel<UINormalPanel>("Bag"));
+            Assert.Null(ui.OpenNormalPanel("Bag"));
+            Assert.True(panel.IsOpen);
+            ui.CloseNormalPanel("Bag");
+            Assert.Same(panel, ui.OpenNormalPanel("Bag"));
+            Assert.Same(panel, ui.CloseNormalPanel("Bag"));
+            Assert.False(panel.IsOpen);
+        }
+    }
+
+    /// <summary>The first window opens with the caller's argument and gets the blocking mask just beneath it.</summary>
+    [Fact]
+    public void TheFirstWindowOpensWithItsArgumentAboveTheMask()
+    {
+        using (GameRun game = new GameRun())
+        {
+            Assert.True(game.Until(() => GameObject.Find("Canvas") != null));
+            UIWindow window = UIManager.Instance().OpenWindow("Shop", "gift");
+            Assert.Equal("gift", OpenArg(window, typeof(UIPushPanel)));
+            Transform mask = UIManager.Instance().CollisionMask;
+            Assert.True(mask.GetComponent<CanvasGroup>().blocksRaycasts);
+            Assert.Equal(window.transform.GetSiblingIndex() - 1, mask.GetSiblingIndex());
+        }
+    }
+
+    /// <summary>A widget opens once while it is shown, and closing it hides it.</summary>
+    [Fact]
+    public void AWidgetOpensOnceAndClosingItHidesIt()
+    {
+        using (GameRun game = new GameRun())
+        {
+            Assert.True(game.Until(() => GameObject.Find("Canvas") != null));
+            UIWidget widget = UIManager.Instance().OpenWidget("Clock");
+            Assert.Null(UIManager.Instance().OpenWidget("Clock"));
+            Assert.True(widget.IsOpen);
+            Assert.Same(widget, UIManager.Instance().CloseWidget("Clock"));
+            Assert.False(widget.IsOpen);
+        }
+    }
+    /// <summary>A list longer than its page stays extended by its extra rows on every drag.</summary>
+    [Fact]
+    public void ALongListStaysExtendedOnTheSecondDrag()
+    {
+        using (GameRun game = new GameRun())
+        {
+            Assert.True(game.Until(() => GameObject.Find("Canvas") != null));
+            VHScrollRect list = new GameObject("List").AddComponent<VHScrollRect>();
+            list.parentScroll = new GameObject("Page").AddComponent<ScrollRect>();
+            RectTransform content = (RectTransform)new GameObject("Content").transform;
+            content.sizeDelta = Vector2.zero;
+            content.gameObject.AddComponent<VerticalLayoutGroup>();
+            for (int i = 0; i < 16; i++)
+            {
+                new GameObject("Row" + i).transform.SetParent(content, false);
+            }
+            list.content = content;
+            list.OnBeginDrag(new PointerEventData(null));
+            Assert.Equal(-240f, content.offsetMin.y);
+            list.OnBeginDrag(new PointerEventData(null));
+            Assert.Equal(-240f, content.offsetMin.y);
+        }
+    }
+
+    /// <summary>The smooth slider ends on the value assigned, up to 1 and back down to 0.</summary>
+    [Fact]
+    public void TheSmoothSliderReachesTheAssignedValue()
+    {
+        using (GameRun game = new GameRun())
+        {
+            Assert.True(game.Until(() => GameObject.Find("Canvas") != null));
+            SliderSmooth slider = new GameObject("Exp").AddComponent<SliderSmooth>();
+            slider.value = 1f;
+            Assert.True(game.Until(() => slider.value == 1f, 3));
+            slider.value = 0f;
+            Assert.True(game.Until(() => slider.value == 0f, 3));
+        }
+    }
+
+    /// <summary>A prefab loads from the same local bundle file twice.</summary>
+    [Fact]
+    public void APrefabLoadsFromTheSameLocalBundleTwice()
+    {
+        using (GameRun game = new GameRun())
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                Assert.NotNull(AssetBundleManager.LoadFromLocal(file, "Cat"));
+                Assert.NotNull(AssetBundleManager.LoadFromLocal(file, "Cat"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }

@@ -211,10 +211,11 @@ public class SdkTests
             sdk.Center.AndroidListener("noSuchCode&{}");
             Assert.Equal("0/a", cloud);
             Assert.Equal(new[] { "w1" }, orders);
-            // A missing key, or an '&' inside the JSON, throws before the callback.
+            // A missing key throws before the callback; an '&' inside the JSON is part of it.
             Assert.ThrowsAny<Exception>(() => sdk.Center.AndroidListener("getIceCloudSucceed&{\"code\":\"1\"}"));
-            Assert.ThrowsAny<Exception>(() => sdk.Center.AndroidListener("getIceCloudSucceed&{\"code\":\"1\",\"result\":\"a&b\"}"));
             Assert.Equal("0/a", cloud);
+            sdk.Center.AndroidListener("getIceCloudSucceed&{\"code\":\"0\",\"result\":\"a&b\"}");
+            Assert.Equal("0/a&b", cloud);
         }
     }
 

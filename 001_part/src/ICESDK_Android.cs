@@ -1105,11 +1105,10 @@ public class ICESDK_Android : ICESDK_Base
 	/// <param name="msg">Message.</param>
 	public void AndroidListener(string msg)
 	{
-		// Native messages arrive as "<code>&<json>". Only the first '&' matters for dispatch, and
-		// every branch reads its JSON from element 1. If the JSON itself holds an '&', it is split
-		// further and only its first piece is parsed. A message with no '&' has no element 1, so
-		// any branch that parses JSON would throw on the index.
-		string[] strPackages = msg.Split ('&');
+		// Native messages arrive as "<code>&<json>". Only the first '&' splits, so element 1 is the
+		// whole JSON, '&' included. A message with no '&' has no element 1, so any branch that
+		// parses JSON would throw on the index.
+		string[] strPackages = msg.Split (new char[] { '&' }, 2);
 
 		// The text before the first '&' picks the branch. A code that matches no case is ignored
 		// with no callback.
@@ -1120,9 +1119,10 @@ public class ICESDK_Android : ICESDK_Base
             //oreder创建成功回调
 			case "orderOnCreate":
 			{
-				// The order field is passed on as its JsonData text form. This fires
-				// OrderOnCreateCallback with no null check, unlike the other branches.
-				OrderOnCreateCallback ((JsonMapper.ToObject (strPackages [1]) ["order"]).ToString ());
+				// The order field is passed on as its JsonData text form.
+				if (OrderOnCreateCallback != null) {
+					OrderOnCreateCallback ((JsonMapper.ToObject (strPackages [1]) ["order"]).ToString ());
+				}
 				break;
 			}
                 

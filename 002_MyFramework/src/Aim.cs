@@ -29,6 +29,12 @@ public class Aim : MonoBehaviour,IMsgReceiver
         MsgDispatcher.RegisterLogicMsg(this, SysDefine.Events.StopAimming, StopAimming);
     }
 
+    void OnDestroy()
+    {
+        MsgDispatcher.LogoutLogicMsg(this, SysDefine.Events.StartAimming, StartAimming);
+        MsgDispatcher.LogoutLogicMsg(this, SysDefine.Events.StopAimming, StopAimming);
+    }
+
     /// <summary>
     /// Runs only while matched to a cannon. Timing uses the fixed step.
     /// </summary>
@@ -95,8 +101,9 @@ public class Aim : MonoBehaviour,IMsgReceiver
         Ray ray = new Ray(startPoint, reflectDir);
         RaycastHit hit;
         hit = new RaycastHit();
-        // Layer 9 holds the surfaces that bounce the line.
-        if (Physics.Raycast(ray, out hit, length, 1 << 9))
+        // Layer 9 holds the surfaces that bounce the line; once the point array is full the line
+        // ends here.
+        if (reflection_index < reflection_points.Length && Physics.Raycast(ray, out hit, length, 1 << 9))
         {//射线碰撞检测，如果有碰到给定层，则改变射线的方向
             reflection_points[reflection_index - 1] = hit.point;       //保存该点
             if (reflection_index == 2)                      //只有第一个射线才执行

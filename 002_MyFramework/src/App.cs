@@ -473,7 +473,7 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 		   UnityEngine.Debug.Log(" load success");
 		}else
 		{
-            UnityEngine.Debug.Log("load fail " + e.Message);
+            UnityEngine.Debug.Log("load fail " + Encoding.UTF8.GetString(e.Message));
             // A failed login is retried after 2 seconds by running the full SDK login again.
             StartCoroutine("DelayReLogin");
 		}

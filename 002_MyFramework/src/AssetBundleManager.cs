@@ -68,6 +68,7 @@ public class AssetBundleManager : MonoSingleton<AssetBundleManager>
             return null;
         }
         GameObject go = ab.LoadAsset<GameObject>(ab_name);
+        ab.Unload(false);
         return go;
     }
 }

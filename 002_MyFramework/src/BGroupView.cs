@@ -148,7 +148,7 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
         if (Error == string.Empty) {
             Debug.Log("SetFight success");
         } else {
-            Debug.Log("SetFight faile " + e.Message);
+            Debug.Log("SetFight faile " + System.Text.Encoding.UTF8.GetString(e.Message));
         }
     }
 
@@ -158,7 +158,7 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
         if (Error == string.Empty) {
             Debug.Log("PetLvUp success");
         } else {
-            Debug.Log("PetLvUp faile " + e.Message);
+            Debug.Log("PetLvUp faile " + System.Text.Encoding.UTF8.GetString(e.Message));
         }
     }
 

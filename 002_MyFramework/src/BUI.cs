@@ -39,11 +39,13 @@ public class BUI : MonoBehaviour, IMsgReceiver, IMsgSender {
 
     private void LeftBtnOnClick(GameObject go) {
         Debug.Log(curPetIndex);
+        if (MonoSingleton<AppData>.Instance().myPetsList.MyPets.Length == 0) {
+            return;
+        }
         if (curPetIndex > 0) {
             curPetIndex--;
         }
-        // Index is clamped to 0, so with an empty pet list this indexing throws instead of staying
-        // put.
+        // Index is clamped to 0; an empty pet list returns above.
         curPetId = MonoSingleton<AppData>.Instance().myPetsList.MyPets[curPetIndex].Pet_Id;
 
         ResetCutPetInfo();
@@ -51,6 +53,9 @@ public class BUI : MonoBehaviour, IMsgReceiver, IMsgSender {
 
     private void RightBtnOnClick(GameObject go) {
         Debug.Log(curPetIndex);
+        if (MonoSingleton<AppData>.Instance().myPetsList.MyPets.Length == 0) {
+            return;
+        }
         // Clamped to the last pet; pressing right on the last pet re-reads the same entry.
         if (curPetIndex < MonoSingleton<AppData>.Instance().myPetsList.MyPets.Length-1) {
             curPetIndex++;
@@ -73,7 +78,7 @@ public class BUI : MonoBehaviour, IMsgReceiver, IMsgSender {
         if ((string)data["Error"] == string.Empty) {
             Debug.Log("SetFight success");
         } else {
-            Debug.Log("SetFight faile " + e.Message);
+            Debug.Log("SetFight faile " + Encoding.UTF8.GetString(e.Message));
         }
     }
 
@@ -82,7 +87,7 @@ public class BUI : MonoBehaviour, IMsgReceiver, IMsgSender {
         if ((string)data["Error"] == string.Empty) {
             Debug.Log("PetLvUp success");
         } else {
-            Debug.Log("PetLvUp faile " + e.Message);
+            Debug.Log("PetLvUp faile " + Encoding.UTF8.GetString(e.Message));
         }
     }
 

@@ -408,6 +408,7 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
     public void BigCatDaRenAnimationPlay(bool b, int isOver)
     {
         AudioClip _clip;
+        if (curSkDaRen != null) curSkDaRen.AnimationState.Complete -= AnimationState_Complete1;
         if (b)
         {
             curSkDaRen = EnmyGroup.Find("SKAnimation").GetComponent<SkeletonAnimation>();
@@ -429,9 +430,8 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
 
         MusicManager.Instance().PlayMusicEx(_clip, true, false);
        
-        // This subscribes again on every call, and only the "attack" completion in
-        // AnimationState_Complete1 detaches it, so repeated attacks can stack handlers on the same
-        // skeleton.
+        // The handler was detached above from the skeleton the last call used, so each call
+        // leaves one subscription, on this skeleton only.
         curSkDaRen.AnimationState.Complete += AnimationState_Complete1;
         
     }
@@ -473,6 +473,7 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
     public void BigCatBeiDaAnimationPlay(bool b, int isOver)
     {
         AudioClip _clip;
+        if (curBeiDaRen != null) curBeiDaRen.AnimationState.Complete -= AnimationState_Complete;
         if (b)
         {
             curBeiDaRen = EnmyGroup.Find("SKAnimation").GetComponent<SkeletonAnimation>();
@@ -490,8 +491,8 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
         curBeiDaRen.state.SetAnimation(0, "hit", false);
         //播放被打音效，请求音效管理器
         MusicManager.Instance().PlayMusicEx(_clip, true, false);
-        // The same subscription rule as the attack applies: only a completed "hit" with _isOver
-        // other than 1 detaches this handler.
+        // The same subscription rule as the attack applies: one subscription, on this skeleton
+        // only.
         curBeiDaRen.AnimationState.Complete += AnimationState_Complete;
       
     }

@@ -133,10 +133,11 @@ public class BattleManager : MonoSingleton<BattleManager>, IMsgReceiver, IMsgSen
 
     public void DisConnectBattle()
     {
-        // Only logs; the next line still runs when battleUI is null.
+        // Without battleUI there is no battle screen to end, so it only logs.
         if(battleUI == null)
         {
             Debug.Log("------------DisConnectBattle----------------");
+            return;
         }
         battleUI.OverBattle(DisConnectCallBack);
     }

@@ -124,9 +124,12 @@ public class BattleTip : MonoBehaviour, IMsgReceiver
     {
         try
         {
-            if (curTimeCountdown > 0)
+            lock (timer)
             {
-                curTimeCountdown--;
+                if (timer.Enabled && curTimeCountdown > 0)
+                {
+                    curTimeCountdown--;
+                }
             }
         }
         catch (System.Exception ee)
@@ -154,10 +157,13 @@ public class BattleTip : MonoBehaviour, IMsgReceiver
     public void OverTimeCountDown(params object[] paramList)
     {
         rtimeState = e_rtimeCountDown.over;
-        curTimeCountdown = timeOut;
+        lock (timer)
+        {
+            timer.Stop();
+            curTimeCountdown = timeOut;
+        }
         countDownText.text = timeOut.ToString();
         countDownImg.fillAmount = 1;
-        timer.Stop();
     }
 
     //恢复倒计时
@@ -226,5 +232,11 @@ public class BattleTip : MonoBehaviour, IMsgReceiver
         countDownImg.fillAmount = (float)curTimeCountdown / timeOut;
         
         skillCountdownImg.fillAmount = skillCountdown / maxSkillTime;
+    }
+
+    void OnDestroy()
+    {
+        timer.Dispose();
+        skillTimer.Dispose();
     }
 }

@@ -368,7 +368,7 @@ public class Battlement : MonoBehaviour,IMsgSender
     }
 
     /// <summary>
-    /// The coin sound and the doubled gold are shown whether or not the reward request worked.
+    /// The coin sound and the doubled gold are shown only when the reward request worked.
     /// </summary>
     void ExCallback(MqttMsgPublishEventArgs e)
     {
@@ -378,7 +378,10 @@ public class Battlement : MonoBehaviour,IMsgSender
             Debug.Log("success");
         }
         else
-            Debug.Log("fail " + e.Message);
+        {
+            Debug.Log("fail " + System.Text.Encoding.UTF8.GetString(e.Message));
+            return;
+        }
         // 播放了获得金币的音效。
         MusicManagerEx.Instance().PlayMusic(goldFish, 3, false, false);
 

@@ -152,7 +152,7 @@ public class CUI : MonoBehaviour, IMsgSender, IMsgReceiver {
             Debug.Log("cancel match success");
             OverMatch();
         } else {
-            Debug.Log("cancel match faile " + e.Message);
+            Debug.Log("cancel match faile " + Encoding.UTF8.GetString(e.Message));
         }
     }
 
@@ -162,7 +162,7 @@ public class CUI : MonoBehaviour, IMsgSender, IMsgReceiver {
             Debug.Log("start match success");
             StartMatch();
         } else {
-            Debug.Log("start match faile" + e.Message);
+            Debug.Log("start match faile" + Encoding.UTF8.GetString(e.Message));
         }
     }
 
@@ -185,7 +185,7 @@ public class CUI : MonoBehaviour, IMsgSender, IMsgReceiver {
             Singleton<MqttData>.Instance().battleCreateData = battleData;
             SceneManager.LoadScene(SysDefine.Scenes.LoadingScene);
         } else {
-            Debug.Log("battle data error" + e.Message);
+            Debug.Log("battle data error" + Encoding.UTF8.GetString(e.Message));
         }
     }
 
@@ -265,13 +265,13 @@ public class CUI : MonoBehaviour, IMsgSender, IMsgReceiver {
     }
 
     /// <summary>
-    /// Unregisters what Awake and Start registered; the timer and its Elapsed handler are not
-    /// detached here.
+    /// Unregisters what Awake and Start registered and disposes the timer.
     /// </summary>
     void OnDestroy() {
         MsgDispatcher.LogoutLogicMsg(this, "NickNameChange", NickNameChange);
         MsgDispatcher.LogoutLogicMsg(this, "LVChange", LVChange);
         MsgDispatcher.LogoutLogicMsg(this, SysDefine.Events.BtmBtnEvent, ButtonChangeEx);
+        timer.Dispose();
     }
     /// <summary>
     /// 加入房间处理

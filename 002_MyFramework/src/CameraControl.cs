@@ -207,9 +207,9 @@ public class CameraControl : MonoBehaviour {
             float rate = zoomOutNowDistance / zoomOutOriginalDistance;
             Log.Info(FightCamera.orthographicSize);
             this.transform.position = Vector3.SmoothDamp(transform.position, moveOriginalPos, ref velocity, MoveSpeed);
-            // Grows from the zoomed size as rate falls, e.g. SmallViewSize 9.75, rate 0.5,
-            // ZoomInRate 1 gives 9.75 + 9.75 = 19.5.
-            FightCamera.orthographicSize = SmallViewSize + ViewSize * (1 - rate) * ZoomInRate;
+            // Grows from the zoomed size back to ViewSize as rate falls, e.g. SmallViewSize 9.75,
+            // rate 0.5 gives 9.75 + 9.75 * 0.5 = 14.625.
+            FightCamera.orthographicSize = SmallViewSize + (ViewSize - SmallViewSize) * (1 - rate);
         }
         
     }

@@ -26,7 +26,7 @@ public class CardRow : MonoBehaviour
     /// </summary>
     void SmoothMove()
     {
-        if (transform.position != StayPos)
+        if (transform.localPosition != StayPos)
         {
             transform.localPosition = Vector3.Lerp(transform.localPosition,StayPos,0.1f);
         }

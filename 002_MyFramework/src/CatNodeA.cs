@@ -251,7 +251,7 @@ public class CatNodeA : MonoBehaviour,NodeBase
     public virtual void ShowMiss()
     {
         Transform numTrs = transform.Find("Num").transform;
-        numTrs.eulerAngles = new Vector3(0,0, transform.rotation.z * -1f);
+        numTrs.eulerAngles = new Vector3(0,0, transform.eulerAngles.z * -1f);
         Vector3 curTrsScale = numTrs.localScale;
         numTrs.localScale = Vector3.zero;
         numTrs.Find("x").gameObject.SetActive(false);
@@ -293,7 +293,7 @@ public class CatNodeA : MonoBehaviour,NodeBase
         transform.Find("RotaForm").transform.Find("CatZhaMao").gameObject.SetActive(true);
         GetNumName(Count);
         Transform tNum = transform.Find("Num").transform;
-        tNum.eulerAngles = new Vector3(0,0, transform.rotation.z * -1f);
+        tNum.eulerAngles = new Vector3(0,0, transform.eulerAngles.z * -1f);
         Vector3 tempScale = tNum.localScale;
         tNum.localScale = Vector3.zero;
         tNum.gameObject.SetActive(true);

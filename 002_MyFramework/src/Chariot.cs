@@ -47,6 +47,11 @@ public class Chariot : MonoBehaviour, IMsgReceiver {
 
     }
 
+    void OnDestroy()
+    {
+        MsgDispatcher.LogoutLogicMsg(this, SysDefine.Events.TellWhichCarIsMine, DecideView);
+    }
+
     /// <summary>
     /// Field order: level, sizeX, sizeY, line length, state, x, z, heading in radians; at least 8
     /// entries.
@@ -61,7 +66,7 @@ public class Chariot : MonoBehaviour, IMsgReceiver {
         this.ChariotStateType = int.Parse(dataArray[4]);
         this.Position = new Vector3(float.Parse(dataArray[5]), this.Position.y, float.Parse(dataArray[6]));
         // Heading arrives in radians and becomes degrees, e.g. 3.14159 gives about 180.
-        this.Direction = Quaternion.Euler(transform.rotation.x,Mathf.Rad2Deg * float.Parse(dataArray[7]), transform.rotation.z);
+        this.Direction = Quaternion.Euler(transform.eulerAngles.x,Mathf.Rad2Deg * float.Parse(dataArray[7]), transform.eulerAngles.z);
 
     }
 

@@ -126,19 +126,20 @@ public class ConfigData : MonoSingleton<ConfigData>
 
     public void SaveUserXml()
     {
-        StartCoroutine("SaveUser");
+        StartCoroutine(SaveUser(MonoSingleton<AppData>.Instance().Username, MonoSingleton<AppData>.Instance().Password, MonoSingleton<AppData>.Instance().bFirst));
     }
 
 
 
     /// <summary>
-    /// Reads and writes User.xml in the persistent path, not the streaming copy loaded at startup.
+    /// Writes User.xml in the persistent path; until one is saved there, the streaming copy loaded at
+    /// startup is read as its template.
     /// </summary>
     IEnumerator SaveUser(string name,string pwd,int bfirst)
     {
         string radPath = InitPersistentPath() + "/User.xml";
 
-        WWW www = new WWW(radPath);
+        WWW www = new WWW(File.Exists(radPath) ? "file://" + radPath : InitStreamPath() + "/User.xml");
         yield return new WaitUntil(() =>
         {
             return www.isDone;
@@ -155,7 +156,7 @@ public class ConfigData : MonoSingleton<ConfigData>
             xl.SetAttribute("first", bfirst.ToString());
         }
        
-        // Writes the changed document back to the same path it was read from.
+        // Writes the changed document to the persistent path.
         xmlDoc.Save(radPath);
 
     }

@@ -377,7 +377,7 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
                         go.transform.localScale = new Vector3((float)battleData.Size*0.3f, (float)battleData.Size * 0.3f, 1);
 
                         countDown.position = go.transform.position + new Vector3(0,0.1f,0);
-                        countDown.GetComponent<Text>().text = catHelper.TurnTimeFormat(battleData.next_time).ToString("hh:ss");
+                        countDown.GetComponent<Text>().text = catHelper.TurnTimeFormat(battleData.next_time).ToString("HH:mm:ss");
                         countDown.gameObject.SetActive(true);
                         Debug.Log("CountDown pos:"+countDown.position);
                         curNodeArr[x, y] = go;
@@ -395,15 +395,16 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
                         switch (goNode.Type)
                         {
                             case 0:
-                                go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().SkeletonDataAsset.name = skeletonDataAsset[0].name;
+                                go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().skeletonDataAsset = skeletonDataAsset[0];
                                 break;
                             case 1:
-                                go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().SkeletonDataAsset.name = skeletonDataAsset[1].name;
+                                go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().skeletonDataAsset = skeletonDataAsset[1];
                                 break;
                             case 2:
-                                go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().SkeletonDataAsset.name = skeletonDataAsset[2].name;
+                                go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().skeletonDataAsset = skeletonDataAsset[2];
                                 break;
                         }
+                        go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonRenderer>().Initialize(true);
 
                         go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().loop = true;
                         go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().AnimationName = "stand"; ;

@@ -57,6 +57,12 @@ public class Fight : MonoSingleton<Fight>, IMsgSender, IMsgReceiver
         StartCoroutine("InitFightObjs");
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        MsgDispatcher.LogoutLogicMsg(this, SysDefine.Events.FightStateManager, ManagerFightState);
+    }
+
     void Update()
     {
         if (!StateLock)
@@ -216,6 +222,7 @@ public class Fight : MonoSingleton<Fight>, IMsgSender, IMsgReceiver
                     Weapon.transform.rotation = Quaternion.identity;
                     Weapon.SetActive(true);
                     WeaponPool[type].RemoveAt(WeaponCount - 1);
+                    obj = Weapon;
                 }
                 else
                 {
@@ -234,11 +241,15 @@ public class Fight : MonoSingleton<Fight>, IMsgSender, IMsgReceiver
             }
             else
             {
+                if (obj == null)
+                {
+                    Log.Warn("该面包人类型为{0}的没有绑定武器，请查证再用:)", type);
+                    return;
+                }
                 obj = Instantiate(obj, ori.position, Quaternion.identity);
             }
 
-            // After reuse from the pool, obj is still the prefab argument, so the type is set on
-            // the prefab's Weapon rather than the reused one.
+            // obj is now the reused or the new weapon, so the type is set on it.
             Weapon weapon = obj.GetComponent<Weapon>();
             weapon.Type = type;
 

@@ -34,11 +34,11 @@ public class FriendItem : MonoBehaviour
     public delegate void MouseDownEvent(AppData.FriendDetail go);
     public event MouseDownEvent OnmouseDown;
     /// <summary>
-    /// Passes the detail bound by InitData, not the clicked object.
+    /// Passes the detail bound by InitData, not the clicked object; nothing while the button is disabled.
     /// </summary>
     public void OnClick(GameObject obj)
     {
-        if (OnmouseDown != null)
+        if (OnmouseDown != null && btn_askFright.enabled)
         {
             OnmouseDown(mdetail);
         }

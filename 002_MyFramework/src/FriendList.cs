@@ -74,7 +74,7 @@ public class FriendList : MonoBehaviour
     {
         Singleton<mqantData>.Instance().SendStartFriendMatch(go.UserId, ExFriendAgreeMatchCallback, MonoSingleton<App>.Instance().OnFightCallback);
         // This notice shows as soon as the request is sent, before any reply arrives.
-        MonoSingleton<Alt>.Instance().ShowNotic("系统提示", "发送邀请成功");
+        MonoSingleton<Alt>.Instance().ShowNotic("系统提示", "正在发送邀请");
     }
 
     void ExFriendAgreeMatchCallback(MqttMsgPublishEventArgs e)

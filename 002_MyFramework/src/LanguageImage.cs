@@ -35,6 +35,7 @@ public class LanguageImage : LanguageComponentBase, IMsgReceiver
         if (string.IsNullOrEmpty(key))
         {
             image.sprite = null;
+            return;
         }
 
         Key = key;

@@ -123,7 +123,7 @@ public class LanguageService : MonoSingleton<LanguageService>, IMsgSender
     }
 
     /// <summary>
-    /// 初始化，先按系统语言选择，本地存有默认语言时以其为准，最后固定使用English，然后读取语言文件并刷新
+    /// 初始化，先按系统语言选择，本地存有默认语言时以其为准，没有该语言文件时使用English，然后读取语言文件并刷新
     /// </summary>
     public void Init()
     {
@@ -153,7 +153,10 @@ public class LanguageService : MonoSingleton<LanguageService>, IMsgSender
             currentLanguage = PlayerPrefs.GetString("DefaultLanguage");
         }
 
-        currentLanguage = "English";
+        if (Resources.Load<TextAsset>(LanguageDefine.LanguageJsonPathNoResources + currentLanguage + "_" + "Text") == null)
+        {
+            currentLanguage = "English";
+        }
         // The tables have to be loaded before the refresh message, or the listeners resolve
         // against stale tables.
         ReadAllLanguageJsonFileToDic();
@@ -181,7 +184,7 @@ public class LanguageService : MonoSingleton<LanguageService>, IMsgSender
         // Sprites are read from a UIImages folder under the data path, not from Resources.
         string p = Application.dataPath + "/" + "UIImages" + "/" + path;
         Debug.Log(p);
-        StartCoroutine(LoadImage(p, image));
+        StartCoroutine(LoadImage("file://" + p, image));
         
         
     }

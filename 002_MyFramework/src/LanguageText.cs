@@ -44,6 +44,7 @@ public class LanguageText : LanguageComponentBase, IMsgReceiver
         if (string.IsNullOrEmpty(key))
         {
             label.text = string.Empty;
+            return;
         }
 
         Key = key;

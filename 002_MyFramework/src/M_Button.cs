@@ -21,10 +21,10 @@ public class M_Button :MonoBehaviour,IPointerDownHandler,IPointerUpHandler
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        // Unity sends pointer-up to the object that got pointer-down, so onClick fires even when
-        // the release happens outside the button.
+        // Unity sends pointer-up to the object that got pointer-down, so onClick fires only when
+        // the pointer is still over the button.
         transform.DOScale(m_Scale, 0.3f);
-        if (onClick !=null)
+        if (onClick !=null && eventData.hovered.Contains(gameObject))
         {
             onClick.Invoke();
         }

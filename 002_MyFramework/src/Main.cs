@@ -427,7 +427,7 @@ public class Main : MonoBehaviour
 
     private void GetRankListSucceed(List<RankListInfo> arg2)
     {
-        UnityTip.instance.ShowUnityTip("成功" + arg2[0]);
+        UnityTip.instance.ShowUnityTip("成功" + (arg2.Count > 0 ? arg2[0] : null));
     }
 
     public void GetUserRanke()

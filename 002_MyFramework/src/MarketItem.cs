@@ -81,7 +81,7 @@ public class MarketItem : MonoBehaviour {
         if ((string)data["Error"] == string.Empty) {
             Debug.Log("buy success");
         } else {
-            Debug.Log("buy fail " + e.Message);
+            Debug.Log("buy fail " + Encoding.UTF8.GetString(e.Message));
         }
     }
 }

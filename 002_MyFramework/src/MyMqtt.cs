@@ -19,7 +19,7 @@ public class MyMqtt : Singleton<MyMqtt>, IMsgSender
     public void ConnectServer()
     {
         client = new MqttClient(IPAddress.Parse(SysDefine.Network_ip), SysDefine.Network_post, false, null);//创建MQTT客户端
-        client.Connect(SysDefine.Network_userName);//连接MQTT服务器
+        client.Connect(catHelper.GetUUID());//连接MQTT服务器
         if (!client.IsConnected)
         {
             Log.Error("havent connect server");
@@ -46,7 +46,7 @@ public class MyMqtt : Singleton<MyMqtt>, IMsgSender
     }
     void client_MqttMsgPublishReceived(object sender, MqttMsgPublishEventArgs e)
     {
-        string msgJson = Encoding.Default.GetString(e.Message);
+        string msgJson = Encoding.UTF8.GetString(e.Message);
         JsonData jsonData = JsonMapper.ToObject(msgJson);
         if (e.Topic == SysDefine.Topics.HD_Login)
         {
@@ -78,15 +78,18 @@ public class MyMqtt : Singleton<MyMqtt>, IMsgSender
     /// <param name="msg"></param>
     void SaveJsonData(string topics, string msg)
     {
-        if (JsonBuffer.ContainsKey(topics))
+        lock (JsonBuffer)
         {
-            JsonBuffer[topics].Add(msg);
-        }
-        else
-        {
-            List<string> jsonStrings = new List<string>();
-            jsonStrings.Add(msg);
-            JsonBuffer.Add(topics, jsonStrings);
+            if (JsonBuffer.ContainsKey(topics))
+            {
+                JsonBuffer[topics].Add(msg);
+            }
+            else
+            {
+                List<string> jsonStrings = new List<string>();
+                jsonStrings.Add(msg);
+                JsonBuffer.Add(topics, jsonStrings);
+            }
         }
     }
     /// <summary>
@@ -98,22 +101,25 @@ public class MyMqtt : Singleton<MyMqtt>, IMsgSender
     public bool AnalyzeJson<T>(string topic, ref T obj)//ref关键字是否只是引用传递，节省了数据对象的复制
     {
         Log.Info("topic:" + topic + "解析过1次");
-        if (JsonBuffer.ContainsKey(topic))
+        lock (JsonBuffer)
         {
-            if (JsonBuffer[topic].Count <= 0)
+            if (JsonBuffer.ContainsKey(topic))
             {
-                Log.Info(topic + "'s data have all analyzed!!");
+                if (JsonBuffer[topic].Count <= 0)
+                {
+                    Log.Info(topic + "'s data have all analyzed!!");
+                    return false;
+                }
+                string msgJson = JsonBuffer[topic][0];//读取第一条json
+                obj = LitJson.JsonMapper.ToObject<T>(msgJson);
+                JsonBuffer[topic].RemoveAt(0);//删除第一条json
+                return true;
+            }
+            else
+            {
+                Log.Info("havent buffer" + topic + "data from server!!");
                 return false;
             }
-            string msgJson = JsonBuffer[topic][0];//读取第一条json
-            obj = LitJson.JsonMapper.ToObject<T>(msgJson);
-            JsonBuffer[topic].RemoveAt(0);//删除第一条json
-            return true;
-        }
-        else
-        {
-            Log.Info("havent buffer" + topic + "data from server!!");
-            return false;
         }
     }
     //解析Json数据

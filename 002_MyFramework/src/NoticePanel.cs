@@ -12,6 +12,7 @@ public class NoticePanel : MonoBehaviour
     public void ShowNotice()
     {
         noticeType0.gameObject.SetActive(true);
+        EventTriggerListener.Get(noticeType0.Find("Button").gameObject).onClick -= NoticeType0Btn;
         EventTriggerListener.Get(noticeType0.Find("Button").gameObject).onClick += NoticeType0Btn;
     }
 

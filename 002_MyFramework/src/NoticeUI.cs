@@ -36,9 +36,9 @@ public class NoticeUI : MonoBehaviour
     {
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
-        // Polled in FixedUpdate, so a mouse-up between physics steps can be missed or seen again.
+        // Polled in Update, so each mouse-up is seen once, in its own frame.
         if (Input.GetMouseButtonUp(0))
         {
             Debug.Log("GetMouseButtonDown");

@@ -49,8 +49,8 @@ public class PushLogin : MonoBehaviour
 
     void GetNickName(GameObject btn)
     {
-        // A blocked click starts one more timer, so rapid taps can unlock early when an earlier
-        // timer ends.
+        // A blocked click starts one more timer; the next submit stops every earlier timer, so
+        // none of them unlocks it early.
         if (!canClick)
         {
             StartCoroutine("delayClick");
@@ -62,6 +62,7 @@ public class PushLogin : MonoBehaviour
             setNiceName(inputField.text);
         }
         canClick = false;
+        StopCoroutine("delayClick");
         StartCoroutine("delayClick");
     }
 
@@ -72,7 +73,7 @@ public class PushLogin : MonoBehaviour
         canClick = true;
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
         if (Input.GetMouseButtonUp(0) && camera != null)
         {

@@ -150,6 +150,7 @@ public class PushPanel : MonoBehaviour
             // On failure the notice's close handler is swapped, so closing it reopens the nickname
             // input instead of hiding the overlay. NoticUI_excutOver1Ex swaps it back.
             noticUI.excutOver -= NoticUI_excutOver;
+            noticUI.excutOver -= NoticUI_excutOver1Ex;
             noticUI.excutOver += NoticUI_excutOver1Ex;
             ShowNotic("系统提示", (string)rev["Error"]);
         }

@@ -55,8 +55,8 @@ public class ScrollContorl : MonoBehaviour, IMsgSender, IBeginDragHandler, IEndD
                 break;
         }
         // Both tweens last 0.4s so the bar and the view arrive together.
-        m_ScrollRect.DOHorizontalNormalizedPos(mTargetValue, 0.4f);
-        DOTween.To(() => m_Scrollbar.value, x => m_Scrollbar.value = x, mTargetValue, 0.4f);
+        tween1 = m_ScrollRect.DOHorizontalNormalizedPos(mTargetValue, 0.4f);
+        tween0 = DOTween.To(() => m_Scrollbar.value, x => m_Scrollbar.value = x, mTargetValue, 0.4f);
 
     }
 
@@ -156,7 +156,6 @@ public class ScrollContorl : MonoBehaviour, IMsgSender, IBeginDragHandler, IEndD
             }
         }
         IsMoving = false;
-        tween0 = DOTween.To(() => m_Scrollbar.value, x => m_Scrollbar.value = x, mTargetValue, 0.4f);
 
         // While matching, the view is always sent back to the middle page and tab 2 is reported.
         if (MonoSingleton<App>.Instance().gmState == GameState.Matching)
@@ -164,6 +163,7 @@ public class ScrollContorl : MonoBehaviour, IMsgSender, IBeginDragHandler, IEndD
             mTargetValue = 1 / 2f;
             index = 2;
         }
+        tween0 = DOTween.To(() => m_Scrollbar.value, x => m_Scrollbar.value = x, mTargetValue, 0.4f);
         tween1 = m_ScrollRect.DOHorizontalNormalizedPos(mTargetValue, 0.4f);
         if (index != -1)
             MsgDispatcher.SendLogicMsg(this, SysDefine.Events.BtmBtnEvent, new object[] { index, 1 });

@@ -60,7 +60,7 @@ public class Site : MonoBehaviour, IMsgSender
         camera = _camera;
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
         // Uses mouse-down, unlike NoticeUI and PushLogin, which react on mouse-up.
         if (Input.GetMouseButtonDown(0) && camera != null)

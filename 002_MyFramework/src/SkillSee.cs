@@ -39,6 +39,8 @@ public class SkillSee : MonoBehaviour,SkillBase,IMsgSender
         if (gameObject.GetComponent<LineRenderer>())
         {
             line = gameObject.GetComponent<LineRenderer>();
+            // The previous cast's material is released before a new one is made below.
+            Destroy(line.material);
         }
         else
         {
@@ -52,7 +54,9 @@ public class SkillSee : MonoBehaviour,SkillBase,IMsgSender
         line.endWidth = 0.1f;
         line.useWorldSpace = true;
         pointsList = new List<Vector3>();
-        // Started by name, so the coroutine can also be stopped by this name.
+        // Started by name, so the coroutine can also be stopped by this name; a countdown still
+        // running from an earlier call is stopped first.
+        StopCoroutine("SkillCountDown");
         StartCoroutine("SkillCountDown");
     }
 

@@ -20,13 +20,14 @@ public class SliderSmooth : UnityEngine.UI.Slider
 
     IEnumerator SmoothChange(float _value)
     {
-        // Steps up from 0 in 0.1 increments, one per frame, and stops below the target. For 0.75,
-        // i runs from 0 to 7 and the slider ends at 0.7. Every assignment restarts from 0.
+        // Steps up from 0 in 0.1 increments, one per frame, then lands on the target. For 0.75,
+        // i runs from 0 to 7 and the slider ends at 0.75. Every assignment restarts from 0.
         for (int i = 0; i < _value * 10; i++)
         {
             base.value = i / 10f;
             yield return new WaitForEndOfFrame();
         }
+        base.value = _value;
         yield return 0;
     }
 }

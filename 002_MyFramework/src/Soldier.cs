@@ -57,7 +57,7 @@ public class Soldier : MonoBehaviour {
     protected void Start()
     {
         Ani = GetComponent<Animator>();
-        // Read once here and never refreshed, so the TopOfJump check uses the state from Start.
+        // Read here and refreshed in CatchUpChariot before its TopOfJump check.
         info = Ani.GetCurrentAnimatorStateInfo(0);
         OriginalPos = transform.position;
 
@@ -90,7 +90,8 @@ public class Soldier : MonoBehaviour {
         // Eases toward the target over CatchUp_SmoothTime, keeping currentVel between calls.
         transform.position = Vector3.SmoothDamp(transform.position, target, ref currentVel, SysDefine.Value.CatchUp_SmoothTime);
 
-        // Landing starts only when close enough and the stored state is TopOfJump.
+        // Landing starts only when close enough and the current state is TopOfJump.
+        info = Ani.GetCurrentAnimatorStateInfo(0);
         if (distance < SysDefine.Value.DistanceToJumpDown && info.IsName("TopOfJump"))
         {
             Ani.SetBool("JumpToGround",true);

@@ -357,7 +357,7 @@ public class SoldierBasic : MonoBehaviour
         SoldierStateType = int.Parse(dataArray[3]);
         Position = new Vector3(float.Parse(dataArray[4]), transform.position.y, float.Parse(dataArray[5]));
         // The server sends the heading in radians; it becomes degrees for the yaw.
-        Direction = Quaternion.Euler(transform.rotation.x, Mathf.Rad2Deg * float.Parse(dataArray[6]), transform.rotation.z);
+        Direction = Quaternion.Euler(transform.eulerAngles.x, Mathf.Rad2Deg * float.Parse(dataArray[6]), transform.eulerAngles.z);
 
     }
     //部队未上车前

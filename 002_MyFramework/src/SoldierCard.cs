@@ -107,7 +107,7 @@ public class SoldierCard : MonoBehaviour
 
     float GetDistance()
     {
-        return (TargetPos - transform.position).magnitude;
+        return (TargetPos - transform.localPosition).magnitude;
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ public class SoldierCard : MonoBehaviour
         // by half its height.
         LevelGrid.cellSize = new Vector2(LevelGrid.cellSize.x * ratio, LevelGrid.cellSize.y * ratio);
         LevelGrid.spacing = new Vector2(LevelGrid.spacing.x * ratio,0);
-        LevelRoot.sizeDelta = new Vector2(LevelRoot.sizeDelta.x,LevelGrid.cellSize.x);
+        LevelRoot.sizeDelta = new Vector2(LevelRoot.sizeDelta.x,LevelGrid.cellSize.y);
         LevelRoot.anchoredPosition = new Vector2(0, LevelRoot.sizeDelta.y / 2);
 
     }

@@ -14,7 +14,7 @@ public class SoldierShadow : MonoBehaviour
         parent = transform.parent;
         // worldY is captured once at start and becomes the height the shadow stays at from then
         // on.
-        var worldPos = parent.TransformPoint(transform.position);
+        var worldPos = transform.position;
         worldY = worldPos.y;
         originalSize = transform.localScale;
     }

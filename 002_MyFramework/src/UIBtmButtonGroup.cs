@@ -130,12 +130,11 @@ public class UIBtmButtonGroup : MonoBehaviour, IMsgReceiver, IMsgSender
         btns[beforeIndex].sizeDelta = new Vector2(OneWidth * 1.2f, OneWidth);
         // Updated before the pop animation, so the next event resets this tab.
         beforeIndex = index;
-        if (tween0 != null) tween0.Kill();
-        tween1 = ButtonImages[index].DOScale(1f, 0.2f);
+        if (tween1 != null) tween1.Kill();
         if (tween2 != null) tween2.Kill();
         tween2 = ButtonImages[index].DOScale(1.3f, 0.2f).OnComplete(() =>
         {
-            ButtonImages[index].DOScale(1f, 0.2f);
+            tween1 = ButtonImages[index].DOScale(1f, 0.2f);
         });
         ReDrawBtns(index);
     }
@@ -148,7 +147,7 @@ public class UIBtmButtonGroup : MonoBehaviour, IMsgReceiver, IMsgSender
     /// Taps are detected by a physics raycast on the "UI" layer, which needs colliders on the
     /// buttons. The object names Button_A to Button_E map to indexes 0 to 4.
     /// </summary>
-    public void FixedUpdate()
+    public void Update()
     {
         // The camera is looked up in Awake by the object name "Camera". If it is not found, this
         // check never passes.

@@ -116,6 +116,7 @@ public class UIManager :Singleton<UIManager>
         else
         {
             this._UIPanelCacheDic.Remove(path);
+            _UIPanelCurrentShowDic.Add(path, panel);
         }
 
 
@@ -129,7 +130,7 @@ public class UIManager :Singleton<UIManager>
         {           
             // Moves the panel to last sibling so it draws above its siblings.
             t.transform.SetAsLastSibling();
-            t.Open(null);
+            t.Open(arg);
 
         }
         return t;
@@ -175,6 +176,10 @@ public class UIManager :Singleton<UIManager>
         string path = UIDefine.Path.UINormalPanelPath + name;
         UINormalPanel panel = Open<UINormalPanel>(name, arg);
 
+        if (panel == null)
+        {
+            return null;
+        }
         panel.transform.SetParent(UIRoot.NormalNode, false);
         return panel;
     }
@@ -199,7 +204,7 @@ public class UIManager :Singleton<UIManager>
                 this._UIPanelCacheDic.Add(path, panel);
             }
 
-            panel.Close(null);
+            panel.Close(arg);
             return panel as UINormalPanel;
 
         }
@@ -216,13 +221,14 @@ public class UIManager :Singleton<UIManager>
     public UIWindow OpenWindow(string name, object arg = null)
     {
         string path = UIDefine.Path.UIWindowPath + name;
-        var wd = Open<UIWindow>(path, null);
+        var wd = Open<UIWindow>(path, arg);
         if (wd != null)
         {
             wd.transform.SetParent(UIRoot.PopUpNode, false);
             // SetParent appended the window as the last child. The mask goes one index below it
-            // and blocks clicks to everything underneath. Example: window at 3, mask at 2.
-            var index = wd.transform.GetSiblingIndex() - 1;
+            // and blocks clicks to everything underneath. Example: window at 3, mask at 2. A first
+            // window at 0 gets the mask at 0 too, which puts the mask beneath it.
+            var index = Mathf.Max(0, wd.transform.GetSiblingIndex() - 1);
             AddMask(index);
             m_UIWindowsStack.Push(wd);
             return wd;
@@ -275,6 +281,10 @@ public class UIManager :Singleton<UIManager>
     {
         string path = UIDefine.Path.UIWidget + name;
         UIWidget widget = Open<UIWidget>(name, arg);
+        if (widget == null)
+        {
+            return null;
+        }
         widget.transform.SetParent(UIRoot.WidgetNode, false);
         return widget;
     }
@@ -293,7 +303,11 @@ public class UIManager :Singleton<UIManager>
         if (panel != null)
         {
             this._UIPanelCurrentShowDic.Remove(path);
-            this._UIPanelCacheDic.Add(path, panel);
+            if (!this._UIPanelCacheDic.ContainsKey(path))
+            {
+                this._UIPanelCacheDic.Add(path, panel);
+            }
+            panel.Close(arg);
         }
 
         return panel as UIWidget;

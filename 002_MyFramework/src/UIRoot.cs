@@ -181,6 +181,7 @@ public class UIRoot : MonoBehaviour {
             return;
         }
         child.transform.SetParent(go.transform, false);
+        UIPanelDic[child.name] = child;
         
     }
     #endregion

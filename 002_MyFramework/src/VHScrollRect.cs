@@ -54,7 +54,7 @@ public class VHScrollRect : ScrollRect
         if (verticalGroud && content.transform.childCount - maxCount > 0)
         {
             float BaseSize = content.GetComponent<RectTransform>().offsetMin.y;
-            content.GetComponent<RectTransform>().offsetMin = new Vector2(content.GetComponent<RectTransform>().offsetMin.x, itemHight * (content.transform.childCount - maxCount) - BaseSize);
+            content.GetComponent<RectTransform>().offsetMin = new Vector2(content.GetComponent<RectTransform>().offsetMin.x, itemHight * (content.transform.childCount - maxCount));
             Debug.Log("offsetMin" + content.GetComponent<RectTransform>().offsetMin);
         }
     }

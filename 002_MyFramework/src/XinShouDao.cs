@@ -65,7 +65,7 @@ public class XinShouDao : UIFixedPanel
         mlock = false;
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
         if (Input.GetMouseButtonDown(0) && !mlock)
         {

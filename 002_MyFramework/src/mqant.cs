@@ -204,7 +204,7 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
         mip = ip;
         mport = port;
         client = new MqttClient(IPAddress.Parse(ip), port, false, null);
-        client.Connect("123");
+        client.Connect(catHelper.GetUUID());
         if (client.IsConnected == false)
         {
             return false;
@@ -232,9 +232,14 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
     public bool ReConnect()
     {
         client = new MqttClient(IPAddress.Parse(mip), mport, false, null);
-        client.Connect("123");
+        // Connect throws while the server is unreachable; that counts as a failed attempt.
+        try { client.Connect(catHelper.GetUUID()); } catch (Exception) { }
         if (client.IsConnected)
         {
+            client.MqttMsgPublishReceived += client_MqttMsgPublishReceived;
+            client.MqttMsgDisconnected += client_MqttMsgDisconnected;
+            // The new connection has no subscriptions, so the topics subscribed so far are renewed.
+            client.Subscribe(subedTopics.ToArray(), subedTopics.ConvertAll(t => MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE).ToArray());
             Debug.Log("reconnect successful2!");
             return true;
         }
@@ -255,7 +260,10 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
     private void client_MqttMsgPublishReceived(object sender, MqttMsgPublishEventArgs e)
     {
         // This only records the message. Handling waits for Update.
-        mqttMsgArgslist.Add(e);
+        lock (mqttMsgArgslist)
+        {
+            mqttMsgArgslist.Add(e);
+        }
     }
 
     void Start()
@@ -304,11 +312,14 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
         }
         // Only one message is dispatched per frame, in arrival order. A burst drains over several
         // frames.
-        if (mqttMsgArgslist.Count > 0)
+        lock (mqttMsgArgslist)
         {
-            var args = mqttMsgArgslist[0];
-            PostMsgs(args);
-            mqttMsgArgslist.RemoveAt(0);
+            if (mqttMsgArgslist.Count > 0)
+            {
+                var args = mqttMsgArgslist[0];
+                PostMsgs(args);
+                mqttMsgArgslist.RemoveAt(0);
+            }
         }
         if (disconectMsg != null)
         {
@@ -333,7 +344,7 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
         // player is logged in again.
         client = new MqttClient(IPAddress.Parse(mip), mport, false, null);
         // Connect throws while the server is unreachable; that counts as a failed attempt.
-        try { client.Connect("123"); } catch (Exception) { }
+        try { client.Connect(catHelper.GetUUID()); } catch (Exception) { }
         if (client.IsConnected)
         {
             client.MqttMsgPublishReceived += client_MqttMsgPublishReceived;
@@ -374,36 +385,42 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
             return lockQueue == false;
         });
         lockQueue = true;
-        if (callback_queue.ContainsKey(e.Topic))
+        try
         {
-            // A null entry cannot be invoked, so it is cleared from the table.
-            if (callback_queue[e.Topic] != null)
+            if (callback_queue.ContainsKey(e.Topic))
             {
-                callback_queue[e.Topic].Invoke(e);
-            }
-            else 
-            {
-                callback_queue.Remove(e.Topic);
-            }
-            //处理这个topic只有一级，直接删除
-            //因为只有一级的，服务器已经回复了，如果还不删除，这回等回复。会等到超时
-            //不一样的地方，网游里保留了网络恢复后，服务器延后返回，本地处理。
-            //我们这里只是需要第一时间通知到本地，没必要保存
-            var strs = e.Topic.Split('/');
-            // A topic with more than two segments, such as "a/b/id", splits into 3 parts and is
-            // treated as a one-shot reply. Its error is shown and its callback dropped. A two-part
-            // topic such as "a/b" keeps its handler.
-            if (strs.Length > 2)//为了保留最后一个父辈级目录
-            {
-                // Outside battle, a reply's "Error" text is shown to the player. In battle it is
-                // not.
-                if (App.Instance().gmState != GameState.InBattle)
+                // A null entry cannot be invoked, so it is cleared from the table.
+                if (callback_queue[e.Topic] != null)
                 {
-					ShowErrorNotice(e);
+                    callback_queue[e.Topic].Invoke(e);
+                }
+                else 
+                {
+                    callback_queue.Remove(e.Topic);
+                }
+                //处理这个topic只有一级，直接删除
+                //因为只有一级的，服务器已经回复了，如果还不删除，这回等回复。会等到超时
+                //不一样的地方，网游里保留了网络恢复后，服务器延后返回，本地处理。
+                //我们这里只是需要第一时间通知到本地，没必要保存
+                var strs = e.Topic.Split('/');
+                // A topic with more than two segments, such as "a/b/id", splits into 3 parts and is
+                // treated as a one-shot reply. Its error is shown and its callback dropped. A two-part
+                // topic such as "a/b" keeps its handler.
+                if (strs.Length > 2)//为了保留最后一个父辈级目录
+                {
+                    // Outside battle, a reply's "Error" text is shown to the player. In battle it is
+                    // not.
+                    if (App.Instance().gmState != GameState.InBattle)
+                    {
+						ShowErrorNotice(e);
+					}
+					callback_queue.Remove(e.Topic);
 				}
-				callback_queue.Remove(e.Topic);
-			}
+            }
         }
-        lockQueue = false;
+        finally
+        {
+            lockQueue = false;
+        }
     }
 }

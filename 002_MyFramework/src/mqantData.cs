@@ -319,7 +319,7 @@ public class mqantData : Singleton<mqantData>, IMsgReceiver
     }
     public void SendExitRoom(mqant.mqantEventHandler ex_exitroom)
     {
-        MonoSingleton<mqant>.Instance().Publish(SysDefine.Topics.HD_ExitRoom, getUserjson());
+        MonoSingleton<mqant>.Instance().Publish(SysDefine.Topics.HD_ExitRoom, getUserjson(), ex_exitroom);
     }
     public void SendFireResult(int index, mqant.mqantEventHandler ex_fireRes)
     {

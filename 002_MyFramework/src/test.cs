@@ -17,11 +17,13 @@ public class test : MonoBehaviour
         GenerateLine(cubs[0].position, cubs[1].position);
     }
     /// <summary>
-    /// Adds a two-point line 0.1 units wide to the shared line object and records its start point.
+    /// Adds a two-point line 0.1 units wide on a new child of the shared line object (an object
+    /// holds only one renderer) and records its start point.
     /// </summary>
     LineRenderer GenerateLine(Vector3 startPoint, Vector3 endPoint)
     {
-        LineRenderer line = this.line.AddComponent<LineRenderer>();
+        LineRenderer line = new GameObject("line").AddComponent<LineRenderer>();
+        line.transform.SetParent(this.line.transform, false);
         line.positionCount = 2;
         line.SetPosition(0, startPoint);
         line.SetPosition(1, endPoint);

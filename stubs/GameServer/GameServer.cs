@@ -38,7 +38,7 @@ namespace GameServerStub
         private readonly List<Conn> conns = new List<Conn>();
         private MqttServer server;
 
-        /// <summary>One connection (every client calls itself "123"): its login, subscriptions and outgoing queue.</summary>
+        /// <summary>One connection (kept by session, not by client id): its login, subscriptions and outgoing queue.</summary>
         private class Conn
         {
             public string ClientId;

@@ -646,10 +646,10 @@ namespace ixdelin.unitysdk
             Send(op + suffix, code + "|" + message);
         }
 
-        // Form B: AndroidListener("<code>&<json>"); the JSON may hold no '&', so it is escaped.
+        // Form B: AndroidListener("<code>&<json>").
         void Listener(string code, JsonData d)
         {
-            Send("AndroidListener", code + "&" + d.ToJson().Replace("&", "\\u0026"));
+            Send("AndroidListener", code + "&" + d.ToJson());
         }
 
         void Send(string method, string message)

@@ -56,7 +56,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static readonly string[] textExtensions = { ".txt", ".json", ".xml", ".bytes", ".csv", ".html", ".htm", ".yaml" };
 
-        internal static void Reset() { lock (cache) cache.Clear(); }
+        internal static void Reset() { lock (cache) cache.Clear(); AssetBundle.Reset(); }
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -121,14 +121,23 @@ namespace UnityEngine
         public string[] GetAllDependencies(string assetBundleName) => new string[0];
     }
 
-    // A bundle file that exists opens; its assets are blank.
+    // A bundle file that exists opens, once until its bundle is unloaded; its assets are blank.
     public class AssetBundle : Object
     {
+        static readonly HashSet<string> loaded = new HashSet<string>();
+        string file;
+
+        internal static void Reset() { lock (loaded) loaded.Clear(); }
+
         public static AssetBundle LoadFromFile(string path)
         {
             if (!File.Exists(path)) { Debug.LogError($"Unable to open archive file: {path}"); return null; }
-            return new AssetBundle { name = Path.GetFileName(path) };
+            string file = Path.GetFullPath(path);
+            lock (loaded)
+                if (!loaded.Add(file)) { Debug.LogError($"The AssetBundle '{path}' can't be loaded because another AssetBundle with the same files is already loaded."); return null; }
+            return new AssetBundle { name = Path.GetFileName(path), file = file };
         }
+        public void Unload(bool unloadAllLoadedObjects) { lock (loaded) loaded.Remove(file); }
         public static AssetBundle LoadFromMemory(byte[] binary) => binary == null ? null : new AssetBundle();
         public Object LoadAsset(string name) => LoadAsset(name, typeof(GameObject));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;

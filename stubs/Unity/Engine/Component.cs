@@ -49,7 +49,10 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine '{methodName}' couldn't be started!");
                 return null;
             }
-            return Engine.StartCoroutine(this, e);
+            Coroutine co = Engine.StartCoroutine(this, e);
+            if (co != null) co.methodName = methodName;
+            return co;
         }
+        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
     }
 }

@@ -15,6 +15,7 @@ namespace UnityEngine
         internal int waitFrame;
         internal float resumeAt;
         internal bool done;
+        internal string methodName;
     }
 
     public sealed class WaitForSeconds : YieldInstruction

@@ -118,6 +118,11 @@ namespace UnityEngine
                 return null;
             }
             if (typeof(Transform).IsAssignableFrom(type)) return g.tr;
+            if (typeof(Renderer).IsAssignableFrom(type) && HasComponent(g, typeof(Renderer)))
+            {
+                Debug.LogError($"Can't add component '{type.Name}' to {g.name} because it conflicts with the existing 'Renderer' derived component!");
+                return null;
+            }
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (rc.m_Type0 != null && IsAddable(rc.m_Type0) && !HasComponent(g, rc.m_Type0)) AddComponent(g, rc.m_Type0);
             Component c = (Component)Create(type);
@@ -555,6 +560,11 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour mb)
         {
             foreach (Coroutine co in coroutines) if (co.owner == mb) co.done = true;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour mb, string methodName)
+        {
+            foreach (Coroutine co in coroutines) if (co.owner == mb && co.methodName == methodName) co.done = true;
         }
 
         // ---------- the frame ----------

@@ -108,6 +108,7 @@ namespace UnityEngine
             {
                 Vector2 pos = Input.mousePosition;
                 pointerData = new PointerEventData(null) { position = pos };
+                for (Transform t = go.transform; t != null; t = t.parent) pointerData.hovered.Add(t.gameObject);
                 GameObject down = ExecuteEvents.GetEventHandler<IPointerDownHandler>(go);
                 if (down != null) ExecuteEvents.Execute(down, pointerData, ExecuteEvents.pointerDownHandler);
                 pointerData.pointerPress = down != null ? down : ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);

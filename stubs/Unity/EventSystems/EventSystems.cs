@@ -21,6 +21,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public GameObject pointerPress { get; set; }
+        public List<GameObject> hovered = new List<GameObject>();
     }
 
     public static class ExecuteEvents
