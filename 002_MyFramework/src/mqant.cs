@@ -340,17 +340,10 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
         {
             Alt.Instance().ShowNotic("系统提示", "网络异常");
         }
-        // A fresh client has no handlers, so both are attached again once connected, and then the
-        // player is logged in again.
-        client = new MqttClient(IPAddress.Parse(mip), mport, false, null);
-        // Connect throws while the server is unreachable; that counts as a failed attempt.
-        try { client.Connect(catHelper.GetUUID()); } catch (Exception) { }
-        if (client.IsConnected)
+        // ReConnect makes a fresh client with both handlers and the topics subscribed so far, and
+        // then the player is logged in again.
+        if (ReConnect())
         {
-            client.MqttMsgPublishReceived += client_MqttMsgPublishReceived;
-            client.MqttMsgDisconnected += client_MqttMsgDisconnected;
-            // The new connection has no subscriptions, so the topics subscribed so far are renewed.
-            client.Subscribe(subedTopics.ToArray(), subedTopics.ConvertAll(t => MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE).ToArray());
             App.Instance().ReLogin();
         }
         else

@@ -132,10 +132,10 @@ namespace UnityEngine
         public static AssetBundle LoadFromFile(string path)
         {
             if (!File.Exists(path)) { Debug.LogError($"Unable to open archive file: {path}"); return null; }
-            string file = Path.GetFullPath(path);
+            string full = Path.GetFullPath(path);
             lock (loaded)
-                if (!loaded.Add(file)) { Debug.LogError($"The AssetBundle '{path}' can't be loaded because another AssetBundle with the same files is already loaded."); return null; }
-            return new AssetBundle { name = Path.GetFileName(path), file = file };
+                if (!loaded.Add(full)) { Debug.LogError($"The AssetBundle '{path}' can't be loaded because another AssetBundle with the same files is already loaded."); return null; }
+            return new AssetBundle { name = Path.GetFileName(path), file = full };
         }
         public void Unload(bool unloadAllLoadedObjects) { lock (loaded) loaded.Remove(file); }
         public static AssetBundle LoadFromMemory(byte[] binary) => binary == null ? null : new AssetBundle();

@@ -557,14 +557,10 @@ namespace UnityEngine
             return !co.done;
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb)
+        // Every coroutine of mb, or only those started by this method name.
+        internal static void StopCoroutines(MonoBehaviour mb, string methodName = null)
         {
-            foreach (Coroutine co in coroutines) if (co.owner == mb) co.done = true;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour mb, string methodName)
-        {
-            foreach (Coroutine co in coroutines) if (co.owner == mb && co.methodName == methodName) co.done = true;
+            foreach (Coroutine co in coroutines) if (co.owner == mb && (methodName == null || co.methodName == methodName)) co.done = true;
         }
 
         // ---------- the frame ----------
