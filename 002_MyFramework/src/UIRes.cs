@@ -8,7 +8,6 @@ public static class UIRes
     /// </summary>
     public static GameObject LoadPrefab(string path)
     {
-        GameObject go = (GameObject)Resources.Load(path);
-        return go;
+        return (GameObject)Resources.Load(path);
     }
 }
