@@ -94,9 +94,9 @@ public class UIManager :Singleton<UIManager>
             GameObject prefab = UIRes.LoadPrefab(path);
             if (prefab != null)
             {
-                GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                GameObject go = GameObject.Instantiate(prefab);
               
-                  panel = go.GetComponent<T>() as UIBasePanel;
+                  panel = go.GetComponent<T>();
                 if (panel != null)
                 {
                     // The object name becomes the last path segment, and CloseWindow rebuilds its
@@ -125,15 +125,15 @@ public class UIManager :Singleton<UIManager>
 
     private T Open<T>(string path, object arg = null) where T : UIBasePanel
     {
-        T t = Load<T>(path);        
-        if (t != null)
+        T panel = Load<T>(path);        
+        if (panel != null)
         {           
             // Moves the panel to last sibling so it draws above its siblings.
-            t.transform.SetAsLastSibling();
-            t.Open(arg);
+            panel.transform.SetAsLastSibling();
+            panel.Open(arg);
 
         }
-        return t;
+        return panel;
     }
 
     private void CloseAllPanel()
