@@ -33,8 +33,7 @@ public class UIRoot : MonoBehaviour {
 				m_UIRoot = GameObject.Find("Canvas");
                 if (m_UIRoot != null)
                 {
-                    var cmp = m_UIRoot.GetComponent<UIRoot>();
-                    if (cmp == null)
+                    if (m_UIRoot.GetComponent<UIRoot>() == null)
                     {
                         m_UIRoot.AddComponent<UIRoot>();
                     }
@@ -118,8 +117,7 @@ public class UIRoot : MonoBehaviour {
     {
         if (UIPanelDic.ContainsKey(name))
         {
-            T panel = UIPanelDic[name] as T;
-            return panel;
+            return UIPanelDic[name] as T;
         }
         
         return null;
