@@ -4,7 +4,7 @@ public class BezierUtils :ScriptableObject
 {
     
     //计算出贝塞尔曲线上的点.
-    private static Vector3 CalculateCubicBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
+    private static Vector3 CalculateQuadraticBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
     {
 
         //Return:(1 - t) * (1 - t) * p0 + 2 * t * (1 - t) * p1 + t * t * p2;
@@ -38,8 +38,7 @@ public class BezierUtils :ScriptableObject
         {
 
             float t = i / (float)segmentNum;
-            Vector3 pixel = CalculateCubicBezierPoint(t, startPoint, controlPoint, endPoint);
-            path[i - 1] =  pixel;
+            path[i - 1] =  CalculateQuadraticBezierPoint(t, startPoint, controlPoint, endPoint);
         }
         return path;
     }
