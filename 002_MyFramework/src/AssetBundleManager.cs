@@ -28,14 +28,14 @@ public class AssetBundleManager : MonoSingleton<AssetBundleManager>
         }
         if (manifest != null)
         {
-            string[] str = manifest.GetAllDependencies(abPath);
-            Debug.Log(str.Length);
-            for (int i = 0; i < str.Length; i++)
+            string[] dependencies = manifest.GetAllDependencies(abPath);
+            Debug.Log(dependencies.Length);
+            for (int i = 0; i < dependencies.Length; i++)
             {
-                Debug.Log(str[i]);
+                Debug.Log(dependencies[i]);
                 // Dependencies load before the bundle so its objects can resolve references into
                 // them. Each one goes through LoadAB, so it is cached too.
-                LoadAB(str[i]);
+                LoadAB(dependencies[i]);
             }
             abDic[abPath] = AssetBundle.LoadFromFile(AssetBundleConfig.AssetBundle_AbsolutePath + abPath);
             return abDic[abPath];
