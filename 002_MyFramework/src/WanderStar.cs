@@ -11,7 +11,7 @@ public class WanderStar : MonoBehaviour
     public float moveTime = 10;//运动总时间
     public float scaleTime = 1.5f;
     public float fadeTime = 1.5f;
-    float tempSFTime = 3;
+    float scaleFadeTime = 3;
 
     Vector3 curScale;
 
@@ -34,8 +34,7 @@ public class WanderStar : MonoBehaviour
 
     float RandomMoveTime()
     {
-        float chance = UnityEngine.Random.Range(3, 8);
-        return chance;
+        return UnityEngine.Random.Range(3, 8);
     }
 
     /// <summary>
@@ -44,8 +43,7 @@ public class WanderStar : MonoBehaviour
     void RandomScaleTime()
     {
         // The integer Range gives only 2 or 3 seconds.
-        float chance = UnityEngine.Random.Range(2, 4);
-        tempSFTime = chance;
+        scaleFadeTime = UnityEngine.Random.Range(2, 4);
     }
 
     void Start()
@@ -78,24 +76,24 @@ public class WanderStar : MonoBehaviour
         Tweener nextPosition = transform.DOLocalMove(target, NeedMoveTime(target)).OnComplete(MoveEnd);
         // The scale and fade tweens chain themselves through their end callbacks, so they never
         // stop.
-        Tweener nextScale = transform.DOScale(0, tempSFTime).OnComplete(ScaleEnd);
-        Tweener nextFade = transform.GetComponent<SpriteRenderer>().material.DOFade(0, tempSFTime).OnComplete(FadeEnd);
+        Tweener nextScale = transform.DOScale(0, scaleFadeTime).OnComplete(ScaleEnd);
+        Tweener nextFade = transform.GetComponent<SpriteRenderer>().material.DOFade(0, scaleFadeTime).OnComplete(FadeEnd);
 
     }
 
 
     void FadeEnd()
     {
-        Tweener nextPosition;
+        Tweener nextFade;
         // The 0.5 alpha threshold decides the direction, so each fade runs the opposite way to the
         // last one.
         if (transform.GetComponent<SpriteRenderer>().material.color.a < 0.5f)
         {
-            nextPosition = transform.GetComponent<SpriteRenderer>().material.DOFade(1, tempSFTime).OnComplete(FadeEnd);
+            nextFade = transform.GetComponent<SpriteRenderer>().material.DOFade(1, scaleFadeTime).OnComplete(FadeEnd);
         }
         else
         {
-            nextPosition = transform.GetComponent<SpriteRenderer>().material.DOFade(0, tempSFTime).OnComplete(FadeEnd);
+            nextFade = transform.GetComponent<SpriteRenderer>().material.DOFade(0, scaleFadeTime).OnComplete(FadeEnd);
         }
 
     }
@@ -116,11 +114,11 @@ public class WanderStar : MonoBehaviour
         // Uses x scale below 0.5 to decide whether to grow back to 1 or shrink to 0.
         if (transform.localScale.x < 0.5f)
         {
-            nextScale = transform.DOScale(1, tempSFTime).OnComplete(ScaleEnd);
+            nextScale = transform.DOScale(1, scaleFadeTime).OnComplete(ScaleEnd);
         }
         else
         {
-            nextScale = transform.DOScale(0, tempSFTime).OnComplete(ScaleEnd);
+            nextScale = transform.DOScale(0, scaleFadeTime).OnComplete(ScaleEnd);
         }
 
     }
