@@ -21,7 +21,7 @@ public class UIButtonBase : MonoBehaviour
     /// resize.
     /// </summary>
     public static bool CanChange = false;
-    private bool goA;
+    private bool slidingToShop;
     void Start()
     {
         for (int i = 0; i < transform.childCount; i++)
@@ -75,12 +75,12 @@ public class UIButtonBase : MonoBehaviour
         }
         // This eases the scrollbar toward 0 by 30% per frame. It snaps to 0 below 0.02, which ends
         // the slide.
-        if (goA)
+        if (slidingToShop)
         {
             if (Mathf.Abs(H_scrollbar.value) < 0.02f)
             {
                 H_scrollbar.value = 0;
-                goA = false;
+                slidingToShop = false;
             }
             else
             {
@@ -94,6 +94,6 @@ public class UIButtonBase : MonoBehaviour
     public void GotoShop()
     {
         ChangeButton(0);
-        goA = true;
+        slidingToShop = true;
     }
 }
