@@ -48,10 +48,10 @@ public class VHScrollRect : ScrollRect
             parentScroll.OnBeginDrag(eventData);
         }
 
-        var verticalGroud = content.GetComponent<VerticalLayoutGroup>();
+        var verticalGroup = content.GetComponent<VerticalLayoutGroup>();
         // With a VerticalLayoutGroup and more than maxCount children, the content is extended
         // downward by itemHight for each extra child.
-        if (verticalGroud && content.transform.childCount - maxCount > 0)
+        if (verticalGroup && content.transform.childCount - maxCount > 0)
         {
             float BaseSize = content.GetComponent<RectTransform>().offsetMin.y;
             content.GetComponent<RectTransform>().offsetMin = new Vector2(content.GetComponent<RectTransform>().offsetMin.x, itemHight * (content.transform.childCount - maxCount));
