@@ -196,8 +196,7 @@ public class LanguageService : MonoSingleton<LanguageService>, IMsgSender
             yield return new WaitUntil(() => www.isDone);
             Texture2D tex2d = www.texture;
             // The sprite covers the whole texture, with a centered pivot.
-            Sprite sp = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0.5f, 0.5f));
-            image.sprite = sp;
+            image.sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0.5f, 0.5f));
         
     }
 }
