@@ -22,13 +22,12 @@ public class LanguageTest : MonoBehaviour
     public void Onclick()
     {
         // Writes a fixed string to a file in the data folder, overwriting any earlier content.
-        string s = Application.dataPath + "\\" + "1111.txt";
-        string sa = "111111111111111111111111";
-        if (!File.Exists(s))
+        string path = Application.dataPath + "\\" + "1111.txt";
+        if (!File.Exists(path))
         {
             // Dispose releases the handle from Create before WriteAllText reopens the file.
-            File.Create(s).Dispose();
+            File.Create(path).Dispose();
         }
-        File.WriteAllText(s, sa, Encoding.UTF8);
+        File.WriteAllText(path, "111111111111111111111111", Encoding.UTF8);
     }
 }
