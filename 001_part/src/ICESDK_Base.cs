@@ -690,8 +690,7 @@ public abstract class ICESDK_Base {
     }
     //NormalLogin
     public void NormalLogin_succeed(string msg) {
-        string str = msg;
-        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(str);
+        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(msg);
         // UserId and UserName are written into the shared parameter object before the callback
         // runs, so code inside the callback already sees the new account. The tourist, unique
         // tourist, Wechat and QQ success handlers use the same order.
@@ -709,8 +708,7 @@ public abstract class ICESDK_Base {
     }
     //tourist登录
     public void TouristLogin_succeed(string msg) {
-        string str = msg;
-        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(str);
+        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(msg);
         iceSdkParameter.UserId = tInfo.userId;
         iceSdkParameter.UserName = tInfo.userName;
         if (TouristLoginSucceedCallback != null) {
@@ -726,8 +724,7 @@ public abstract class ICESDK_Base {
     }
     //UniqueTouristLogin
     public void UniqueTouristLogin_succeed(string msg) {
-        string str = msg;
-        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(str);
+        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(msg);
         iceSdkParameter.UserId = tInfo.userId;
         iceSdkParameter.UserName = tInfo.userName;
         if (UniqueTouristLoginSucceedCallback != null) {
@@ -743,8 +740,7 @@ public abstract class ICESDK_Base {
     }
     //WechatLogin
     public void WechatLogin_succeed(string msg) {
-        string str = msg;
-        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(str);
+        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(msg);
         iceSdkParameter.UserId = tInfo.userId;
         iceSdkParameter.UserName = tInfo.userName;
         if (WechatLoginSucceedCallback != null) {
@@ -760,8 +756,7 @@ public abstract class ICESDK_Base {
     }
     //QQLogin
     public void QQLogin_succeed(string msg) {
-        string str = msg;
-        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(str);
+        UserInfo tInfo = JsonMapper.ToObject<UserInfo>(msg);
         iceSdkParameter.UserId = tInfo.userId;
         iceSdkParameter.UserName = tInfo.userName;
         if (QQLoginSucceedCallback != null) {
