@@ -634,10 +634,10 @@ public class ICESDK_Android : ICESDK_Base
     /// <param name="phone">Phone.</param>
     /// <param name="pas">Pas.</param>
     /// <param name="succeedCallback">Succeed callback.</param>
-    /// <param name="failedSucceed">Failed succeed.</param>
-    public override void PhoneRegister (string phone, string pas, System.Action succeedCallback, System.Action<string, string> failedSucceed)
+    /// <param name="failedCallback">Failed callback.</param>
+    public override void PhoneRegister (string phone, string pas, System.Action succeedCallback, System.Action<string, string> failedCallback)
 	{
-		base.PhoneRegister (phone, pas, succeedCallback, failedSucceed);
+		base.PhoneRegister (phone, pas, succeedCallback, failedCallback);
 		javaObject.Call ("PhoneRegister", phone, pas);
     }
 

@@ -256,9 +256,9 @@ public abstract class ICESDK_Base {
     /// </summary>
     /// <param name="phone"></param>
     /// <param name="pas"></param>
-    public virtual void PhoneRegister(string phone, string pas, Action succeedCallback, Action<string, string> failedSucceed) {
+    public virtual void PhoneRegister(string phone, string pas, Action succeedCallback, Action<string, string> failedCallback) {
         this.PhoneRegisterSucceed = succeedCallback;
-        this.PhoneRegisterFailed = failedSucceed;
+        this.PhoneRegisterFailed = failedCallback;
     }
     /// <summary>
     /// 普通登录
