@@ -803,10 +803,10 @@ public class ICESDK_Android : ICESDK_Base
 	/// <param name="propId">Prop identifier.</param>
 	/// <param name="OrderCreatedCallback">Order created callback.</param>
 	/// <param name="SucceedCallback">Succeed callback.</param>
-	/// <param name="AlipayFailedCallback">Alipay failed callback.</param>
-	public override void PayByWechat (string propId, System.Action<string> OrderCreatedCallback, System.Action<string> SucceedCallback, System.Action<string, string> AlipayFailedCallback)
+	/// <param name="WechatFailedCallback">Wechat failed callback.</param>
+	public override void PayByWechat (string propId, System.Action<string> OrderCreatedCallback, System.Action<string> SucceedCallback, System.Action<string, string> WechatFailedCallback)
 	{
-		base.PayByWechat (propId, OrderCreatedCallback, SucceedCallback, AlipayFailedCallback);
+		base.PayByWechat (propId, OrderCreatedCallback, SucceedCallback, WechatFailedCallback);
 		javaObject.Call ("PayByWechat", iceSdkParameter.UserId, propId);  
 	}
 

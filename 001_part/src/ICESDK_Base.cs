@@ -394,12 +394,12 @@ public abstract class ICESDK_Base {
     /// <param name="propId"></param>
     /// <param name="OrderCreatedCallback"></param>
     /// <param name="SucceedCallback"></param>
-    /// <param name="AlipayFailedCallback"></param>
-    public virtual void PayByWechat(string propId, Action<string> OrderCreatedCallback, Action<string> SucceedCallback, Action<string, string> AlipayFailedCallback) {
+    /// <param name="WechatFailedCallback"></param>
+    public virtual void PayByWechat(string propId, Action<string> OrderCreatedCallback, Action<string> SucceedCallback, Action<string, string> WechatFailedCallback) {
         this.PayByWechatOrderCreatedCallback = OrderCreatedCallback;
         this.OrderOnCreateCallback = OrderCreatedCallback;
         this.PayByWechatSucceedCallback = SucceedCallback;
-        this.PayByWechatFailedCallback = AlipayFailedCallback;
+        this.PayByWechatFailedCallback = WechatFailedCallback;
     }
     /// <summary>
     /// 查看道具是否已经购买
