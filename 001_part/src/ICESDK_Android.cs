@@ -1182,18 +1182,18 @@ public class ICESDK_Android : ICESDK_Base
 				// This code is fixed to "0" and is not passed on. Only the list reaches the
 				// callback.
 				string code = "0";
-				List<string> array = new List<string> ();
+				List<string> orders = new List<string> ();
 				// arraySize must parse as an int. "0" gives an empty list, and a negative value
 				// also gives an empty list, because the loop never runs. Each orderN with N below
 				// arraySize must exist, or the indexer throws.
 				int arraySize = int.Parse (jsonData ["arraySize"].ToString ());
 				for (int index = 0; index < arraySize; index++) {
 					string order = (jsonData ["order" + index]).ToString (); 
-					array.Add (order);
+					orders.Add (order);
 				}
 
 				if (LostOrdersSucceedCallback != null) {
-					LostOrdersSucceedCallback (array);
+					LostOrdersSucceedCallback (orders);
 				}
 				break;
 			}
