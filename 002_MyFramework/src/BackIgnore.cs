@@ -14,8 +14,8 @@ public class BackIgnore : UIFixedPanel {
         StartCoroutine ("Run");
     }
     IEnumerator Run(){
-        // The blocker stays on until the game state value is above 6, then it is hidden once.
-        yield return new WaitUntil(() => (int)MonoSingleton<App>.Instance ().gmState > 6);
+        // The blocker stays on until the game state is past LoginFinish, then it is hidden once.
+        yield return new WaitUntil(() => MonoSingleton<App>.Instance ().gmState > GameState.LoginFinish);
         GetComponent<Image> ().enabled = false;
 
     }
