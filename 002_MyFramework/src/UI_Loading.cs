@@ -19,8 +19,7 @@ public class UI_Loading : MonoBehaviour, IMsgReceiver, IMsgSender
     {
         // paramList[0] must be a boxed int. 0 hides the overlay and stops the animation; any other
         // value shows and plays it.
-        int flag = (int)paramList[0];
-        if (flag == 0)
+        if ((int)paramList[0] == 0)
         {
             animation.Stop();
             loading.SetActive(false);
