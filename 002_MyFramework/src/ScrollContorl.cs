@@ -26,12 +26,12 @@ public class ScrollContorl : MonoBehaviour, IMsgSender, IBeginDragHandler, IEndD
 
         // paramList[1] is 1 on messages this class sends itself. Returning here stops it reacting
         // to its own echo.
-        int index = (int)paramList[1];
-        if (index == 1) return;
+        int sender = (int)paramList[1];
+        if (sender == 1) return;
 
-        // Five pages at equal steps: flags 0 to 4 map to 0, 0.25, 0.5, 0.75 and 1.
-        int flag = (int)paramList[0];
-        switch (flag)//受到底部按钮情况下变化
+        // Five pages at equal steps: indexes 0 to 4 map to 0, 0.25, 0.5, 0.75 and 1.
+        int index = (int)paramList[0];
+        switch (index)//受到底部按钮情况下变化
         {
             case 0:
                 mTargetValue = 0f;
@@ -50,7 +50,7 @@ public class ScrollContorl : MonoBehaviour, IMsgSender, IBeginDragHandler, IEndD
                 mTargetValue = 1f;
                 break;
             default:
-                // An unknown flag is logged, and the tween still runs to the previous target.
+                // An unknown index is logged, and the tween still runs to the previous target.
                 Debug.LogError("!!!!!");
                 break;
         }
