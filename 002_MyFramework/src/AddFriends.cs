@@ -50,8 +50,8 @@ public class AddFriends : MonoBehaviour {
         }
         itemList.Clear();
 
-        UnityEngine.Object prefabPetWithEffect = Resources.Load(path);
-        GameObject go = Instantiate(prefabPetWithEffect, grid) as GameObject;
+        UnityEngine.Object prefab = Resources.Load(path);
+        GameObject go = Instantiate(prefab, grid) as GameObject;
 
         // If parsing left uInfo null, this throws.
         go.name = uInfo.Nickname;

@@ -30,11 +30,11 @@ public class FriendList : MonoBehaviour
             case 0:
                 {
                     // The prefab is loaded once per refresh and reused for every row.
-                    Object objA = Resources.Load(friendItemPath);
+                    Object prefab = Resources.Load(friendItemPath);
                     for (int i = 0; i < MonoSingleton<AppData>.Instance().frientList.obj.result.Length; i++)
                     {
 
-                        GameObject Iteam = Instantiate(objA, rect.transform.Find("ListRect")) as GameObject;
+                        GameObject Iteam = Instantiate(prefab, rect.transform.Find("ListRect")) as GameObject;
                         // Rows are named by nickname, so players with the same nickname give
                         // objects with the same name.
                         Iteam.name = MonoSingleton<AppData>.Instance().frientList.obj.result[i].Nickname;
@@ -49,11 +49,11 @@ public class FriendList : MonoBehaviour
                 }
             case 1:
                 {
-                    Object objA = Resources.Load(rankItemPath);
+                    Object prefab = Resources.Load(rankItemPath);
                     for (int i = 0; i < MonoSingleton<AppData>.Instance().onRanList.obj.ranklist.Length; i++)
                     {
 
-                        GameObject Iteam = Instantiate(objA, rect.transform.Find("ListRect")) as GameObject;
+                        GameObject Iteam = Instantiate(prefab, rect.transform.Find("ListRect")) as GameObject;
                         Iteam.name = MonoSingleton<AppData>.Instance().onRanList.obj.ranklist[i].Nickname;
                         E_RankItem rankItem = Iteam.GetComponent<E_RankItem>();
                         rankItem.InitData(MonoSingleton<AppData>.Instance().onRanList.obj.ranklist[i]);

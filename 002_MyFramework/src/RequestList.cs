@@ -30,12 +30,12 @@ public class RequestList : MonoBehaviour
         ItemList.Clear();
 
         //显示出自己数据
-        Object obj = Resources.Load(itemPath);
+        Object prefab = Resources.Load(itemPath);
         for (int i = 0; i < MonoSingleton<AppData>.Instance().friendApplyList.obj.result.Length; i++)
         {
 
             // Rows are parented to the scroll content so they scroll with it.
-            GameObject Iteam = Instantiate(obj, rect.content.transform) as GameObject;
+            GameObject Iteam = Instantiate(prefab, rect.content.transform) as GameObject;
             // Rows are named by Username, while the row text shows Nickname.
             Iteam.name = MonoSingleton<AppData>.Instance().friendApplyList.obj.result[i].Username;
             R_Item rItem = Iteam.GetComponent<R_Item>();
