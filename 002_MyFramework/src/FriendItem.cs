@@ -31,7 +31,7 @@ public class FriendItem : MonoBehaviour
         }
     }
 
-    public delegate void MouseDownEvent(AppData.FriendDetail go);
+    public delegate void MouseDownEvent(AppData.FriendDetail detail);
     public event MouseDownEvent OnmouseDown;
     /// <summary>
     /// Passes the detail bound by InitData, not the clicked object; nothing while the button is disabled.

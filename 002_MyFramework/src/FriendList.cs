@@ -70,9 +70,9 @@ public class FriendList : MonoBehaviour
 
     }
     //友谊赛点击回调
-    void OnFriendFrightClick(AppData.FriendDetail go)
+    void OnFriendFrightClick(AppData.FriendDetail detail)
     {
-        Singleton<mqantData>.Instance().SendStartFriendMatch(go.UserId, ExFriendAgreeMatchCallback, MonoSingleton<App>.Instance().OnFightCallback);
+        Singleton<mqantData>.Instance().SendStartFriendMatch(detail.UserId, ExFriendAgreeMatchCallback, MonoSingleton<App>.Instance().OnFightCallback);
         // This notice shows as soon as the request is sent, before any reply arrives.
         MonoSingleton<Alt>.Instance().ShowNotic("系统提示", "正在发送邀请");
     }
