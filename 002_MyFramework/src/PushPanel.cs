@@ -25,8 +25,8 @@ public class PushPanel : MonoBehaviour
     /// Callbacks added by ShowNotic and ShowXinShou, kept so they can be removed when the overlay
     /// finishes.
     /// </summary>
-    private List<NoticeUI.EventHandler> tempList = new List<NoticeUI.EventHandler>();
-    private List<XinShouDao.EventHandler> tempXinshou = new List<XinShouDao.EventHandler>();
+    private List<NoticeUI.EventHandler> noticeCallbacks = new List<NoticeUI.EventHandler>();
+    private List<XinShouDao.EventHandler> xinshouCallbacks = new List<XinShouDao.EventHandler>();
 
     private Camera camera;
     private XinShouDao xinshou;
@@ -60,7 +60,7 @@ public class PushPanel : MonoBehaviour
     {
         // Removes the callbacks added through ShowXinShou. The list is not cleared, so later
         // passes remove the same entries again.
-        foreach (var item in tempXinshou)
+        foreach (var item in xinshouCallbacks)
         {
             xinshou.excutOver -= item;
         }
@@ -80,7 +80,7 @@ public class PushPanel : MonoBehaviour
     private void NoticUI_excutOver(bool b)
     {
         // Same removal for notice callbacks; NoticUI_excutOver itself stays subscribed.
-        foreach (var item in tempList)
+        foreach (var item in noticeCallbacks)
         {
             noticUI.excutOver -= item;
         }
@@ -196,7 +196,7 @@ public class PushPanel : MonoBehaviour
         xinshou.excutOver += callback;
         xinshou.Show();
         xinshou.gameObject.SetActive(true);
-        tempXinshou.Add(callback);
+        xinshouCallbacks.Add(callback);
     }
 
     /// <summary>
@@ -210,7 +210,7 @@ public class PushPanel : MonoBehaviour
         noticUI.excutOver += callback;
         noticUI.gameObject.SetActive(true);
         noticUI.ShowNotic(arg1, arg2);
-        tempList.Add(callback);
+        noticeCallbacks.Add(callback);
     }
 
     public void ShowSite()
