@@ -91,15 +91,15 @@ public class UI_Login : MonoBehaviour, IMsgSender
 
         // Unsubscribes first so later messages on the login topic are not handled here.
         Singleton<mqantData>.Instance().UnsubLogin();
-        string jsonarr = System.Text.Encoding.Default.GetString(e.Message);
+        string json = System.Text.Encoding.Default.GetString(e.Message);
         mqantData.OnLoginCallback tdLogin = new mqantData.OnLoginCallback();
-        Singleton<mqantData>.Instance().AnalyzeJson(ref tdLogin, jsonarr);
+        Singleton<mqantData>.Instance().AnalyzeJson(ref tdLogin, json);
         // Only these four fields are copied. Any other profile field keeps its default.
-        AppData.profile T_P_Profile = new AppData.profile();
-        T_P_Profile.User_Id = tdLogin.profile.User_Id;
-        T_P_Profile.Lv = tdLogin.profile.Lv;
-        T_P_Profile.Coin = tdLogin.profile.Coin;
-        T_P_Profile.Exp = tdLogin.profile.Exp;
-        MonoSingleton<AppData>.Instance().mprofile.profile = T_P_Profile;
+        AppData.profile profile = new AppData.profile();
+        profile.User_Id = tdLogin.profile.User_Id;
+        profile.Lv = tdLogin.profile.Lv;
+        profile.Coin = tdLogin.profile.Coin;
+        profile.Exp = tdLogin.profile.Exp;
+        MonoSingleton<AppData>.Instance().mprofile.profile = profile;
     }
 }
