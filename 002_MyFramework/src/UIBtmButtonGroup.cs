@@ -115,9 +115,9 @@ public class UIBtmButtonGroup : MonoBehaviour, IMsgReceiver, IMsgSender
     /// Tapping the current tab again only eases its icon back to scale 1. Otherwise the previous
     /// tab is reset, the new tab pops to 1.3 and back, and all the buttons are redrawn.
     /// </summary>
-    void ButtonChange(params object[] obj)
+    void ButtonChange(params object[] paramList)
     {
-        int index = (int)obj[0];
+        int index = (int)paramList[0];
         if (index == beforeIndex)
         {
             tween = ButtonImages[index].DOScale(1f, 0.2f);
