@@ -33,7 +33,7 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 		//目标运行平台及帧数
 		Application.targetFrameRate = 50;
 		// A timeout of -1 keeps the screen from dimming while the game runs.
-		Screen.sleepTimeout = (int)System.Threading.Timeout.Infinite;
+		Screen.sleepTimeout = System.Threading.Timeout.Infinite;
 	}
 	
 	private void Start()
@@ -85,10 +85,10 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 		InitListeners();
 		yield return new WaitForSeconds(0.5f);
 		bool isClose = false;
-		string a = PlayerPrefs.GetString("deviceUniqueIdentifier");
+		string storedId = PlayerPrefs.GetString("deviceUniqueIdentifier");
 		// The notice appears only when no device identifier has been stored yet. The first launch
 		// saves one, so later launches skip this prompt.
-		if((a == null || a == string.Empty))
+		if((storedId == null || storedId == string.Empty))
 		{
 			PlayerPrefs.SetString("deviceUniqueIdentifier",SystemInfo.deviceUniqueIdentifier);
 			Alt.Instance().CloseLoading();
@@ -202,21 +202,21 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 		yield return new WaitForSeconds(1.1f);
 		// Copy the keys first, because entries are decremented and removed inside the loop and a
 		// Dictionary cannot be changed while its key collection is being enumerated.
-		List<string> temp = new List<string>(clickDic.Keys);
-		for (int a = 0; a < temp.Count;a++)
+		List<string> keys = new List<string>(clickDic.Keys);
+		for (int i = 0; i < keys.Count;i++)
 		{
-			clickDic[temp[a]] = clickDic[temp[a]] -1;
-			UnityEngine.Debug.Log("ClickDisConnect out:" + clickDic[temp[a]]);
+			clickDic[keys[i]] = clickDic[keys[i]] -1;
+			UnityEngine.Debug.Log("ClickDisConnect out:" + clickDic[keys[i]]);
 			// A counter reaches zero only when no reply arrived. Each pass takes about 1.1
 			// seconds, so a request that starts at 10 raises the disconnect notice after roughly
 			// eleven seconds of silence.
-			if(clickDic[temp[a]] <= 0)
+			if(clickDic[keys[i]] <= 0)
 			{
 				Alt.Instance().ShowNotic("系统提示","已经断线正在重连服务器,或者重新启动");
-				clickDic.Remove(temp[a]);
-			}else if(clickDic[temp[a]] > 10)
+				clickDic.Remove(keys[i]);
+			}else if(clickDic[keys[i]] > 10)
 			{
-				clickDic.Remove(temp[a]);
+				clickDic.Remove(keys[i]);
 			}
 		}
 		// Restarts itself instead of looping, so each pass takes a fresh look at the battle state
@@ -250,7 +250,7 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 		{
 			// The returned string is used as the key that the reply's topic must match. The reply
 			// callback raises that key to 10000, which ClickDisConnect treats as answered.
-			string temp = mqantData.Instance().Send_HD_FriendList(delegate(MqttMsgPublishEventArgs e) {
+			string replyTopic = mqantData.Instance().Send_HD_FriendList(delegate(MqttMsgPublishEventArgs e) {
 				if(clickDic.ContainsKey(e.Topic))
 				{
 					clickDic[e.Topic] = 10000;
@@ -258,7 +258,7 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 			} );
 			// Add throws if the same key is already present, so this relies on each send returning
 			// a key that has not been used before.
-			clickDic.Add(temp,10);
+			clickDic.Add(replyTopic,10);
 			yield return new WaitForSeconds(1f);
 			mqantData.Instance().Send_HD_FosterCatList();
 			yield return new WaitForSeconds(1f);
@@ -293,17 +293,17 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 
 	private void OnOtherOnline(MqttMsgPublishEventArgs e)
 	{
-		AppData.FriendOnLine temp = null;
-		catHelper.AnalyzeJson<AppData.FriendOnLine>(ref temp,Encoding.UTF8.GetString(e.Message));
-		// Throws if the payload does not parse, because temp would stay null.
-		MsgDispatcher.SendLogicMsg(this,SysDefine.Events.ChangeFriendState,temp.User_Id,true);
+		AppData.FriendOnLine friend = null;
+		catHelper.AnalyzeJson<AppData.FriendOnLine>(ref friend,Encoding.UTF8.GetString(e.Message));
+		// Throws if the payload does not parse, because friend would stay null.
+		MsgDispatcher.SendLogicMsg(this,SysDefine.Events.ChangeFriendState,friend.User_Id,true);
 		MsgDispatcher.SendLogicMsg(this,SysDefine.Events.ResetFriendPanel);
 	}
 	private void OnOtherOffline(MqttMsgPublishEventArgs e)
 	{
-		AppData.FriendOffLine temp = null;
-		catHelper.AnalyzeJson<AppData.FriendOffLine>(ref temp,Encoding.UTF8.GetString(e.Message));
-		MsgDispatcher.SendLogicMsg(this,SysDefine.Events.ChangeFriendState,temp.User_Id,false);
+		AppData.FriendOffLine friend = null;
+		catHelper.AnalyzeJson<AppData.FriendOffLine>(ref friend,Encoding.UTF8.GetString(e.Message));
+		MsgDispatcher.SendLogicMsg(this,SysDefine.Events.ChangeFriendState,friend.User_Id,false);
 		MsgDispatcher.SendLogicMsg(this,SysDefine.Events.ResetFriendPanel);
 	}
 
@@ -348,17 +348,17 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 	public void OnFightCallback(MqttMsgPublishEventArgs e)
 	{
 		JsonData jsonMessage = LitJson.JsonMapper.ToObject(Encoding.UTF8.GetString(e.Message));
-		BattleData.StageInfo temp = null;
-		catHelper.AnalyzeJson<BattleData.StageInfo>(ref temp,Encoding.UTF8.GetString(e.Message));
+		BattleData.StageInfo stageInfo = null;
+		catHelper.AnalyzeJson<BattleData.StageInfo>(ref stageInfo,Encoding.UTF8.GetString(e.Message));
 		
 		// A null result means the stage data could not be parsed. In that case the scene and the
 		// game state are left unchanged.
-		if(temp != null)
+		if(stageInfo != null)
 		{
 		    		// The target scene is set before the loading scene is loaded, so the loading
 		    		// scene knows to go on to battle.
 		    		ChangeSceneEntrance(SysDefine.Scenes.BattleHold);
-				    MqttData.Instance().battleCreateData = temp;
+				    MqttData.Instance().battleCreateData = stageInfo;
 		    	  	SceneManager.LoadScene(SysDefine.Scenes.LoadingScene);
 
 			MonoSingleton<App>.Instance().gmState = GameState.InBattle;
@@ -431,11 +431,11 @@ public class App : MonoSingleton<App>,IMsgSender,IMsgReceiver
 	/// </summary>
 	private void LostOrder(params object[] paramList)
 	{
-		List<string> tempList = (List<string>)(paramList[0]);
-		UnityEngine.Debug.Log("LostOrder.." + tempList.Count);
-		foreach(string temp in tempList)
+		List<string> orderIds = (List<string>)(paramList[0]);
+		UnityEngine.Debug.Log("LostOrder.." + orderIds.Count);
+		foreach(string orderId in orderIds)
 		{
-			mqantData.Instance().SendHBuy(String.Empty,String.Empty,temp,ExLostOrderCallback);
+			mqantData.Instance().SendHBuy(String.Empty,String.Empty,orderId,ExLostOrderCallback);
 		}
 	}
 
