@@ -279,17 +279,17 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
         });
         App.Instance().gmState = GameState.MqttConnect;
         Debug.Log("ip: " + AppData.Instance().gsIP + " port: " + AppData.Instance().gsPost);
-        bool bl = false;
+        bool connected = false;
         try
         {
-            bl = ConnectServer(AppData.Instance().gsIP, AppData.Instance().gsPost);
+            connected = ConnectServer(AppData.Instance().gsIP, AppData.Instance().gsPost);
         }
         catch (Exception)
         {
             Alt.Instance().CloseLoading();
             Alt.Instance().ShowNotic("系统提示", "无法链接到服务器, 请检查网络");
         }
-        if (bl == false)
+        if (connected == false)
         {
             // Connection attempts retry every 2 seconds until one succeeds; the retry waits for
             // PushConfigFinish, so the state goes back to it.
@@ -395,11 +395,11 @@ public class mqant : MonoSingleton<mqant>,IMsgSender
                 //因为只有一级的，服务器已经回复了，如果还不删除，这回等回复。会等到超时
                 //不一样的地方，网游里保留了网络恢复后，服务器延后返回，本地处理。
                 //我们这里只是需要第一时间通知到本地，没必要保存
-                var strs = e.Topic.Split('/');
+                var segments = e.Topic.Split('/');
                 // A topic with more than two segments, such as "a/b/id", splits into 3 parts and is
                 // treated as a one-shot reply. Its error is shown and its callback dropped. A two-part
                 // topic such as "a/b" keeps its handler.
-                if (strs.Length > 2)//为了保留最后一个父辈级目录
+                if (segments.Length > 2)//为了保留最后一个父辈级目录
                 {
                     // Outside battle, a reply's "Error" text is shown to the player. In battle it is
                     // not.
