@@ -104,8 +104,7 @@ public class mqantData : Singleton<mqantData>, IMsgReceiver
     public string getUserjson()
     {
         JsonLoginInfo loginfo = new JsonLoginInfo("player", "PASSWORD_PLACEHOLDER");
-        string uid = JsonMapper.ToJson(loginfo);
-        return uid;
+        return JsonMapper.ToJson(loginfo);
     }
     public bool AnalyzeJson<T>(ref T obj, string msg)
     {
@@ -329,17 +328,17 @@ public class mqantData : Singleton<mqantData>, IMsgReceiver
     }
     public void SendFire(int x, int y)
     {
-        JsonExFireInfo loginfo = new JsonExFireInfo(x, y);
-        string uid = JsonMapper.ToJson(loginfo);
+        JsonExFireInfo fireInfo = new JsonExFireInfo(x, y);
+        string fireJson = JsonMapper.ToJson(fireInfo);
         string topic = SysDefine.Topics.HD_Fire;
-        MonoSingleton<mqant>.Instance().Publish(topic, uid);
+        MonoSingleton<mqant>.Instance().Publish(topic, fireJson);
     }
     public string SendFire(int x, int y, mqant.mqantEventHandler callback)
     {
-        JsonExFireInfo loginfo = new JsonExFireInfo(x, y);
-        string uid = JsonMapper.ToJson(loginfo);
+        JsonExFireInfo fireInfo = new JsonExFireInfo(x, y);
+        string fireJson = JsonMapper.ToJson(fireInfo);
         string topic = SysDefine.Topics.HD_Fire;
-        MonoSingleton<mqant>.Instance().Publish(ref topic, uid, callback);
+        MonoSingleton<mqant>.Instance().Publish(ref topic, fireJson, callback);
         return topic;
     }
 
@@ -456,10 +455,10 @@ public class mqantData : Singleton<mqantData>, IMsgReceiver
     }
     public string Send_HD_FosterTouch(mqant.mqantEventHandler exFosterTouch, int x, int y)
     {
-        JsonExFireInfo loginfo = new JsonExFireInfo(x, y);
-        string uid = JsonMapper.ToJson(loginfo);
+        JsonExFireInfo touchInfo = new JsonExFireInfo(x, y);
+        string touchJson = JsonMapper.ToJson(touchInfo);
         string topic = SysDefine.Topics.HD_FosterTouch;
-        MonoSingleton<mqant>.Instance().Publish(ref topic, uid, exFosterTouch);
+        MonoSingleton<mqant>.Instance().Publish(ref topic, touchJson, exFosterTouch);
         return topic;
     }
     public void Send_HD_FosterStop(mqant.mqantEventHandler exFosterStop)
