@@ -27,8 +27,7 @@ public class MqttData : Singleton<MqttData>, IMsgReceiver
     }
     public string[] SplitString(string str)
     {
-        string[] strs = str.Split('|');
-        return strs;
+        return str.Split('|');
     }
     public class JsonLoginInfo//发送的数据,按照json格式来发送
     {
