@@ -136,7 +136,6 @@ public class MyMqtt : Singleton<MyMqtt>, IMsgSender
     public string ConvertObjtoJson<T>(T obj)
     {
         JsonData json = (JsonData)JsonMapper.ToJson(obj);
-        string jsonStr = json.ToString();
-        return jsonStr;
+        return json.ToString();
     }
 }
