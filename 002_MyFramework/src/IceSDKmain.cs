@@ -20,15 +20,12 @@ public class IceSDKmain : Singleton<IceSDKmain>,IMsgSender
         iceSdk.Login(true, LoginSucced, LoginFailed, LoginCancel);
     }
 
-    private void LoginSucced(UserInfo obj)
+    private void LoginSucced(UserInfo userInfo)
     {
-        UserInfo userInfo = obj;
         MsgDispatcher.SendLogicMsg(this, SysDefine.Events.LoginSuccess, userInfo.userId);
     }
-    private void LoginFailed(string arg1, string arg2)
+    private void LoginFailed(string code, string result)
     {
-        string code = arg1;
-        string result = arg2;
         MsgDispatcher.SendLogicMsg(this, SysDefine.Events.LoginFailure);
     }
     private void LoginCancel()
