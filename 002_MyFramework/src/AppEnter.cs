@@ -6,6 +6,6 @@ public class AppEnter : MonoBehaviour
 
     void Awake()
     {
-        App game = MyFramework.MonoSingleton<App>.Instance();
+        MyFramework.MonoSingleton<App>.Instance();
     }
 }
