@@ -37,11 +37,11 @@ public class ConfigData : MonoSingleton<ConfigData>
     IEnumerator PushInitConfig()
     {
 
-        string radPath = InitStreamPath()+"/IP.xml";
+        string xmlPath = InitStreamPath()+"/IP.xml";
 
         // Streaming assets are read through WWW because that path may not be a plain file on every
         // platform.
-        WWW www = new WWW(radPath);
+        WWW www = new WWW(xmlPath);
         yield return new WaitUntil(() =>
         {
             return www.isDone;
@@ -65,9 +65,9 @@ public class ConfigData : MonoSingleton<ConfigData>
 
         //User
 
-         radPath = InitStreamPath()+"/User.xml";
+         xmlPath = InitStreamPath()+"/User.xml";
 
-        www = new WWW(radPath);
+        www = new WWW(xmlPath);
         yield return new WaitUntil(() =>
         {
             return www.isDone;
@@ -92,9 +92,9 @@ public class ConfigData : MonoSingleton<ConfigData>
 
 
         //技能
-        radPath = InitStreamPath() + "/skill.xml";
+        xmlPath = InitStreamPath() + "/skill.xml";
 
-        www = new WWW(radPath);
+        www = new WWW(xmlPath);
         yield return new WaitUntil(() =>
         {
             return www.isDone;
@@ -137,9 +137,9 @@ public class ConfigData : MonoSingleton<ConfigData>
     /// </summary>
     IEnumerator SaveUser(string name,string pwd,int bfirst)
     {
-        string radPath = InitPersistentPath() + "/User.xml";
+        string savePath = InitPersistentPath() + "/User.xml";
 
-        WWW www = new WWW(File.Exists(radPath) ? "file://" + radPath : InitStreamPath() + "/User.xml");
+        WWW www = new WWW(File.Exists(savePath) ? "file://" + savePath : InitStreamPath() + "/User.xml");
         yield return new WaitUntil(() =>
         {
             return www.isDone;
@@ -157,7 +157,7 @@ public class ConfigData : MonoSingleton<ConfigData>
         }
        
         // Writes the changed document to the persistent path.
-        xmlDoc.Save(radPath);
+        xmlDoc.Save(savePath);
 
     }
 }
