@@ -19,7 +19,7 @@ public class Main : MonoBehaviour
     /// Filled by GetMallSucceed from the first mall entry; GetGoods uses it, so GetMall has to
     /// succeed first or GetGoods sends null.
     /// </summary>
-    private string maill_code;
+    private string mallId;
     /// <summary>
     /// Filled by RequestRewardList from the first reward; GainReward claims this id, so the list
     /// must be fetched before claiming.
@@ -246,17 +246,17 @@ public class Main : MonoBehaviour
         
         // Each entry returned by the order query is put on its own line. With no entries the tip
         // shows just the heading.
-        iceSdk.QueryOrders((arg2) =>
+        iceSdk.QueryOrders((orderIds) =>
         {
-            string temepStr = string.Empty;
+            string orderLines = string.Empty;
             // Repeated string concatenation allocates a new string each time; this is fine for
             // short lists.
-            foreach (var item in arg2)
+            foreach (var item in orderIds)
             {
-                temepStr += "\n";
-                temepStr += item;
+                orderLines += "\n";
+                orderLines += item;
             }
-            UnityTip.instance.ShowUnityTip("漏单查询" + temepStr);
+            UnityTip.instance.ShowUnityTip("漏单查询" + orderLines);
 
         }, (code, result) =>
         {
@@ -344,11 +344,11 @@ public class Main : MonoBehaviour
 
 
     /// <summary>
-    /// Only the first prop is shown; an empty list makes arg2[0] throw.
+    /// Only the first prop is shown; an empty list makes props[0] throw.
     /// </summary>
-    private void GetGoodsPropsSucceed(List<PropInfo> arg2)
+    private void GetGoodsPropsSucceed(List<PropInfo> props)
     {
-        PropInfo info = arg2[0];
+        PropInfo info = props[0];
         UnityTip.instance.ShowUnityTip("成功" + info);
     }
     private void GetGoodsPropsFailed(string arg1, string arg2)
@@ -373,17 +373,17 @@ public class Main : MonoBehaviour
     /// Keeps the first mall's id for GetGoods; an empty list throws before anything is stored or
     /// shown.
     /// </summary>
-    private void GetMallSucceed(List<MallInfo> arg2)
+    private void GetMallSucceed(List<MallInfo> malls)
     {
-        maill_code = arg2[0].id;
-        UnityTip.instance.ShowUnityTip(arg2[0].ToString());
+        mallId = malls[0].id;
+        UnityTip.instance.ShowUnityTip(malls[0].ToString());
     }
 
 
 
     public void GetGoods()
     {
-        iceSdk.GetGoods(maill_code, (obj) =>
+        iceSdk.GetGoods(mallId, (obj) =>
         {
             // Shows only the first item, so an empty goods list throws here.
             UnityTip.instance.ShowUnityTip(obj[0].ToString());
@@ -425,9 +425,9 @@ public class Main : MonoBehaviour
         UnityTip.instance.ShowUnityTip("失败" + arg2);
     }
 
-    private void GetRankListSucceed(List<RankListInfo> arg2)
+    private void GetRankListSucceed(List<RankListInfo> ranks)
     {
-        UnityTip.instance.ShowUnityTip("成功" + (arg2.Count > 0 ? arg2[0] : null));
+        UnityTip.instance.ShowUnityTip("成功" + (ranks.Count > 0 ? ranks[0] : null));
     }
 
     public void GetUserRanke()
@@ -441,9 +441,9 @@ public class Main : MonoBehaviour
         UnityTip.instance.ShowUnityTip("失败" + arg2);
     }
 
-    private void GetUserRankeSucceed(RankListInfo arg2)
+    private void GetUserRankeSucceed(RankListInfo rank)
     {
-        UnityTip.instance.ShowUnityTip("成功" + arg2);
+        UnityTip.instance.ShowUnityTip("成功" + rank);
     }
 
     public void GetUserRangeRank()
@@ -474,11 +474,11 @@ public class Main : MonoBehaviour
     }
 
     /// <summary>
-    /// An empty reward list makes arg2[0] throw.
+    /// An empty reward list makes rewards[0] throw.
     /// </summary>
-    private void RequestRewardSucceed(List<PropInfo> arg2)
+    private void RequestRewardSucceed(List<PropInfo> rewards)
     {
-        UnityTip.instance.ShowUnityTip(arg2[0].ToString());
+        UnityTip.instance.ShowUnityTip(rewards[0].ToString());
     }
 
 
