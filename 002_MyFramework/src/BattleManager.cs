@@ -111,21 +111,21 @@ public class BattleManager : MonoSingleton<BattleManager>, IMsgReceiver, IMsgSen
     {
         yield return new WaitForSeconds(1.1f);
         // Keys are copied first because entries are changed and removed while looping.
-        var test  = new List<string>(clickDic.Keys);
-        for(int i = 0;i < test.Count;i++)
+        var topics  = new List<string>(clickDic.Keys);
+        for(int i = 0;i < topics.Count;i++)
         {
-            clickDic[test[i]] -= 1;
-            Debug.Log("ClickDisConnect in:" + clickDic[test[i]]);
+            clickDic[topics[i]] -= 1;
+            Debug.Log("ClickDisConnect in:" + clickDic[topics[i]]);
             // A shot answered within 10 ticks (about 11 s) is safe; reaching 0 treats the
             // connection as lost.
-            if(clickDic[test[i]] <= 0)
+            if(clickDic[topics[i]] <= 0)
             {
                 DisConnectBattle();
-                clickDic.Remove(test[i]);
+                clickDic.Remove(topics[i]);
             }
-            else if(clickDic[test[i]] > 10)
+            else if(clickDic[topics[i]] > 10)
             {
-                clickDic.Remove(test[i]);
+                clickDic.Remove(topics[i]);
             }
         }
         StartCoroutine("ClickDisConnect");
@@ -167,8 +167,7 @@ public class BattleManager : MonoSingleton<BattleManager>, IMsgReceiver, IMsgSen
 
     public void OnSettleCallBack(params object[] paramList)
     {
-        BattleData.OnSettle onSettle = (BattleData.OnSettle)paramList[0];
-        this.mSettle = onSettle;
+        this.mSettle = (BattleData.OnSettle)paramList[0];
         Debug.Log("OnSettleCallBack");
     }
 
