@@ -332,18 +332,18 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
         {
             return;
         }
-        GameObject EnmyDamLabs;
+        GameObject damLabel;
         if (b)
         {
-            EnmyDamLabs = Instantiate(DamLabs, HeroGroup.Find("Point")) as GameObject;
+            damLabel = Instantiate(DamLabs, HeroGroup.Find("Point")) as GameObject;
         }
         else
         {
-            EnmyDamLabs = Instantiate(DamLabs, EnmyGroup.Find("Point")) as GameObject;
+            damLabel = Instantiate(DamLabs, EnmyGroup.Find("Point")) as GameObject;
         }
-        EnmyDamLabs.transform.localPosition = Vector3.zero;
-        EnmyDamLabs.transform.localScale = Vector3.one;
-        GetNumName(dmg, EnmyDamLabs);
+        damLabel.transform.localPosition = Vector3.zero;
+        damLabel.transform.localScale = Vector3.one;
+        GetNumName(dmg, damLabel);
     }
 
     /// <summary>
@@ -358,18 +358,18 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
         // label appears about 0.28 s after the first. lastNode must not be null here.
         for (int i = 0; i < lastNode.Count; i++)
         {
-            GameObject EnmyDamLabs;
+            GameObject damLabel;
             if (b)
             {
-                EnmyDamLabs = Instantiate(DamLabs, HeroGroup.Find("Point")) as GameObject;
+                damLabel = Instantiate(DamLabs, HeroGroup.Find("Point")) as GameObject;
             }
             else
             {
-                EnmyDamLabs = Instantiate(DamLabs, EnmyGroup.Find("Point")) as GameObject;
+                damLabel = Instantiate(DamLabs, EnmyGroup.Find("Point")) as GameObject;
             }
-            EnmyDamLabs.transform.localPosition = Vector3.zero;
-            EnmyDamLabs.transform.localScale = Vector3.one;
-            GetNumName(dmg, EnmyDamLabs);
+            damLabel.transform.localPosition = Vector3.zero;
+            damLabel.transform.localScale = Vector3.one;
+            GetNumName(dmg, damLabel);
             yield return new WaitForSeconds(0.07f);
         }
     }
@@ -511,36 +511,36 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
 
 
     //根据数量大小 获取相应数量图片的值
-    public void GetNumName(int num, GameObject EnmyDamLabs)
+    public void GetNumName(int num, GameObject damLabel)
     {
         // All four slots are re-enabled first so that a reused label never keeps slots hidden by
         // an earlier, shorter number.
-        EnmyDamLabs.transform.Find("num1").gameObject.SetActive(true);
-        EnmyDamLabs.transform.Find("num2").gameObject.SetActive(true);
-        EnmyDamLabs.transform.Find("num3").gameObject.SetActive(true);
-        EnmyDamLabs.transform.Find("num4").gameObject.SetActive(true);
+        damLabel.transform.Find("num1").gameObject.SetActive(true);
+        damLabel.transform.Find("num2").gameObject.SetActive(true);
+        damLabel.transform.Find("num3").gameObject.SetActive(true);
+        damLabel.transform.Find("num4").gameObject.SetActive(true);
         if (num < 10)
         {
-            SpriteRenderer sr = EnmyDamLabs.transform.Find("num1").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr = damLabel.transform.Find("num1").GetComponent<SpriteRenderer>();
             sr.sprite = tupianzi_1[num];
 
-            EnmyDamLabs.transform.Find("num2").gameObject.SetActive(false);
-            EnmyDamLabs.transform.Find("num3").gameObject.SetActive(false);
-            EnmyDamLabs.transform.Find("num4").gameObject.SetActive(false);
+            damLabel.transform.Find("num2").gameObject.SetActive(false);
+            damLabel.transform.Find("num3").gameObject.SetActive(false);
+            damLabel.transform.Find("num4").gameObject.SetActive(false);
         }
         else if (num >= 10 && num < 100)
         {
 
             int bai = num / 10;
-            SpriteRenderer sr_1 = EnmyDamLabs.transform.Find("num1").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_1 = damLabel.transform.Find("num1").GetComponent<SpriteRenderer>();
             sr_1.sprite = tupianzi_1[bai];
 
             int shi = num % 10;
-            SpriteRenderer sr_2 = EnmyDamLabs.transform.Find("num2").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_2 = damLabel.transform.Find("num2").GetComponent<SpriteRenderer>();
             sr_2.sprite = tupianzi_1[shi];
 
-            EnmyDamLabs.transform.Find("num3").gameObject.SetActive(false);
-            EnmyDamLabs.transform.Find("num4").gameObject.SetActive(false);
+            damLabel.transform.Find("num3").gameObject.SetActive(false);
+            damLabel.transform.Find("num4").gameObject.SetActive(false);
 
         }
         else if (num >= 100 && num < 1000)
@@ -548,86 +548,86 @@ public class BattleCanvas : MonoBehaviour,IMsgReceiver
 
 
             int qian = num / 100;
-            SpriteRenderer sr_1 = EnmyDamLabs.transform.Find("num1").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_1 = damLabel.transform.Find("num1").GetComponent<SpriteRenderer>();
             sr_1.sprite = tupianzi_1[qian];
 
             // For 305 the digits are 3, then 5 / 10 = 0, then 5.
             int hun_1 = num % 100;
             int bai = hun_1 / 10;
-            SpriteRenderer sr_2 = EnmyDamLabs.transform.Find("num2").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_2 = damLabel.transform.Find("num2").GetComponent<SpriteRenderer>();
             sr_2.sprite = tupianzi_1[bai];
 
             int shi = hun_1 % 10;
-            SpriteRenderer sr_3 = EnmyDamLabs.transform.Find("num3").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_3 = damLabel.transform.Find("num3").GetComponent<SpriteRenderer>();
             sr_3.sprite = tupianzi_1[shi];
 
-            EnmyDamLabs.transform.Find("num4").gameObject.SetActive(false);
+            damLabel.transform.Find("num4").gameObject.SetActive(false);
 
         }
         else
         {
             // This branch takes every value of 1000 and above, including values over four digits.
             int wan = num / 1000;
-            SpriteRenderer sr_1 = EnmyDamLabs.transform.Find("num1").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_1 = damLabel.transform.Find("num1").GetComponent<SpriteRenderer>();
             sr_1.sprite = tupianzi_1[wan];
 
 
             int hun_1 = num % 1000;
             int qian = hun_1 / 100;
-            SpriteRenderer sr_2 = EnmyDamLabs.transform.Find("num2").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_2 = damLabel.transform.Find("num2").GetComponent<SpriteRenderer>();
             sr_2.sprite = tupianzi_1[qian];
 
             int hun_2 = hun_1 % 100;
             int bai = hun_2 / 10;
-            SpriteRenderer sr_3 = EnmyDamLabs.transform.Find("num3").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_3 = damLabel.transform.Find("num3").GetComponent<SpriteRenderer>();
             sr_3.sprite = tupianzi_1[bai];
 
             int shi = hun_2 % 10;
-            SpriteRenderer sr_4 = EnmyDamLabs.transform.Find("num4").GetComponent<SpriteRenderer>();
+            SpriteRenderer sr_4 = damLabel.transform.Find("num4").GetComponent<SpriteRenderer>();
             sr_4.sprite = tupianzi_1[shi];
         }
 
     }
-    private int ResNodeType(BattleData.nodes nodedata)
+    private int NodeStep(BattleData.nodes nodedata)
     {
         // The step size for GetNextPos is 2 for type 3 and 1 for all other types, including
         // unknown ones.
-        int node_type = 1;
+        int step = 1;
         switch (nodedata.Type)
         {
             case 0:
             case 1:
             case 2:
-                node_type = 1;
+                step = 1;
                 break;
             case 3:
-                node_type = 2;
+                step = 2;
                 break;
         }
-        return node_type;
+        return step;
     }
     public List<Vector3> FindSeeNode(BattleData.nodes snode, NodeBase _node)
     {
         List<Vector3> ret = new List<Vector3>();
-        List<NodeBase> temp = new List<NodeBase>();
-        temp.Add(_node);
+        List<NodeBase> visited = new List<NodeBase>();
+        visited.Add(_node);
         // The next cell is always computed from snode, which Skill("2") replaces with the visited
         // cell's node on each hop. The walk ends only on an off-grid or empty cell.
-        for (Vector2 n = catHelper.GetNextPos(new Vector2(snode.Direction_X, snode.Direction_Y), new Vector2(snode.Pos_X, snode.Pos_Y), ResNodeType(snode)); !JugeOver((int)n.x, (int)n.y); n = catHelper.GetNextPos(new Vector2(snode.Direction_X, snode.Direction_Y), new Vector2(snode.Pos_X, snode.Pos_Y), ResNodeType(snode)))
+        for (Vector2 n = catHelper.GetNextPos(new Vector2(snode.Direction_X, snode.Direction_Y), new Vector2(snode.Pos_X, snode.Pos_Y), NodeStep(snode)); !JugeOver((int)n.x, (int)n.y); n = catHelper.GetNextPos(new Vector2(snode.Direction_X, snode.Direction_Y), new Vector2(snode.Pos_X, snode.Pos_Y), NodeStep(snode)))
         {
             // z is fixed at 9.5 for every path point, whatever the cell's own depth.
             Vector3 vt = new Vector3(curNodeArr[(int)n.x, (int)n.y].transform.position.x, curNodeArr[(int)n.x, (int)n.y].transform.position.y, 9.5f);
             ret.Add(vt);
             snode = curNodeArr[(int)n.x, (int)n.y].GetComponent<NodeBase>().Skill(new object[] { "2" });
-            temp.Add(curNodeArr[(int)n.x, (int)n.y].GetComponent<NodeBase>());
+            visited.Add(curNodeArr[(int)n.x, (int)n.y].GetComponent<NodeBase>());
         }
         Debug.Log("findSeeNode finish");
 
         // Every visited node, including the starting one, is reset after the walk so that the
         // preview state is cleared.
-        foreach (NodeBase go in temp)
+        foreach (NodeBase node in visited)
         {
-            go.RestSeeNode();
+            node.RestSeeNode();
         }
 
         return ret;
