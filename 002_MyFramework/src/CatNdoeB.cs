@@ -53,8 +53,7 @@ public class CatNdoeB : CatNodeA {
 
     public override Vector3 CurAngle()
     {
-        Vector3 tv3 = transform.Find("RotaForm").eulerAngles - new Vector3(0, 0, -90);
-        return tv3;
+        return transform.Find("RotaForm").eulerAngles - new Vector3(0, 0, -90);
     }
 
     public override void ShowAnimation()

@@ -244,8 +244,7 @@ public class CatNodeA : MonoBehaviour,NodeBase
 
     public virtual Vector3 CurAngle()
     {
-        Vector3 tv3 = transform.Find("RotaForm").eulerAngles - new Vector3(0, 0, 90);
-        return tv3;
+        return transform.Find("RotaForm").eulerAngles - new Vector3(0, 0, 90);
     }
 
     public virtual void ShowMiss()
@@ -363,13 +362,13 @@ public class CatNodeA : MonoBehaviour,NodeBase
 
     public virtual void MissShowEnd()
     {
-        Transform endPos = transform.Find("Num").transform;
-        endPos.Find("x").gameObject.SetActive(true);
-        endPos.Find("Num1").gameObject.SetActive(true);
-        endPos.Find("Num2").gameObject.SetActive(true);
-        endPos.Find("Miss").gameObject.SetActive(false);
-        endPos.localPosition = Vector3.zero;
-        endPos.gameObject.SetActive(false);
+        Transform numTrs = transform.Find("Num").transform;
+        numTrs.Find("x").gameObject.SetActive(true);
+        numTrs.Find("Num1").gameObject.SetActive(true);
+        numTrs.Find("Num2").gameObject.SetActive(true);
+        numTrs.Find("Miss").gameObject.SetActive(false);
+        numTrs.localPosition = Vector3.zero;
+        numTrs.gameObject.SetActive(false);
     }
 
     /// <summary>

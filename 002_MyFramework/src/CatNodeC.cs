@@ -65,8 +65,7 @@ public class CatNodeC : CatNodeA
     {
         // Subtracts 180 on z with no wrap, so a child at 200° gives 20° and one at 90° gives -90°.
         // The child "RotaForm" must exist under this transform.
-        Vector3 skeletonAngle = transform.Find("RotaForm").eulerAngles - new Vector3(0, 0, 180);
-        return skeletonAngle;
+        return transform.Find("RotaForm").eulerAngles - new Vector3(0, 0, 180);
     }
 
     //4个不同状态,触发时调用

@@ -64,8 +64,7 @@ public class CatNodeD : CatNodeA
     public override Vector3 CurAngle()
     {
         // Offsets the "RotaForm" child's z by -180 without wrapping, so 90° becomes -90°.
-        Vector3 skeletonAngle = transform.Find("RotaForm").eulerAngles - new Vector3(0, 0, 180);
-        return skeletonAngle;
+        return transform.Find("RotaForm").eulerAngles - new Vector3(0, 0, 180);
     }
 
     //4个不同状态,触发时调用
