@@ -87,9 +87,9 @@ public class BattleUIManager : MonoBehaviour, IMsgReceiver
         }
     }
 
-    public void ShowSettlement(BattleData.OnSettle round)
+    public void ShowSettlement(BattleData.OnSettle settle)
     {
-        battlement.ShowSettlement(round, victory, levUp, goldfish);
+        battlement.ShowSettlement(settle, victory, levUp, goldfish);
     }
 
     public void SetCoutDown(bool isSelf)

@@ -106,14 +106,14 @@ public class Battlement : MonoBehaviour,IMsgSender
     /// <summary>
     /// 显示结算面板和结算数据
     /// </summary>
-    /// <param name="round">数据</param>
-    public void ShowSettlement(BattleData.OnSettle round, AudioClip _victory, AudioClip _levUp, AudioClip _goldFish)
+    /// <param name="settle">数据</param>
+    public void ShowSettlement(BattleData.OnSettle settle, AudioClip _victory, AudioClip _levUp, AudioClip _goldFish)
     {
         victory = _victory;
         levUp = _levUp;
         goldFish = _goldFish;
 
-        if (catHelper.IsWin(round.Winner_User_Id))
+        if (catHelper.IsWin(settle.Winner_User_Id))
         {
             this.battlementPannel.GetComponent<Image>().sprite = winBack;
             back1.sprite = winCaidai;
@@ -140,27 +140,27 @@ public class Battlement : MonoBehaviour,IMsgSender
             backGround.gameObject.SetActive(true);
         }
         lab_name.text = string.Empty;
-        goldDoubleUp.text = "+ " + round.Coin.ToString();
-        goldDoubleDown.text = "+ " + round.Coin.ToString();
-        Lv.text = "LV: " + round.AfterLv;
-        chengHao.text = catHelper.getTitle(round.AfterLv);
+        goldDoubleUp.text = "+ " + settle.Coin.ToString();
+        goldDoubleDown.text = "+ " + settle.Coin.ToString();
+        Lv.text = "LV: " + settle.AfterLv;
+        chengHao.text = catHelper.getTitle(settle.AfterLv);
 
         //添加动画
-        StartCoroutine(SmoothChange(round.Coin));
-        this.lab_exp.text = round.Exp.ToString();
+        StartCoroutine(SmoothChange(settle.Coin));
+        this.lab_exp.text = settle.Exp.ToString();
         // Example: BeforeExp 20, Exp -30 gives -10 and plays the level-down animation; Exp 90 with
         // BeforeExpMax 100 gives 110 and plays the level-up one.
-        if (round.Exp + round.BeforeExp < 0)
+        if (settle.Exp + settle.BeforeExp < 0)
         {
-            StartCoroutine(DelayExpSliderDown(round));
+            StartCoroutine(DelayExpSliderDown(settle));
         }
-        else if (round.Exp + round.BeforeExp > round.BeforeExpMax)
+        else if (settle.Exp + settle.BeforeExp > settle.BeforeExpMax)
         {
-            StartCoroutine(DelayExpSliderUp(round));
+            StartCoroutine(DelayExpSliderUp(settle));
         }
         else
         {
-            StartCoroutine(DelayExpSlider(round));
+            StartCoroutine(DelayExpSlider(settle));
         }
         if (!this.battlementPannel.activeSelf)
         {
@@ -168,7 +168,7 @@ public class Battlement : MonoBehaviour,IMsgSender
         }
 
         // 如果看广告胜利，右下角出现一个奖杯按钮。
-        if (round.Is_AD==1)
+        if (settle.Is_AD==1)
         {
             btnBaoXiang.gameObject.SetActive(true);
             // Adds a handler each time it runs, so a second call would send the reward request
@@ -219,11 +219,11 @@ public class Battlement : MonoBehaviour,IMsgSender
     }
 
     #region 协程动画
-    IEnumerator DelayExpSlider(BattleData.OnSettle round)
+    IEnumerator DelayExpSlider(BattleData.OnSettle settle)
     {
         // BeforeExpMax of 0 makes the float division give infinity or NaN instead of throwing.
-        float startValue = round.BeforeExp * 1f / round.BeforeExpMax;
-        float endValue = round.AfterExp * 1f / round.AfterExpMax;
+        float startValue = settle.BeforeExp * 1f / settle.BeforeExpMax;
+        float endValue = settle.AfterExp * 1f / settle.AfterExpMax;
         this.expSlider.value = startValue;
 
         if (startValue > endValue)
@@ -251,9 +251,9 @@ public class Battlement : MonoBehaviour,IMsgSender
 
     }
 
-    IEnumerator DelayExpSliderUp(BattleData.OnSettle round)
+    IEnumerator DelayExpSliderUp(BattleData.OnSettle settle)
     {
-        float v1 = round.BeforeExp * 1f / round.BeforeExpMax;
+        float v1 = settle.BeforeExp * 1f / settle.BeforeExpMax;
         expSlider.value = v1;
         // Fills to full, then refills from 0 to the new level's fraction.
         for (float i = v1; i < 1; i += 0.01f)
@@ -265,7 +265,7 @@ public class Battlement : MonoBehaviour,IMsgSender
 
         yield return new WaitForSeconds(0.2f);
 
-        float v2 = round.AfterExp * 1f / round.AfterExpMax;
+        float v2 = settle.AfterExp * 1f / settle.AfterExpMax;
 
         for (float i = 0; i < v2; i += 0.01f)
         {
@@ -277,7 +277,7 @@ public class Battlement : MonoBehaviour,IMsgSender
 
         yield return new WaitForSeconds(0.5f);
         back1.gameObject.SetActive(false);
-        ShowChangeLV(true, round.AfterLv);
+        ShowChangeLV(true, settle.AfterLv);
 
         // 播放升级的音效。
         MusicManagerEx.Instance().PlayMusic(levUp, 5, false, false);
@@ -286,9 +286,9 @@ public class Battlement : MonoBehaviour,IMsgSender
         back1.gameObject.SetActive(true);
     }
 
-    IEnumerator DelayExpSliderDown(BattleData.OnSettle round)
+    IEnumerator DelayExpSliderDown(BattleData.OnSettle settle)
     {
-        float v1 = round.BeforeExp * 1f / round.BeforeExpMax;
+        float v1 = settle.BeforeExp * 1f / settle.BeforeExpMax;
         expSlider.value = v1;
         // Drains to empty, then drops from full to the new level's fraction.
         for (float i = v1; i > 0; i -= 0.01f)
@@ -300,7 +300,7 @@ public class Battlement : MonoBehaviour,IMsgSender
 
         yield return new WaitForSeconds(0.2f);
 
-        float v2 = round.AfterExp * 1f / round.AfterExpMax;
+        float v2 = settle.AfterExp * 1f / settle.AfterExpMax;
 
         for (float i = 1; i > v2; i -= 0.01f)
         {
@@ -313,7 +313,7 @@ public class Battlement : MonoBehaviour,IMsgSender
 
         yield return new WaitForSeconds(0.5f);
         back1.gameObject.SetActive(false);
-        ShowChangeLV(false, round.AfterLv);
+        ShowChangeLV(false, settle.AfterLv);
         yield return new WaitForSeconds(3f);
         background2.SetActive(false);
         back1.gameObject.SetActive(true);
