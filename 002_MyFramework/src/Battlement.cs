@@ -173,7 +173,7 @@ public class Battlement : MonoBehaviour,IMsgSender
             btnBaoXiang.gameObject.SetActive(true);
             // Adds a handler each time it runs, so a second call would send the reward request
             // twice per click.
-            EventTriggerListener.Get(btnBaoXiang.gameObject).onClick += BtnOK;
+            EventTriggerListener.Get(btnBaoXiang.gameObject).onClick += BtnBaoXiangClick;
         }
         else
         {
@@ -361,7 +361,7 @@ public class Battlement : MonoBehaviour,IMsgSender
     }
 
 
-    private void BtnOK(GameObject btn)
+    private void BtnBaoXiangClick(GameObject btn)
     {
 
         Singleton<mqantData>.Instance().Send_HD_ADReward(ExCallback);
