@@ -145,7 +145,7 @@ public class BattleTip : MonoBehaviour, IMsgReceiver
 
     IEnumerator delayCounDown()
     {
-        yield return new WaitUntil(() => { bool b = true; return bReady == b; });
+        yield return new WaitUntil(() => { return bReady; });
         rtimeState = e_rtimeCountDown.run;
         curTimeCountdown = timeOut;
         countDownText.text = timeOut.ToString();
