@@ -34,9 +34,9 @@ public class CatHelperTests
     [Fact]
     public void TitleBandsOfIndexAndNameAgree()
     {
-        Assert.Equal(3, catHelper.getTitlee(30));
+        Assert.Equal(3, catHelper.getTitleIndex(30));
         Assert.Equal(catHelper.getTitle(30), catHelper.getTitle(34));
         Assert.NotEqual(catHelper.getTitle(57), catHelper.getTitle(58));
-        Assert.Equal(0, catHelper.getTitlee(60));
+        Assert.Equal(0, catHelper.getTitleIndex(60));
     }
 }

@@ -337,8 +337,8 @@ public class Battlement : MonoBehaviour,IMsgSender
             Tip[0].SetActive(true);
             Tip[1].SetActive(false);
             Group[0].transform.Find("Text").GetComponent<Text>().text = lv.ToString();
-            // catHelper.getTitlee must return a valid index into spChenghao.
-            Group[0].transform.Find("Tip").GetComponent<Image>().sprite = spChenghao[catHelper.getTitlee(lv)];
+            // catHelper.getTitleIndex must return a valid index into spChenghao.
+            Group[0].transform.Find("Tip").GetComponent<Image>().sprite = spChenghao[catHelper.getTitleIndex(lv)];
             Group[0].SetActive(true);
             Group[1].SetActive(false);
         }
@@ -353,7 +353,7 @@ public class Battlement : MonoBehaviour,IMsgSender
             Tip[0].SetActive(false);
             Tip[1].SetActive(true);
             Group[1].transform.Find("Text").GetComponent<Text>().text = lv.ToString();
-            Group[1].transform.Find("Tip").GetComponent<Image>().sprite = spChenghao[catHelper.getTitlee(lv)];
+            Group[1].transform.Find("Tip").GetComponent<Image>().sprite = spChenghao[catHelper.getTitleIndex(lv)];
             Group[1].SetActive(true);
             Group[0].SetActive(false);
         }

@@ -29,23 +29,23 @@ public class catHelper
     /// </summary>
     public static Vector2[,] CreateNxN(BattleData.StageInfo grade)
     {
-        Vector2[,] vector2Array = new Vector2[grade.stage.Max_X, grade.stage.Max_Y];
+        Vector2[,] centres = new Vector2[grade.stage.Max_X, grade.stage.Max_Y];
         float Size = (float)grade.stage.Size;
         float Offer = (float)grade.stage.Offer;
         // The leftmost x and the top y are half of one step times (count - 1), which keeps the
         // grid symmetric about zero.
-        float num3 =  -(Size / 2f - Offer) * (grade.stage.Max_X - 1);
-        float num4 = (Size / 2f - Offer) * (grade.stage.Max_Y - 1);
+        float left =  -(Size / 2f - Offer) * (grade.stage.Max_X - 1);
+        float top = (Size / 2f - Offer) * (grade.stage.Max_Y - 1);
         for (int i = 0; i < grade.stage.Max_Y; i++)
         {
             for (int j = 0; j < grade.stage.Max_X; j++)
             {
-                float x = num3 + ((Size / 2f - Offer) * 2f) * j;
-                float y = num4 - ((Size / 2f - Offer) * 2f) * i;
-                vector2Array[j, i] = new Vector2(x, y);
+                float x = left + ((Size / 2f - Offer) * 2f) * j;
+                float y = top - ((Size / 2f - Offer) * 2f) * i;
+                centres[j, i] = new Vector2(x, y);
             }
         }
-        return vector2Array;
+        return centres;
     }
 
     /// <summary>
@@ -53,21 +53,21 @@ public class catHelper
     /// </summary>
     public static Vector2[,] CreateNxN(AppData.FosterCatList grade)
     {
-        Vector2[,] vector2Array = new Vector2[grade.Max_X, grade.Max_Y];
+        Vector2[,] centres = new Vector2[grade.Max_X, grade.Max_Y];
         float Size = (float)grade.Size;
         float Offer = (float)grade.Offer;
-        float num3 = -(Size / 2f - Offer) * (grade.Max_X - 1);
-        float num4 = (Size / 2f - Offer) * (grade.Max_Y - 1);
+        float left = -(Size / 2f - Offer) * (grade.Max_X - 1);
+        float top = (Size / 2f - Offer) * (grade.Max_Y - 1);
         for (int i = 0; i < grade.Max_Y; i++)
         {
             for (int j = 0; j < grade.Max_X; j++)
             {
-                float x = num3 + ((Size / 2f - Offer) * 2f) * j;
-                float y = num4 - ((Size / 2f - Offer) * 2f) * i;
-                vector2Array[j, i] = new Vector2(x, y);
+                float x = left + ((Size / 2f - Offer) * 2f) * j;
+                float y = top - ((Size / 2f - Offer) * 2f) * i;
+                centres[j, i] = new Vector2(x, y);
             }
         }
-        return vector2Array;
+        return centres;
     }
     /// <summary>
     /// Maps an exact unit direction to a Z rotation in degrees, where (0,1) is 0 and (1,0) is -90.
@@ -130,7 +130,7 @@ public class catHelper
     /// Returns the tier index for a level. The bands must match getTitle: 10 levels wide below 30,
     /// then 5 wide up to 55, then 55-57 and 58-59. Levels of 60 and above give 0.
     /// </summary>
-    public static int getTitlee(int lv)
+    public static int getTitleIndex(int lv)
     {
         int s=0;
 
@@ -186,7 +186,7 @@ public class catHelper
     }
 
     /// <summary>
-    /// Uses the same bands as getTitlee, so change the two together. Levels of 60 and above get the
+    /// Uses the same bands as getTitleIndex, so change the two together. Levels of 60 and above get the
     /// last title.
     /// </summary>
     public static string getTitle(int lv)
@@ -269,8 +269,7 @@ public class catHelper
                 break;
         }
 
-        Sprite image = Resources.Load(path, typeof(Sprite)) as Sprite;
-        return image;
+        return Resources.Load(path, typeof(Sprite)) as Sprite;
 
 
     }
@@ -330,8 +329,7 @@ public class catHelper
         DateTime time1 = new DateTime(1970, 1, 1, 8, 0, 0);
         long baseSecond = time1.Ticks;
         long now = baseSecond + dt;
-        DateTime time2 = new DateTime(now);
-        return time2;
+        return new DateTime(now);
     }
 
     /// <summary>
