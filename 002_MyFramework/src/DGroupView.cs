@@ -32,7 +32,7 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
     Vector2[,] curMatrix;
     GameObject[,] curNodeArr = null;
 
-    FosterCatList battleData;
+    FosterCatList fosterData;
 
     private Dictionary<string, GameObject> clickNodeBaseList = new Dictionary<string, GameObject>();
 
@@ -318,13 +318,13 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
         }
         ClearnMap();
 
-        battleData = MonoSingleton<AppData>.Instance().fosterCatList;
+        fosterData = MonoSingleton<AppData>.Instance().fosterCatList;
 
         // When next_time is not -1, nodeNext is appended to nodes so that FindNode can place it.
         // The array in AppData is replaced, so each rebuild with this condition appends it again.
-        if (battleData.next_time != -1)
+        if (fosterData.next_time != -1)
         {
-            List<FosterNodes> tempNodes = new List<FosterNodes>(battleData.nodes);
+            List<FosterNodes> tempNodes = new List<FosterNodes>(fosterData.nodes);
             tempNodes.Add(MonoSingleton<AppData>.Instance().fosterCatList.nodeNext);
             MonoSingleton<AppData>.Instance().fosterCatList.nodes = tempNodes.ToArray();
         }
@@ -332,29 +332,29 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
 
 
 
-        curMatrix = catHelper.CreateNxN(battleData);
+        curMatrix = catHelper.CreateNxN(fosterData);
 
         // Indexed [x, y] throughout: x < Max_X, y < Max_Y.
-        curNodeArr = new GameObject[battleData.Max_X, battleData.Max_Y];
+        curNodeArr = new GameObject[fosterData.Max_X, fosterData.Max_Y];
 
         // The cast to float avoids integer division. For example, collect 30 with CoinMax 120
         // gives 0.25.
-        slider_leiJi.value = (float)battleData.collect / battleData.CoinMax;
-        slider_leiJi.transform.Find("Text").GetComponent<Text>().text = battleData.collect+ " / "+ battleData.CoinMax;
+        slider_leiJi.value = (float)fosterData.collect / fosterData.CoinMax;
+        slider_leiJi.transform.Find("Text").GetComponent<Text>().text = fosterData.collect+ " / "+ fosterData.CoinMax;
         slider_leiJi.enabled = false;
 
 
-        go_shengYu.transform.Find("ShenYuCishu").GetComponent<Text>().text = battleData.left.ToString()  ;
+        go_shengYu.transform.Find("ShenYuCishu").GetComponent<Text>().text = fosterData.left.ToString()  ;
 
         go_baoChou.transform.Find("BaoChou").GetComponent<Text>().text = "0";
 
         countDown.gameObject.SetActive(false);
-        for (int y = 0; y < battleData.Max_Y; y++)
+        for (int y = 0; y < fosterData.Max_Y; y++)
         {
-            for (int x = 0; x < battleData.Max_X; x++)
+            for (int x = 0; x < fosterData.Max_X; x++)
             {
-                FosterNodes goNode = catHelper.FindNode(battleData, x, y);
-                if (goNode == null)
+                FosterNodes node = catHelper.FindNode(fosterData, x, y);
+                if (node == null)
                 {
                     curNodeArr[x, y] = null;
 
@@ -364,20 +364,20 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
                     GameObject go = null;
                     // Type -1 is the special node. Its name "exNode" makes JugeOver treat it as a
                     // chain end, and the countdown label is placed just above it.
-                    if (goNode.Type == -1)
+                    if (node.Type == -1)
                     {
 
                         go = Instantiate(exCat, catsGrid);
                         go.name = "exNode";
                         go.transform.localPosition = curMatrix[x, y];
-                        go.transform.Find("RotaForm").Rotate(catHelper.getrote(new Vector2(goNode.Direction_X, goNode.Direction_Y)));
-                        go.transform.GetComponent<CircleCollider2D>().radius = (float)battleData.Size;
+                        go.transform.Find("RotaForm").Rotate(catHelper.getrote(new Vector2(node.Direction_X, node.Direction_Y)));
+                        go.transform.GetComponent<CircleCollider2D>().radius = (float)fosterData.Size;
                         // Scale follows Size. For example, Size 2 gives a scale of 0.6, while the
                         // collider radius is set to Size itself.
-                        go.transform.localScale = new Vector3((float)battleData.Size*0.3f, (float)battleData.Size * 0.3f, 1);
+                        go.transform.localScale = new Vector3((float)fosterData.Size*0.3f, (float)fosterData.Size * 0.3f, 1);
 
                         countDown.position = go.transform.position + new Vector3(0,0.1f,0);
-                        countDown.GetComponent<Text>().text = catHelper.TurnTimeFormat(battleData.next_time).ToString("HH:mm:ss");
+                        countDown.GetComponent<Text>().text = catHelper.TurnTimeFormat(fosterData.next_time).ToString("HH:mm:ss");
                         countDown.gameObject.SetActive(true);
                         Debug.Log("CountDown pos:"+countDown.position);
                         curNodeArr[x, y] = go;
@@ -387,12 +387,12 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
                         go = Instantiate(cat, catsGrid);
                         go.name = x + "," + y;
                         go.transform.localPosition = curMatrix[x, y];
-                        go.transform.Find("RotaForm").Rotate(catHelper.getrote(new Vector2(goNode.Direction_X, goNode.Direction_Y)));
-                        go.transform.GetComponent<CircleCollider2D>().radius = (float)battleData.Size;
-                        go.transform.localScale = new Vector3((float)battleData.Size*0.3f, (float)battleData.Size * 0.3f, 1);
+                        go.transform.Find("RotaForm").Rotate(catHelper.getrote(new Vector2(node.Direction_X, node.Direction_Y)));
+                        go.transform.GetComponent<CircleCollider2D>().radius = (float)fosterData.Size;
+                        go.transform.localScale = new Vector3((float)fosterData.Size*0.3f, (float)fosterData.Size * 0.3f, 1);
                         // Only types 0 to 2 pick a skeleton here. Type 3 keeps the prefab's asset
                         // but still gets CatNodeD in AddScript.
-                        switch (goNode.Type)
+                        switch (node.Type)
                         {
                             case 0:
                                 go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().skeletonDataAsset = skeletonDataAsset[0];
@@ -408,7 +408,7 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
 
                         go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().loop = true;
                         go.transform.Find("RotaForm").transform.Find("CatAnimtion").Find("SKAnimtion").GetComponent<SkeletonAnimation>().AnimationName = "stand"; ;
-                        CatNodeA script = AddScript(go, goNode);
+                        CatNodeA script = AddScript(go, node);
                         script.OnmouseDown += OnCatClick;
 
 
@@ -679,7 +679,7 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
     /// bounds check must come before curNodeArr is indexed.
     /// </summary>
     public  bool JugeOver(int x, int y) {
-        if (x < 0 || y < 0 || Jugelock(x, y))
+        if (x < 0 || y < 0 || IsOutsideGrid(x, y))
         {
             return true;
         }
@@ -700,7 +700,7 @@ public class DGroupView : MainPanelGroupViewBase,IMsgReceiver {
     /// curMatrix comes from CreateNxN. Its dimensions are assumed to match curNodeArr's [Max_X,
     /// Max_Y].
     /// </summary>
-    bool Jugelock(int x,int y)
+    bool IsOutsideGrid(int x,int y)
     {
 
       
