@@ -94,7 +94,7 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
                 item.InitItemData(MyFramework.MonoSingleton<AppData>.Instance().myPetsList.MyPets[i], false, sp, tempAction);
             // Handlers are added to fresh items only, so a single request is sent per click.
             item.upLvCall += FriendItem_upLvCall;
-            item.frightCall += FriendItem_frightCall;
+            item.fightCall += FriendItem_frightCall;
             ItemsList.Add(go);
         }
         // With three or more pets this is zero or negative and no locked items are added.

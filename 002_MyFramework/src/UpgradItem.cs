@@ -63,7 +63,7 @@ public class UpgradItem : MonoBehaviour {
     /// Each call adds new listeners to both buttons without removing old ones, so calling twice
     /// fires the events twice per click.
     /// </summary>
-    public void InitItemData(AppData.PetInfo petinfo, bool b, SkeletonDataAsset sp, int action) {
+    public void InitItemData(AppData.PetInfo petinfo, bool isFighting, SkeletonDataAsset sp, int action) {
         pInfo = petinfo;
         this.lv.text = "LV: " + petinfo.Lv.ToString();
         mname.text = petinfo.Name;
@@ -103,11 +103,11 @@ public class UpgradItem : MonoBehaviour {
             case 1:
                 touxiang.state.SetAnimation(0, "win", true);
                 // The handler queues stand after win and then unsubscribes itself.
-                touxiang.AnimationState.Complete += AnimationState_Complete;
+                touxiang.AnimationState.Complete += AnimationState_WinComplete;
                 break;
             case 2:
                 touxiang.state.SetAnimation(0, "attack", true);
-                touxiang.AnimationState.Complete += AnimationState_Complete1;
+                touxiang.AnimationState.Complete += AnimationState_AttackComplete;
                 break;
         }
 
@@ -127,13 +127,13 @@ public class UpgradItem : MonoBehaviour {
             }
         });
 
-        if (b) {
+        if (isFighting) {
             btnFight.interactable = false;
             btnFight.transform.Find("Text").GetComponent<Text>().text = "已出战";
         }
         btnFight.onClick.AddListener(delegate () {
-            if (frightCall != null) {
-                frightCall(petinfo);
+            if (fightCall != null) {
+                fightCall(petinfo);
             }
         });
     }
@@ -141,19 +141,19 @@ public class UpgradItem : MonoBehaviour {
     /// <summary>
     /// Only the attack track unsubscribes; other completions leave the handler attached.
     /// </summary>
-    private void AnimationState_Complete1(TrackEntry trackEntry) {
+    private void AnimationState_AttackComplete(TrackEntry trackEntry) {
         if (trackEntry.animation.Name == "attack") {
             touxiang.state.AddAnimation(0, "stand", true, 0.1f);
-            touxiang.AnimationState.Complete -= AnimationState_Complete1;
+            touxiang.AnimationState.Complete -= AnimationState_AttackComplete;
         }
     }
-    private void AnimationState_Complete(TrackEntry trackEntry) {
+    private void AnimationState_WinComplete(TrackEntry trackEntry) {
         if (trackEntry.animation.Name == "win") {
             touxiang.state.AddAnimation(0, "stand", true, 0.1f);
-            touxiang.AnimationState.Complete -= AnimationState_Complete;
+            touxiang.AnimationState.Complete -= AnimationState_WinComplete;
         }
     }
 
     public event EventHandler upLvCall;
-    public event EventHandler frightCall;
+    public event EventHandler fightCall;
 }
