@@ -35,8 +35,8 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
     }
 
     void ButtonChangeEx(params object[] paramList) {
-        int stagetag = (int)paramList[0];
-        if (stagetag == 1) {
+        int index = (int)paramList[0];
+        if (index == 1) {
             if (MyFramework.MonoSingleton<AppData>.Instance().myPetsList == null) {
                 MyFramework.MonoSingleton<Alt>.Instance().ShowLoading();
                 // Started by name, so the coroutine name must match the method name.
@@ -93,8 +93,8 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
             else
                 item.InitItemData(MyFramework.MonoSingleton<AppData>.Instance().myPetsList.MyPets[i], false, sp, tempAction);
             // Handlers are added to fresh items only, so a single request is sent per click.
-            item.upLvCall += FriendItem_upLvCall;
-            item.fightCall += FriendItem_frightCall;
+            item.upLvCall += UpgradItem_upLvCall;
+            item.fightCall += UpgradItem_fightCall;
             ItemsList.Add(go);
         }
         // With three or more pets this is zero or negative and no locked items are added.
@@ -111,7 +111,7 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
     }
 
 
-    private void FriendItem_frightCall(AppData.PetInfo b) {
+    private void UpgradItem_fightCall(AppData.PetInfo b) {
         // The action is recorded whatever the reply, so the next refresh shows it even if the
         // request fails.
         MyFramework.Singleton<mqantData>.Instance().Send_HD_PetSetFight(ExPetSetFightCallback, b.Pet_Id);
@@ -121,7 +121,7 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
             tempLastAction[b.Pet_Id] = 2;
     }
 
-    private void FriendItem_upLvCall(AppData.PetInfo b) {
+    private void UpgradItem_upLvCall(AppData.PetInfo b) {
         // Kept so NoticUI_excutOver can resend the level-up for this pet.
         curPetInfo = b;
 
@@ -143,9 +143,8 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
 
     private void ExPetSetFightCallback(uPLibrary.Networking.M2Mqtt.Messages.MqttMsgPublishEventArgs e) {
         LitJson.JsonData jd = LitJson.JsonMapper.ToObject(System.Text.Encoding.UTF8.GetString(e.Message));
-        string Error = (string)jd["Error"];
         // An empty Error string means success; a missing Error key makes the indexer throw.
-        if (Error == string.Empty) {
+        if ((string)jd["Error"] == string.Empty) {
             Debug.Log("SetFight success");
         } else {
             Debug.Log("SetFight faile " + System.Text.Encoding.UTF8.GetString(e.Message));
@@ -154,8 +153,7 @@ public class BGroupView : MainPanelGroupViewBase, MyFramework.IMsgReceiver {
 
     private void ExPetLvUpCallback(uPLibrary.Networking.M2Mqtt.Messages.MqttMsgPublishEventArgs e) {
         LitJson.JsonData jd = LitJson.JsonMapper.ToObject(System.Text.Encoding.UTF8.GetString(e.Message));
-        string Error = (string)jd["Error"];
-        if (Error == string.Empty) {
+        if ((string)jd["Error"] == string.Empty) {
             Debug.Log("PetLvUp success");
         } else {
             Debug.Log("PetLvUp faile " + System.Text.Encoding.UTF8.GetString(e.Message));
