@@ -66,9 +66,9 @@ public class CUI : MonoBehaviour, IMsgSender, IMsgReceiver {
 
     private void ButtonChangeEx(params object[] paramList)
     {
-        int arg0 = (int)paramList[0];
+        int index = (int)paramList[0];
         // Event values 0 and 2 show the lobby animation and effects; any other value hides them.
-        if (arg0 == 2||arg0==0)
+        if (index == 2||index==0)
         {
             SkAnimation.SetActive(true);
             BackgroundYun.SetActive(true);
