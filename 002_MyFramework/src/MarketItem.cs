@@ -68,8 +68,8 @@ public class MarketItem : MonoBehaviour {
         MonoSingleton<Alt>.Instance().ShowNotic("系统提示", "确认购买" + _goodInfo.name, NoticUI_excutOver);
     }
 
-    private void NoticUI_excutOver(bool b) {
-        if (b) {
+    private void NoticUI_excutOver(bool confirmed) {
+        if (confirmed) {
             // Sent only when the confirm dialog returns true; the mall id and good id come from
             // ItemInit.
             Singleton<mqantData>.Instance().SendHBuy(_mallid, _goodInfo.id, string.Empty, ExBuyCallback);
