@@ -225,14 +225,14 @@ public class EGroupView : MainPanelGroupViewBase, IMsgReceiver
     /// Marks a friend online (IsOnline 0) or offline (-1) by user id. Stops at the first match; an
     /// unknown id changes nothing.
     /// </summary>
-    private void ChangeFrientLineState(string uid, bool b)
+    private void ChangeFrientLineState(string uid, bool isOnline)
     {
         for (int i = 0; i < AppData.Instance().frientList.obj.result.Length; i++)
         {
             AppData.FriendDetail friend = AppData.Instance().frientList.obj.result[i];
             if (friend.UserId == uid)
             {
-                if (b)
+                if (isOnline)
                 {
                     friend.IsOnline = 0;
                 }
