@@ -140,10 +140,10 @@ public class AGroupView : MainPanelGroupViewBase, IMsgReceiver
         for (int i = 0; i < itemList.Count; i++)
             Destroy(itemList[i]);
         itemList.Clear();
-            Object r_Obj = Resources.Load(respPath);
+            Object prefab = Resources.Load(respPath);
         for (int i = 0; i < AppData.Instance().maketPets.obj.goods.Length; i++)
         {
-            GameObject obj = Instantiate(r_Obj, group) as GameObject;
+            GameObject obj = Instantiate(prefab, group) as GameObject;
             obj.name = AppData.Instance().maketPets.obj.goods[i].name;
             MarketItem mItem = obj.GetComponent<MarketItem>();
             switch (AppData.Instance().maketPets.obj.goods[i].id)
