@@ -48,7 +48,7 @@ public class BUI : MonoBehaviour, IMsgReceiver, IMsgSender {
         // Index is clamped to 0; an empty pet list returns above.
         curPetId = MonoSingleton<AppData>.Instance().myPetsList.MyPets[curPetIndex].Pet_Id;
 
-        ResetCutPetInfo();
+        ResetCurPetInfo();
     }
 
     private void RightBtnOnClick(GameObject go) {
@@ -61,7 +61,7 @@ public class BUI : MonoBehaviour, IMsgReceiver, IMsgSender {
             curPetIndex++;
         }
         curPetId = MonoSingleton<AppData>.Instance().myPetsList.MyPets[curPetIndex].Pet_Id;
-        ResetCutPetInfo();
+        ResetCurPetInfo();
     }
 
     private void UpLVBtnOnClick(GameObject go) {
@@ -110,7 +110,7 @@ public class BUI : MonoBehaviour, IMsgReceiver, IMsgSender {
         // redrawn.
         curPetId = MonoSingleton<AppData>.Instance().myPetsList.FightPetId;
         GetPetIndex();
-        ResetCutPetInfo();
+        ResetCurPetInfo();
     }
 
     /// <summary>
@@ -142,7 +142,7 @@ public class BUI : MonoBehaviour, IMsgReceiver, IMsgSender {
     /// <summary>
     /// Looks pets up by id, not index; with no match the labels keep their old text.
     /// </summary>
-    private void ResetCutPetInfo() {
+    private void ResetCurPetInfo() {
         foreach (var item in MonoSingleton<AppData>.Instance().myPetsList.MyPets) {
             if (item.Pet_Id.Equals(curPetId)) {
                 petName.text = item.Name;
