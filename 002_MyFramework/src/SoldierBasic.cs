@@ -61,7 +61,7 @@ public class SoldierBasic : MonoBehaviour
     #region 重力模拟变量
     protected float velocityVertical = 0.0f;
     protected float jumpTimer = 0.0f;
-    protected int flames = 0;
+    protected int stepsLeft = 0;
     protected bool JumpDown = true;
     #endregion
 
@@ -168,7 +168,7 @@ public class SoldierBasic : MonoBehaviour
             InitVelocityVertical = Convert.ToSingle(-0.5 * Gravity * PickedUpDuration);
             velocityVertical = InitVelocityVertical;
             // Number of physics steps the horizontal move is spread over; 1.0 / 0.02 gives 50.
-            flames = (int)(PickedUpDuration / Time.fixedDeltaTime);
+            stepsLeft = (int)(PickedUpDuration / Time.fixedDeltaTime);
             // Jump() clears this on landing, so it has to be set again for each new arc.
             JumpDown = true;
 
@@ -185,12 +185,12 @@ public class SoldierBasic : MonoBehaviour
         // The distance is measured before this step's vertical move and compared against the
         // target's full position.
         distance = Vector3.Distance(oldPos, target);
-        if (distance >= 0.2f && flames > 0)
+        if (distance >= 0.2f && stepsLeft > 0)
         {//水平面的思想
             Vector3 direct = (new Vector3(target.x - oldPos.x, 0, target.z - oldPos.z)).normalized;
             // Divides the remaining distance by the remaining steps, so the soldier reaches the
             // target on the last step whatever its speed so far.
-            float deltaSpeed = distance / (flames--);
+            float deltaSpeed = distance / (stepsLeft--);
             Vector3 deltaHorPos = direct * deltaSpeed;
             transform.position += deltaHorPos;
         }
@@ -336,9 +336,9 @@ public class SoldierBasic : MonoBehaviour
     /// <summary>
     /// Scales the body with height: at y = 2 with a ZoomInDelta of 0.1 the scale is 1.2.
     /// </summary>
-    protected void ZoomIn(float distance)
+    protected void ZoomIn(float height)
     {
-        float factor = 1 + distance * ZoomInDelta;
+        float factor = 1 + height * ZoomInDelta;
         transform.localScale = Vector3.one * factor;
     }
     protected virtual void PhaseManager()
@@ -390,8 +390,8 @@ public class SoldierBasic : MonoBehaviour
         {
             // The card is created only once, at the soldier's screen position on its first update.
             initCardOnce = true;
-            var worldPosition = (Vector2)Camera.main.WorldToScreenPoint(transform.position);
-            MonoSingleton<FightUI>.Instance().InitCard(SoldierType, worldPosition);
+            var screenPosition = (Vector2)Camera.main.WorldToScreenPoint(transform.position);
+            MonoSingleton<FightUI>.Instance().InitCard(SoldierType, screenPosition);
 
         }
         transform.rotation = Direction;
