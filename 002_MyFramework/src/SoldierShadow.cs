@@ -14,8 +14,7 @@ public class SoldierShadow : MonoBehaviour
         parent = transform.parent;
         // worldY is captured once at start and becomes the height the shadow stays at from then
         // on.
-        var worldPos = transform.position;
-        worldY = worldPos.y;
+        worldY = transform.position.y;
         originalSize = transform.localScale;
     }
     void Update()
@@ -31,10 +30,10 @@ public class SoldierShadow : MonoBehaviour
         Vector3 localPosition = parent.InverseTransformPoint(worldPostion);
         transform.localPosition = localPosition;
     }
-    protected void ZoomOut(float distance)
+    protected void ZoomOut(float height)
     {
         // At a height of 2 with 0.15 the factor is 0.7; above about 6.67 it goes to zero or below.
-        float factor = 1 - distance * ZoomOutDelta;
+        float factor = 1 - height * ZoomOutDelta;
         transform.localScale = originalSize * factor;
     }
 }
