@@ -130,11 +130,11 @@ public class CameraControl : MonoBehaviour {
 
     void GetCloserTarget()
     {
-        float dir1 = Vector3.Distance(TargetOne.position, moveOriginalPos);
-        float dir2 = Vector3.Distance(TargetTwo.position, moveOriginalPos);
+        float distanceOne = Vector3.Distance(TargetOne.position, moveOriginalPos);
+        float distanceTwo = Vector3.Distance(TargetTwo.position, moveOriginalPos);
 
         // On a tie the first target wins.
-        if (dir1 <= dir2)
+        if (distanceOne <= distanceTwo)
             TargetFinal = TargetOne;
         else
             TargetFinal = TargetTwo;
@@ -204,12 +204,12 @@ public class CameraControl : MonoBehaviour {
         else
         {
 
-            float rate = zoomOutNowDistance / zoomOutOriginalDistance;
+            float zoomOutRate = zoomOutNowDistance / zoomOutOriginalDistance;
             Log.Info(FightCamera.orthographicSize);
             this.transform.position = Vector3.SmoothDamp(transform.position, moveOriginalPos, ref velocity, MoveSpeed);
-            // Grows from the zoomed size back to ViewSize as rate falls, e.g. SmallViewSize 9.75,
-            // rate 0.5 gives 9.75 + 9.75 * 0.5 = 14.625.
-            FightCamera.orthographicSize = SmallViewSize + (ViewSize - SmallViewSize) * (1 - rate);
+            // Grows from the zoomed size back to ViewSize as zoomOutRate falls, e.g. SmallViewSize 9.75,
+            // zoomOutRate 0.5 gives 9.75 + 9.75 * 0.5 = 14.625.
+            FightCamera.orthographicSize = SmallViewSize + (ViewSize - SmallViewSize) * (1 - zoomOutRate);
         }
         
     }
@@ -228,9 +228,9 @@ public class CameraControl : MonoBehaviour {
 
             targetToCamera = new Vector3(hitInfo.point.x, 0, hitInfo.point.z) - new Vector3(TargetFinal.position.x, 0, TargetFinal.position.z);
 
-            Vector3 ss = TargetFinal.position + targetToCamera + v;
+            Vector3 cameraPos = TargetFinal.position + targetToCamera + v;
 
-            Log.Info(ss);
+            Log.Info(cameraPos);
             Log.Info(moveOriginalPos);
 
             
