@@ -126,8 +126,8 @@ public class Aim : MonoBehaviour,IMsgReceiver
         else
         {//未碰到反射层，计算出射线剩下的长度
             // The last segment ends at the remaining length along the current direction.
-            Vector3 dir = startPoint + reflectDir.normalized * length;
-            reflection_points[reflection_index - 1] = dir;
+            Vector3 endPoint = startPoint + reflectDir.normalized * length;
+            reflection_points[reflection_index - 1] = endPoint;
             linePointNum = reflection_index;                     //保存射线的个数
             reflection_index = 1;                                //清除计数标志，为下一次循环做准备
             DrawAimLine(linePointNum);                           //传入射线的个数
@@ -137,14 +137,14 @@ public class Aim : MonoBehaviour,IMsgReceiver
     /// <summary>
     /// 绘制瞄准线
     /// </summary>
-    /// <param name="num">点的个数</param>
-    private void DrawAimLine(int num)
+    /// <param name="pointCount">点的个数</param>
+    private void DrawAimLine(int pointCount)
     {
         // A single point draws nothing and leaves the previous line as it was.
-        if (num > 1)
+        if (pointCount > 1)
         {
-            lineRenderer.positionCount = num;                     //设置线段条数
-            for (int i = 0; i < num; i++)
+            lineRenderer.positionCount = pointCount;              //设置线段条数
+            for (int i = 0; i < pointCount; i++)
             {
                 lineRenderer.SetPosition(i, reflection_points[i]);//绘制射线
             }
