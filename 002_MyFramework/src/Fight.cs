@@ -134,8 +134,8 @@ public class Fight : MonoSingleton<Fight>, IMsgSender, IMsgReceiver
 
 
         string[] mapData = Singleton<MqttData>.Instance().SplitString(_InitializedData.map_init);
-        GameObject Obj = Instantiate(Resources.Load("Maps/Map", typeof(GameObject))) as GameObject;
-        Map map = Obj.GetComponent<Map>();
+        GameObject ObjMap = Instantiate(Resources.Load("Maps/Map", typeof(GameObject))) as GameObject;
+        Map map = ObjMap.GetComponent<Map>();
         map.InitMapData(mapData[0], mapData[1]);
         Log.Debug("加载地图完毕！！");
 
@@ -217,12 +217,12 @@ public class Fight : MonoSingleton<Fight>, IMsgSender, IMsgReceiver
                 {
                     // Reuses the last pooled object, moved to the spawn point and reset to no
                     // rotation.
-                    GameObject Weapon = WeaponPool[type][WeaponCount - 1];
-                    Weapon.transform.position = ori.position;
-                    Weapon.transform.rotation = Quaternion.identity;
-                    Weapon.SetActive(true);
+                    GameObject pooledWeapon = WeaponPool[type][WeaponCount - 1];
+                    pooledWeapon.transform.position = ori.position;
+                    pooledWeapon.transform.rotation = Quaternion.identity;
+                    pooledWeapon.SetActive(true);
                     WeaponPool[type].RemoveAt(WeaponCount - 1);
-                    obj = Weapon;
+                    obj = pooledWeapon;
                 }
                 else
                 {
