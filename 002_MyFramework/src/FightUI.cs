@@ -140,19 +140,19 @@ public class FightUI : MonoSingleton<FightUI>, IMsgReceiver
             CardRow cardRow = go.GetComponent<CardRow>();
             cardRow.CardType = type;
 
-            CardRowInfo _cardRowInfo = new CardRowInfo();
-            _cardRowInfo.RowRoot = go.transform;
+            CardRowInfo rowInfo = new CardRowInfo();
+            rowInfo.RowRoot = go.transform;
 
             //第一次
-            GameObject _go = Instantiate(Resources.Load(SysDefine.Path.Cards + "Card"), go.transform) as GameObject;
+            GameObject cardObj = Instantiate(Resources.Load(SysDefine.Path.Cards + "Card"), go.transform) as GameObject;
             // Index stays at its default 0, so this first card keeps the level-up button.
-            _go.name = "soldierCard" + type + "_" + 0;
-            SoldierCard card = _go.GetComponent<SoldierCard>();
+            cardObj.name = "soldierCard" + type + "_" + 0;
+            SoldierCard card = cardObj.GetComponent<SoldierCard>();
             startPos = go.transform.InverseTransformPoint (startPos);
             card.transform.localPosition = startPos;
-            _cardRowInfo.Cards.Add(card);
+            rowInfo.Cards.Add(card);
             //字典加入数据
-            CardDic.Add(type, _cardRowInfo);
+            CardDic.Add(type, rowInfo);
             ReSetSize += card.SetSize;
             // Runs after the row is in CardDic so the new row is counted. All rows are then
             // re-spaced and all cards resized.
@@ -187,8 +187,8 @@ public class FightUI : MonoSingleton<FightUI>, IMsgReceiver
             item.Value.CardWidth = CardWidth;
             
             //设置row的坐标
-            var tempRow = item.Value.RowRoot.GetComponent<CardRow>();
-            tempRow.StayPos = pos;
+            var cardRow = item.Value.RowRoot.GetComponent<CardRow>();
+            cardRow.StayPos = pos;
 
             count++;
         }
