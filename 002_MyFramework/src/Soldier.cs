@@ -154,8 +154,8 @@ public class Soldier : MonoBehaviour {
         if (!initCardOnce)
         {
             initCardOnce = true;
-            Vector2 v = (Vector2)Camera.main.WorldToScreenPoint(transform.position);
-            MonoSingleton<FightUI>.Instance().InitCard(this.SoldierType, v);
+            Vector2 screenPosition = (Vector2)Camera.main.WorldToScreenPoint(transform.position);
+            MonoSingleton<FightUI>.Instance().InitCard(this.SoldierType, screenPosition);
         }
         
         transform.rotation = Direction;
