@@ -118,9 +118,9 @@ public class SoldierCard : MonoBehaviour
     {
         // Assumes 60 frames per second, reaching full size after Card_EnlargeSpeed seconds. For
         // example, 0.5 gives about 0.0333 per frame, so full size takes 30 frames.
-        float tempFloat = 1f / SysDefine.Value.Card_EnlargeSpeed / 60;
+        float growthPerFrame = 1f / SysDefine.Value.Card_EnlargeSpeed / 60;
         //不同玩家的帧数有有挺大差距的，帧数会影响流畅度与反应速度
-        return new Vector3(tempFloat, tempFloat, tempFloat);
+        return new Vector3(growthPerFrame, growthPerFrame, growthPerFrame);
     }
 
     public void SetSize(float value)
