@@ -17,13 +17,13 @@ public class CaveTest : MonoBehaviour
 
         Debug.Log("x" + widthNew + " y " + heightNew);
 
-        float wModRatio = width / height;
+        float designRatio = width / height;
 
-        float hModRatio = widthNew / heightNew;
+        float screenRatio = widthNew / heightNew;
 
-        if (hModRatio < wModRatio)
+        if (screenRatio < designRatio)
         {
-            scaleFactor = wModRatio / hModRatio;
+            scaleFactor = designRatio / screenRatio;
         }
 
         UnityEngine.UI.CanvasScaler scaler =transform.GetComponent<UnityEngine.UI.CanvasScaler>();
