@@ -81,8 +81,8 @@ public class test : MonoBehaviour
         {
             tanValue *= -1;
         }
-        // 57.29578 is degrees per radian. Equal x values give an infinite slope and 90 degrees.
-        tanValue = 57.29578f * Mathf.Atan(tanValue);
+        // Mathf.Rad2Deg is degrees per radian. Equal x values give an infinite slope and 90 degrees.
+        tanValue = Mathf.Rad2Deg * Mathf.Atan(tanValue);
         col.transform.Rotate(0, 0, tanValue);
 
     }
