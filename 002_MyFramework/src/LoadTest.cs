@@ -14,9 +14,8 @@ public class LoadTest : MonoBehaviour
 
     IEnumerator Run()
     {
-        float value = 1.00f;
         // Steps the slider by 0.01 at each frame end, reaching full in about 100 frames.
-        for (float i = 0.01f; i <= value; i += 0.01f)
+        for (float i = 0.01f; i <= 1.00f; i += 0.01f)
         {
             yield return new WaitForEndOfFrame();
             slider.value = i;
